@@ -32,5 +32,43 @@ namespace Backend.Tests
       Assert.True(Ordem.IncluiDados(Teste.Linha("D", Linha(910001, "", "0", "01/01/2026", "")), Teste.Banco));
       Assert.Empty(Teste.Consulta("SELECT * FROM ldp_ordem_compra WHERE NumeroOrdem=910001").Rows);
     }
+    [Fact]
+    public void RecusaLinhaCurtaModificarSemLocalizarEDuplicada()
+    {
+      OrdemCompra Ordem = new OrdemCompra();
+      Assert.False(Ordem.IncluiDados(Teste.Linha("I", Linha(910002, "IT-03", "1", "05/03/2026", "X").Substring(0, 150)), Teste.Banco));
+      Assert.Contains(Ordem.Erro.ToArray(), e => e.ToString().StartsWith("Ext-OrdemCompra.IncluiDados"));
+      Assert.Empty(Teste.Consulta("SELECT * FROM ldp_ordem_compra WHERE NumeroOrdem=910002").Rows);
+
+      OrdemCompra Nova = new OrdemCompra { NumeroOrdem = 910002 };
+      Assert.False(Nova.Modificar(Teste.Banco));
+      Assert.Equal("OrdemCompra.Validar: O Metodo Localizar deve ser executado antes do Modificar", Nova.Erro[0]);
+
+      Assert.True(Nova.Incluir(Teste.Banco));
+      Assert.False(Nova.Incluir(Teste.Banco));
+      Assert.Contains("ja cadastrado", Nova.Erro[0].ToString());
+      Assert.True(Nova.Excluir(Teste.Banco));
+    }
+  }
+
+  public class RequisicaoTests
+  {
+    [Fact]
+    public void ImportaAlteraEExclui()
+    {
+      Requisicao Requisicao = new Requisicao();
+      string Narrativa = "Compra de material ".PadRight(1989, '.') + "Z";
+      Assert.True(Requisicao.IncluiDados(Teste.Linha("I", "0000910003" + Narrativa), Teste.Banco));
+      Requisicao Lida = new Requisicao { NrRequisicao = 910003 };
+      Assert.True(Lida.Localizar(Teste.Banco));
+      Assert.Equal(Narrativa, Lida.Narrativa);
+
+      Assert.True(Requisicao.IncluiDados(Teste.Linha("A", "0000910003" + "Outra narrativa".PadRight(1990)), Teste.Banco));
+      Assert.True(Lida.Localizar(Teste.Banco));
+      Assert.Equal("Outra narrativa", Lida.Narrativa);
+
+      Assert.True(Requisicao.IncluiDados(Teste.Linha("D", "0000910003"), Teste.Banco));
+      Assert.False(Lida.Localizar(Teste.Banco));
+    }
   }
 }
