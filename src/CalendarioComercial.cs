@@ -78,8 +78,8 @@ namespace Tabelas
             {
                 return false;
             }
-            // The UPDATE matches on EpCodigo, CodEstabel and Data only. The add check and
-            // Localizar also filter on TipoDia, so they key the row differently.
+            // The UPDATE matches on EpCodigo, CodEstabel and Data, the key the add check and
+            // Localizar use too.
             Sql = "UPDATE ldp_calen_coml SET TipoDia=@TipoDia " +
                     " WHERE EpCodigo=@EpCodigo AND CodEstabel=@CodEstabel AND Data=@Data ";
             dbAcess.addParam("@EpCodigo", EpCodigo);
@@ -134,12 +134,9 @@ namespace Tabelas
             {
                 DataSet DsCalendarioComercialVerifica;
                 DsCalendarioComercialVerifica = new DataSet();
-                // Includes TipoDia, so a day that already exists with another TipoDia is not
-                // reported as a duplicate here. The insert then relies on the database to reject
-                // it, if it does.
                 Sql = "SELECT EpCodigo FROM ldp_calen_coml " +
                        " WHERE EpCodigo = " + EpCodigo + " AND CodEstabel = '"
-                                             + TextoSql(CodEstabel) + "' AND tipoDia=" + TipoDia +
+                                             + TextoSql(CodEstabel) + "'" +
                                              " AND Data='"+Funcoes.getDataSql(Data)+"' ";
                 DsCalendarioComercialVerifica = dbAcess.execSql(Sql,Banco);
                 if (dbAcess.Erros.Count > 0)
@@ -157,7 +154,7 @@ namespace Tabelas
             return true;
         }
         /// <summary>
-        /// Unlike Localizar, this lookup ignores TipoDia and fills the DataSet checked by
+        /// Like Localizar, this lookup keys the day without TipoDia and fills the DataSet checked by
         /// Validar("mod").
         /// </summary>
         public DataSet Pesquisa(int EpCodigo,string CodEstabel,DateTime Data,string Banco)
@@ -178,11 +175,9 @@ namespace Tabelas
         {
             DsCalendarioComercial.Clear();
             Erros.Clear();
-            // Matches on TipoDia too. An import row that changes a day's TipoDia therefore finds
-            // nothing and goes to Incluir rather than Modificar.
             Sql = "SELECT * FROM ldp_calen_coml " +
                    " WHERE EpCodigo = " + EpCodigo + " AND CodEstabel = '"
-                                        + TextoSql(CodEstabel) + "' AND tipoDia=" + TipoDia +
+                                        + TextoSql(CodEstabel) + "'" +
                                         " AND Data='"+Funcoes.getDataSql(Data)+"' ";
             DsCalendarioComercial = dbAcess.execSql(Sql,Banco);
             if (dbAcess.Erros.Count > 0)
@@ -205,7 +200,7 @@ namespace Tabelas
             Boolean Encontrado = false;
             #region carregaCampos
             // The key and TipoDia are all read before the delete branch, because Excluir needs
-            // Data and Localizar needs TipoDia. These reads are outside the try.
+            // Data. These reads are outside the try.
             EpCodigo = Funcoes.getInt(drDados["Dados"].ToString().Substring(0,2));
             CodEstabel = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(3,3));
             Data = Funcoes.convData(drDados["Dados"].ToString().Substring(6,8));

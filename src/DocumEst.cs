@@ -391,8 +391,7 @@ namespace Tabelas
 
         #region Carregar Atributos
         /// <summary>
-        /// Copies the first row of DsDocumEst into the properties. CodEstabel is not read here, so
-        /// it keeps its previous value.
+        /// Copies the first row of DsDocumEst into the properties.
         /// </summary>
         Boolean CarregaAtributos()
         {
@@ -411,6 +410,7 @@ namespace Tabelas
                 CeAtual = Funcoes.getString(DsDocumEst.Tables[0].Rows[0]["CeAtual"]);
                 DtTrans  = Funcoes.convData(DsDocumEst.Tables[0].Rows[0]["DtTrans"]);
                 TotValor = Funcoes.getDec(DsDocumEst.Tables[0].Rows[0]["TotValor"]);
+                CodEstabel = Funcoes.getString(DsDocumEst.Tables[0].Rows[0]["CodEstabel"]);
                 Troca = Funcoes.getString(DsDocumEst.Tables[0].Rows[0]["Troca"]);
                 PO = Funcoes.getString(DsDocumEst.Tables[0].Rows[0]["PO"]);
             }

@@ -28,6 +28,106 @@ CREATE TABLE IF NOT EXISTS ldp_Requisicao (
 );
 
 -- issue 3
+-- CalendarioComercial.cs: CalendarioComercial
+CREATE TABLE IF NOT EXISTS ldp_calen_coml (
+  EpCodigo INT NOT NULL,
+  CodEstabel VARCHAR(3) NOT NULL,
+  Data DATE NOT NULL,
+  TipoDia INT NOT NULL,
+  PRIMARY KEY (EpCodigo, CodEstabel, Data)
+);
+
+-- ClassifFisc.cs: ClassifFisc
+CREATE TABLE IF NOT EXISTS ldp_classif_fisc (
+  ClassFiscal VARCHAR(8) NOT NULL PRIMARY KEY,
+  Descricao VARCHAR(35) NOT NULL
+);
+
+-- Conta.cs: Conta
+CREATE TABLE IF NOT EXISTS ldp_Conta (
+  CtCodigo VARCHAR(8) NOT NULL PRIMARY KEY,
+  Titulo VARCHAR(32) NOT NULL,
+  Natureza INT NOT NULL,
+  Tipo INT NOT NULL
+);
+
+-- ContaContab.cs: ContaContab
+CREATE TABLE IF NOT EXISTS ldp_conta_contab (
+  CtCodigo VARCHAR(8) NOT NULL,
+  ScCodigo VARCHAR(8) NOT NULL,
+  EpCodigo INT NOT NULL,
+  Titulo VARCHAR(32) NOT NULL,
+  ContaContabil VARCHAR(17) NOT NULL,
+  Estado INT NOT NULL,
+  PRIMARY KEY (CtCodigo, ScCodigo, EpCodigo)
+);
+
+-- CustoGerencial.cs: CustoGerencial
+CREATE TABLE IF NOT EXISTS ldp_custo_gerencial (
+  CodEstabel VARCHAR(3) NOT NULL,
+  ItCodigo VARCHAR(6) NOT NULL,
+  DtValidadeIni DATE NOT NULL,
+  Custo DECIMAL(19,4) NOT NULL,
+  PRIMARY KEY (CodEstabel, ItCodigo, DtValidadeIni)
+);
+
+-- DadosPositivacao.cs: DadosPositivacao
+CREATE TABLE IF NOT EXISTS sop_dados_positivacao (
+  CodCanal VARCHAR(4) NOT NULL,
+  CodRegiao VARCHAR(4) NOT NULL,
+  CodArea VARCHAR(4) NOT NULL,
+  CodSubCanal VARCHAR(4) NOT NULL,
+  CodSetor VARCHAR(4) NOT NULL,
+  Periodo DATE NOT NULL,
+  ItCodigo VARCHAR(16) NOT NULL,
+  QtdePositivados DECIMAL(19,4) NOT NULL,
+  PRIMARY KEY (CodCanal, CodRegiao, CodArea, CodSubCanal, CodSetor, Periodo, ItCodigo)
+);
+
+-- Deposito.cs: Deposito
+CREATE TABLE IF NOT EXISTS ldp_Deposito (
+  CodDepos VARCHAR(3) NOT NULL PRIMARY KEY,
+  Nome VARCHAR(40) NOT NULL,
+  IndAcabado VARCHAR(5) NOT NULL
+);
+
+-- DocumEst.cs: DocumEst
+CREATE TABLE IF NOT EXISTS ldp_docum_est (
+  SerieDocto VARCHAR(5) NOT NULL,
+  NroDocto VARCHAR(16) NOT NULL,
+  CodEmitente INT NOT NULL,
+  NatOperacao VARCHAR(6) NOT NULL,
+  DtTrans DATE NOT NULL,
+  CeAtual VARCHAR(1) NOT NULL,
+  TotValor DECIMAL(19,4) NOT NULL,
+  CodEstabel VARCHAR(3),
+  Troca VARCHAR(1) NOT NULL,
+  PO VARCHAR(12) NOT NULL,
+  PRIMARY KEY (SerieDocto, NroDocto, CodEmitente, NatOperacao)
+);
+
+-- Embarque.cs: Embarque
+CREATE TABLE IF NOT EXISTS ldp_embarque (
+  NrEmbarque INT NOT NULL PRIMARY KEY,
+  NomeTransp VARCHAR(12) NOT NULL,
+  Placa VARCHAR(10) NOT NULL,
+  CodEstabel VARCHAR(3) NOT NULL,
+  Situacao INT NOT NULL,
+  Motorista VARCHAR(25) NOT NULL
+);
+
+-- EmbarqueImp.cs: EmbarqueImp
+CREATE TABLE IF NOT EXISTS ldp_embarque_imp (
+  CodEstabel VARCHAR(3) NOT NULL,
+  Embarque VARCHAR(12) NOT NULL,
+  PRIMARY KEY (CodEstabel, Embarque)
+);
+
+-- EspecAp.cs: EspecAp
+CREATE TABLE IF NOT EXISTS ldp_Espec_Ap (
+  CodEsp VARCHAR(2) NOT NULL PRIMARY KEY,
+  Descricao VARCHAR(20) NOT NULL
+);
 
 -- issue 4
 
