@@ -315,7 +315,7 @@ namespace Tabelas
 
             // descricao joins code and name, so code 001 and name Centro give "001 - Centro". The
             // query reads the whole table with no filter and no ordering.
-            Sql = "SELECT codEstabel, nome, codEstabel + ' - ' + Nome as descricao FROM ldp_Estabelecimento ";
+            Sql = "SELECT codEstabel, nome, CONCAT(codEstabel, ' - ', Nome) as descricao FROM ldp_Estabelecimento ";
 
             // Replaces DsEstabelecimento, so after a listing Modificar's check passes whenever the
             // table has any row.

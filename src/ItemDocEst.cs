@@ -344,7 +344,7 @@ namespace Tabelas
 		}
 
 		/// <summary>
-		/// Reloads the first matching row into the properties. ContaContabil is not read back here.
+		/// Reloads the first matching row into the properties.
 		/// </summary>
 		private bool CarregaAtributos()
 		{
@@ -369,6 +369,7 @@ namespace Tabelas
 				Sequencia       = Funcoes.getInt      (DsItemDocEst.Tables[0].Rows[0]["Sequencia"]);
                 PrecoUnit		= Funcoes.getDec      (DsItemDocEst.Tables[0].Rows[0]["PrecoUnit"]);
 				Quantidade		= Funcoes.getDec      (DsItemDocEst.Tables[0].Rows[0]["Quantidade"]);
+				ContaContabil	= Funcoes.getString   (DsItemDocEst.Tables[0].Rows[0]["ContaContabil"]);
 				NroComp			= Funcoes.getString   (DsItemDocEst.Tables[0].Rows[0]["NroComp"]);
 				SerieComp		= Funcoes.getString   (DsItemDocEst.Tables[0].Rows[0]["SerieComp"]);
 				NatComp			= Funcoes.getString   (DsItemDocEst.Tables[0].Rows[0]["NatComp"]);
