@@ -458,12 +458,12 @@ namespace Tabelas
 			}
 
 			try{
-			// The layout is FretePago 9-17, DatVencto 18-27 (10 characters) and ValFrete from 28.
+			// The layout is FretePago 9-17, DatVencto 18-27 (10 characters), ValFrete 28-31 and ValAbat 32-45.
 			// The read at 304 for 14 characters needs a row of at least 318 characters; a shorter
 			// row throws ArgumentOutOfRangeException, which is caught below.
 			FretePago = Funcoes.getInt(drDados["Dados"].ToString().Substring(9,9));
 			DatVencto = Funcoes.convData(drDados["Dados"].ToString().Substring(18,10));
-			ValFrete = Funcoes.getDec(drDados["Dados"].ToString().Substring(28,14));
+			ValFrete = Funcoes.getDec(drDados["Dados"].ToString().Substring(28,4));
 			ValAbat = Funcoes.getDec(drDados["Dados"].ToString().Substring(32,14));
 			// Observacao takes 200 characters, 46-245.
 			Observacao = Funcoes.getString(drDados["Dados"].ToString().Substring(46,200));

@@ -179,7 +179,7 @@ namespace Tabelas
 
                                 dbAcesso = new dba.DbAcessoProgress("ems2espe", false, true, Banco);
 
-                                Sql = "DELETE pub.[ld-item-loja] " +
+                                Sql = "DELETE FROM pub.[ld-item-loja] " +
                                 " WHERE [It-Codigo]='" + Aspas(ItCodigo) + "' ";
                                 dbAcesso.Update(Sql, "ems2espe", Banco);
                                 if (!(dbAcesso.Erro.Count <= 0))
