@@ -513,13 +513,13 @@ namespace Tabelas
 			// codEstabel is characters 0 to 2 (3 wide), serie is 3 to 10 (8 wide), and nrNotaFis
 			// is 11 to 26 (16 wide). The key fields end at offset 113, where the second block
 			// begins. Changing any width shifts every later offset.
+			// codEmitente (53, 10 wide) is no key column, so it is read in the second block.
 			try{
 				this.codEstabel = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0,3));
 				this.serie = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(3,8));
 				this.nrNotaFis = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(11,16)); 
 				this.nrSeqFat= Funcoes.getInt(drDados["Dados"].ToString().Substring(27,10)); 
 				this.itCodigo=Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(37,16)); 
-				this.codEmitente =Funcoes.getInt(drDados["Dados"].ToString().Substring(53,10)); 
 				this.serieDocto =Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(63,8)); 
 				this.nroDocto=Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(71,16)); 
 				this.natOperacao =Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(87,16)); 
@@ -549,6 +549,7 @@ namespace Tabelas
 				// 16-wide decimals, then two 10-wide dates. A record shorter than 455 characters
 				// throws here and returns false, with the message in Erro.
 				try {
+					this.codEmitente =Funcoes.getInt(drDados["Dados"].ToString().Substring(53,10)); 
 					this.codCanal=Funcoes.getInt(drDados["Dados"].ToString().Substring(113,10));
 					this.codRegiao=Funcoes.getInt(drDados["Dados"].ToString().Substring(123,10));
 					this.codArea=Funcoes.getInt(drDados["Dados"].ToString().Substring(133,10));

@@ -102,7 +102,7 @@ namespace Tabelas
                 /*Validações do Incluir*/
                 Ds = new DataSet();
                 Sql = "SELECT CodVendedor,Periodo,CodCliente FROM ldp_ld_carteira_vendedor " +
-                       " WHERE CodVendedor=" + CodVendedor.ToString() + " AND Periodo='" + Periodo.ToString() + "' AND CodCliente=" + CodCliente.ToString() + " ";
+                       " WHERE CodVendedor=" + CodVendedor.ToString() + " AND Periodo='" + Funcoes.getDataSqlN(Periodo) + "' AND CodCliente=" + CodCliente.ToString() + " ";
 
                 Ds = dbAcess.execSql(Sql, Banco);
 
@@ -129,7 +129,7 @@ namespace Tabelas
         {
             Erros.Clear();
             Sql = "SELECT CodVendedor,Periodo,CodCliente FROM ldp_ld_carteira_vendedor " +
-                   " WHERE CodVendedor=" + codVendedor.ToString() + " AND Periodo='" + periodo.ToString() + "' AND CodCliente=" + codCliente.ToString() + " ";
+                   " WHERE CodVendedor=" + codVendedor.ToString() + " AND Periodo='" + Funcoes.getDataSqlN(periodo) + "' AND CodCliente=" + codCliente.ToString() + " ";
 
             DsLdCarteiraVendedor = dbAcess.execSql(Sql, Banco);
 
