@@ -416,8 +416,7 @@ namespace Tabelas
 		}
 
 		/// <summary>
-		/// Copies the first returned row into the properties. NatOperacao is not reloaded here, so
-		/// it keeps the value already set.
+		/// Copies the first returned row into the properties.
 		/// </summary>
 		private bool CarregaAtributos()
 		{
@@ -452,6 +451,7 @@ namespace Tabelas
 				ValorMobM                    = Funcoes.getDec      (DsMovtoEstoq.Tables[0].Rows[0]["ValorMobM"]);
 				ValorGgfM                    = Funcoes.getDec      (DsMovtoEstoq.Tables[0].Rows[0]["ValorGgfM"]);
 				CodEspec                     = Funcoes.getString   (DsMovtoEstoq.Tables[0].Rows[0]["CodEspec"]);
+				NatOperacao                  = Funcoes.getString   (DsMovtoEstoq.Tables[0].Rows[0]["NatOperacao"]);
 			}
 			catch(Exception Ex)
 			{

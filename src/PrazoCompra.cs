@@ -81,9 +81,7 @@ namespace Tabelas
                 ItCodigo = Funcoes.getString(DsPrazoCompra.Tables[0].Rows[0]["itCodigo"]);
                 Parcela = Funcoes.getInt(DsPrazoCompra.Tables[0].Rows[0]["parcela"]);
                 Un = Funcoes.getString(DsPrazoCompra.Tables[0].Rows[0]["Un"]);
-                // The value is read through getInt although the property is decimal, so any
-                // fractional quantity stored in the row is not carried over here.
-                QtdSalForn = Funcoes.getInt(DsPrazoCompra.Tables[0].Rows[0]["qtdSalForn"]);
+                QtdSalForn = Funcoes.getDec(DsPrazoCompra.Tables[0].Rows[0]["qtdSalForn"]);
                 DataEntrega = Funcoes.convData(DsPrazoCompra.Tables[0].Rows[0]["dataEntrega"]);
             }
             catch (System.Exception ex)
@@ -236,13 +234,13 @@ namespace Tabelas
             return true;
         }
         /// <summary>
-        /// The query filters on the current Parcela property and the NrOrdem argument. ItCodigo is
-        /// accepted but does not take part in the filter.
+        /// The query filters on the NrOrdem and ItCodigo arguments, so it returns every parcel of
+        /// that item in the order.
         /// </summary>
         public DataSet Pesquisa(int NrOrdem,string ItCodigo,string Banco)
         {
             Erros.Clear();
-            Sql="SELECT * FROM ldp_prazo_compra  WHERE nrOrdem = " + NrOrdem + " AND parcela = '" + Parcela + "'" ;
+            Sql="SELECT * FROM ldp_prazo_compra  WHERE nrOrdem = " + NrOrdem + " AND itCodigo = '" + (ItCodigo ?? "").Replace("'", "''") + "'" ;
             DsPrazoCompra = dbAcess.execSql(Sql,Banco);
             if ( dbAcess.Erros.Count > 0 )
             {
