@@ -240,7 +240,7 @@ namespace Tabelas
         public DataSet Pesquisa(int NrOrdem,string ItCodigo,string Banco)
         {
             Erros.Clear();
-            Sql="SELECT * FROM ldp_prazo_compra  WHERE nrOrdem = " + NrOrdem + " AND itCodigo = '" + (ItCodigo ?? "").Replace("'", "''") + "'" ;
+            Sql="SELECT * FROM ldp_prazo_compra  WHERE nrOrdem = " + NrOrdem + " AND itCodigo = '" + ItCodigo.Replace("'", "''") + "'" ;
             DsPrazoCompra = dbAcess.execSql(Sql,Banco);
             if ( dbAcess.Erros.Count > 0 )
             {
