@@ -47,9 +47,8 @@ this.Sql = "INSERT INTO pub.[ld-item-nao-trava-meta] ([it-codigo],[dt-validade])
 dbAcessProgress.Update(this.Sql, "ems2espe" , Banco);
 if (dbAcessProgress.Erro.Count > 0)
 {
-    // Appends the error list object itself, not its first message, and uses a different prefix
-    // from the local step.
-    this.Erros.Add("ItensMetaNaoValida.Incluir: " + dbAcessProgress.Erro);
+    // Uses a different prefix from the local step.
+    this.Erros.Add("ItensMetaNaoValida.Incluir: " + dbAcessProgress.Erro[0].ToString());
     return false;
 }
 
@@ -78,7 +77,7 @@ this.Sql = "DELETE FROM pub.[ld-item-nao-trava-meta]  WHERE [it-codigo] = '" + t
 dbAcessProgress.Update(this.Sql, "ems2espe", Banco);
 if (dbAcessProgress.Erro.Count > 0)
 {
-    this.Erros.Add("ItensMetaNaoValida.Excluir: " + dbAcessProgress.Erro);
+    this.Erros.Add("ItensMetaNaoValida.Excluir: " + dbAcessProgress.Erro[0].ToString());
     return false;
 }
 

@@ -51,9 +51,8 @@ namespace Tabelas
             {
                 return false;
             }
-            // Every column is in the key and the statement has no SET clause, so this has nothing
-            // to change; IncluiDados reaches it whenever Localizar found the row.
-            Sql = "UPDATE ldp_ld_item_prioritario WHERE ItCodigo=@ItCodigo AND Ano=@Ano AND Mes=@Mes AND CodRmv=@CodRmv";
+            // Every column is in the key, so the SET writes back the value that the WHERE matched.
+            Sql = "UPDATE ldp_ld_item_prioritario SET CodRmv=@CodRmv WHERE ItCodigo=@ItCodigo AND Ano=@Ano AND Mes=@Mes AND CodRmv=@CodRmv";
             dbAcess.addParam("@ItCodigo", ItCodigo);
             dbAcess.addParam("@Ano", Ano);
             dbAcess.addParam("@Mes", Mes);
@@ -188,13 +187,12 @@ namespace Tabelas
             bool existe = false;
 
             // Fixed-width layout of Dados: 0-5 item code (6 chars), 6-15 year, 16-25 month, 26-35
-            // CodRmv (10 chars each). A line shorter than 26 chars throws here, outside the try.
+            // CodRmv (10 chars each). A line shorter than 36 chars throws here.
             ItCodigo = Funcoes.getString(drDados["Dados"].ToString().Substring(0, 6));
             Ano = Funcoes.getInt(drDados["Dados"].ToString().Substring(6, 10));
             Mes = Funcoes.getInt(drDados["Dados"].ToString().Substring(16, 10));
+            CodRmv = Funcoes.getInt(drDados["Dados"].ToString().Substring(26, 10));
 
-            // Operacao "D" deletes with CodRmv still holding whatever value the instance had
-            // before, because CodRmv is read from the line only after this branch.
             if (drDados["Operacao"].ToString() == "D")
             {
                 bool bOk = Excluir(Banco);
@@ -205,22 +203,10 @@ namespace Tabelas
                 return true;
             }
 
-            // Localizar runs before CodRmv is read from the line, so the existence check uses the
-            // previous CodRmv. Its failure only means "not found" and sends the line to Incluir.
+            // A failed Localizar only means "not found" and sends the line to Incluir.
             if (Localizar(Banco))
             {
                 existe = true;
-            }
-            try
-            {
-                // A line shorter than 36 chars makes Substring throw; that error is added and the
-                // line is rejected.
-                CodRmv = Funcoes.getInt(drDados["Dados"].ToString().Substring(26, 10));
-            }
-            catch (Exception e)
-            {
-                Erro.Add("LdItemPrioritario.IncluiDados: " + e.Message.ToString());
-                return false;
             }
 
             if (existe == false)

@@ -216,7 +216,7 @@ namespace Tabelas
 
                                 dbAcesso = new dba.DbAcessoProgress("ems2espe", false, true, Banco);
 
-                                Sql = "DELETE pub.[ld-trib-loja] " +
+                                Sql = "DELETE FROM pub.[ld-trib-loja] " +
                                 " WHERE [Cod-Sit-Trib]=" + CodSitTrib + " ";
                                 dbAcesso.Update(Sql, "ems2espe", Banco);
                                 if (!(dbAcesso.Erro.Count <= 0))

@@ -300,7 +300,7 @@ namespace Tabelas
         public DataSet Pesquisa(string codEstabel,string nrNotaFis,string serie,int nrSeqFat,string itCodigo, String Banco)
         {
             Erros.Clear();
-            Sql = "SELECT codEstabel,nrNotaFis,serie,nrSeqFat,itCodigo FROM ldp_margem_contribuicao " +
+            Sql = "SELECT codEstabel,nrNotaFis,serie,nrSeqFat,itCodigo FROM ldp_margem_contribuicao_temp " +
                    " WHERE CodEstabel='" + codEstabel.Replace("'", "''") + "' AND NrNotaFis='" + nrNotaFis.Replace("'", "''") + "' AND Serie='" + serie.Replace("'", "''") + "' AND NrSeqFat=" + nrSeqFat.ToString() + " AND ItCodigo='" + itCodigo.Replace("'", "''") + "' ";
 
             // The result replaces DsMargemContribuicao. A non-empty result therefore also
