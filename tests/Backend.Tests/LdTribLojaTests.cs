@@ -24,12 +24,13 @@ namespace Backend.Tests
       LdTribLoja Alterada = new LdTribLoja { CodSitTrib = 6101 };
       Assert.True(Alterada.Localizar(Teste.Banco));
       Assert.Equal(("ST", "Substituicao", 12), (Alterada.TipoTrib, Alterada.DescSitTrib, Alterada.PercSitTrib));
-      Assert.Equal(("ST", "Substituicao", 12m), ((string)Teste.Consulta(Erp).Rows[0]["Tipo-Trib"], (string)Teste.Consulta(Erp).Rows[0]["Desc-Sit-Trib"], (decimal)Teste.Consulta(Erp).Rows[0]["Perc-Sit-Trib"]));
+      System.Data.DataRow NoErp = Teste.Consulta(Erp).Rows[0];
+      Assert.Equal(("ST", "Substituicao", 12m), ((string)NoErp["Tipo-Trib"], (string)NoErp["Desc-Sit-Trib"], (decimal)NoErp["Perc-Sit-Trib"]));
 
       Assert.Single(new LdTribLoja().Pesquisa("6101", Teste.Banco).Tables[0].Rows);
 
-      LdTribLoja Excluir = new LdTribLoja { CodSitTrib = 6101 };
-      Assert.True(Excluir.Excluir(Teste.Banco), Excluir.Erro.Count > 0 ? Excluir.Erro[0].ToString() : "");
+      LdTribLoja Apagar = new LdTribLoja { CodSitTrib = 6101 };
+      Assert.True(Apagar.Excluir(Teste.Banco), Apagar.Erro.Count > 0 ? Apagar.Erro[0].ToString() : "");
       Assert.Empty(Teste.Consulta("SELECT * FROM ldp_ld_trib_loja WHERE CodSitTrib=6101").Rows);
       Assert.Empty(Teste.Consulta(Erp).Rows);
     }
