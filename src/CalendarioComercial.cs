@@ -200,11 +200,19 @@ namespace Tabelas
             Boolean Encontrado = false;
             #region carregaCampos
             // The key and TipoDia are all read before the delete branch, because Excluir needs
-            // Data. These reads are outside the try.
-            EpCodigo = Funcoes.getInt(drDados["Dados"].ToString().Substring(0,2));
-            CodEstabel = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(3,3));
-            Data = Funcoes.convData(drDados["Dados"].ToString().Substring(6,8));
-            TipoDia = Funcoes.getInt(drDados["Dados"].ToString().Substring(14, 3));
+            // Data.
+            try
+            {
+                EpCodigo = Funcoes.getInt(drDados["Dados"].ToString().Substring(0,2));
+                CodEstabel = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(3,3));
+                Data = Funcoes.convData(drDados["Dados"].ToString().Substring(6,8));
+                TipoDia = Funcoes.getInt(drDados["Dados"].ToString().Substring(14, 3));
+            }
+            catch (Exception Ex)
+            {
+                Erro.Add("CalendarioComercial.IncluiDados: " + Ex.Message.ToString());
+                return false;
+            }
 
             #endregion
             #region Exclui

@@ -144,9 +144,16 @@ return true;}
 {
 bool Existe = false;
 
-        // Runs outside the try, so a line shorter than 8 characters throws to the caller instead
-        // of returning false.
-        this.ClassFiscal = this.Funcoes.getString(drDados["Dados"].ToString().Substring(0,8));
+        // A line shorter than 8 characters returns false with the message in Erro.
+        try
+        {
+            this.ClassFiscal = this.Funcoes.getString(drDados["Dados"].ToString().Substring(0,8));
+        }
+        catch( Exception ex )
+        {
+            this.Erro.Add("ClassifFisc.IncluiDados: " + ex.Message.ToString());
+            return false;
+        }
 
 
 if( drDados["Operacao"].ToString() == "D" ){

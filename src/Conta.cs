@@ -202,8 +202,16 @@ namespace Tabelas
             Boolean Encontrado = false;
             #region carregaCampos
             // Only the key is read before the delete branch, so delete rows need just 8
-            // characters. This Substring sits outside the try and throws on a shorter row.
-            CtCodigo = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0,8));
+            // characters. A shorter row is reported in Erro.
+            try
+            {
+                CtCodigo = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0,8));
+            }
+            catch (Exception Ex)
+            {
+                Erro.Add("Conta.IncluiDados: " + Ex.Message.ToString());
+                return false;
+            }
 
             #endregion
             #region Exclui

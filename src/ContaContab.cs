@@ -204,11 +204,18 @@ namespace Tabelas
         {
             Boolean Encontrado = false;
             #region carregaCampos
-            // The key is parsed outside the try, so a short or non-numeric key throws to the
-            // caller instead of being added to Erro.
-            CtCodigo = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0,8));
-            ScCodigo = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(8,8));
-            EpCodigo = Funcoes.getInt(drDados["Dados"].ToString().Substring(16,1));
+            // A short or non-numeric key is added to Erro.
+            try
+            {
+                CtCodigo = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0,8));
+                ScCodigo = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(8,8));
+                EpCodigo = Funcoes.getInt(drDados["Dados"].ToString().Substring(16,1));
+            }
+            catch (Exception Ex)
+            {
+                Erro.Add("ContaContab.IncluiDados: " + Ex.Message.ToString());
+                return false;
+            }
 
             #endregion
             #region Exclui

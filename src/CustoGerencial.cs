@@ -290,16 +290,24 @@ namespace Tabelas
         {
 
             // Dados layout is 0-2 CodEstabel, 3-8 ItCodigo, 9-18 the start date and 19-28 Custo,
-            // so a full row has at least 29 characters. The key fields are cut outside the try, so
-            // a row under 19 characters throws to the caller. Operacao "D" deletes by the three
+            // so a full row has at least 29 characters. A row under 19 characters is reported in
+            // Erro. Operacao "D" deletes by the three
             // key fields and ignores the cost.
             bool alterar = false;
 
             //Atribui valores para as variaveis    
 
-            CodEstabel = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0,3));
-            ItCodigo = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(3,6));
-            DtValidadeIni = Funcoes.convData( drDados["Dados"].ToString().Substring(9,10) );
+            try
+            {
+                CodEstabel = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0,3));
+                ItCodigo = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(3,6));
+                DtValidadeIni = Funcoes.convData( drDados["Dados"].ToString().Substring(9,10) );
+            }
+            catch( Exception exErro )
+            {
+                Erro.Add("Ext-CustoGerencial.IncluiDados: " + exErro.Message.ToString() );
+                return false;
+            }
 
             // se operacao = D = DELETE, exclui o custo e retorna
             if( drDados["Operacao"].ToString() == "D")

@@ -167,24 +167,31 @@ return true;}
 {
 bool Existe = false;
 
-        // All fields are parsed outside any try block, so a short or malformed line throws to the
-        // caller rather than returning false.
-        this.CodCanal = Funcoes.getString(drDados["Dados"].ToString().Substring(0, 4).Trim());
+        // All fields are parsed first, so a short or malformed line returns false.
+        try
+        {
+            this.CodCanal = Funcoes.getString(drDados["Dados"].ToString().Substring(0, 4).Trim());
 
-        this.CodRegiao = Funcoes.getString(drDados["Dados"].ToString().Substring(4, 4).Trim());
+            this.CodRegiao = Funcoes.getString(drDados["Dados"].ToString().Substring(4, 4).Trim());
 
-        this.CodArea = Funcoes.getString(drDados["Dados"].ToString().Substring(8, 4).Trim());
+            this.CodArea = Funcoes.getString(drDados["Dados"].ToString().Substring(8, 4).Trim());
 
-        this.CodSubCanal = Funcoes.getString(drDados["Dados"].ToString().Substring(12, 4).Trim());
+            this.CodSubCanal = Funcoes.getString(drDados["Dados"].ToString().Substring(12, 4).Trim());
 
-        this.CodSetor = Funcoes.getString(drDados["Dados"].ToString().Substring(16, 4).Trim());
+            this.CodSetor = Funcoes.getString(drDados["Dados"].ToString().Substring(16, 4).Trim());
 
-        this.ItCodigo = Funcoes.getString(drDados["Dados"].ToString().Substring(20, 16).Trim());
+            this.ItCodigo = Funcoes.getString(drDados["Dados"].ToString().Substring(20, 16).Trim());
 
-        // The period text is read as ten characters and converted by convData.
-        this.Periodo = Funcoes.convData(drDados["Dados"].ToString().Substring(36, 10).Trim());
+            // The period text is read as ten characters and converted by convData.
+            this.Periodo = Funcoes.convData(drDados["Dados"].ToString().Substring(36, 10).Trim());
 
-        this.QtdePositivados = Funcoes.getDec(drDados["Dados"].ToString().Substring(46, 13).Trim());
+            this.QtdePositivados = Funcoes.getDec(drDados["Dados"].ToString().Substring(46, 13).Trim());
+        }
+        catch (Exception e)
+        {
+            this.Erro.Add("DadosPositivacao.IncluiDados: " + e.Message.ToString());
+            return false;
+        }
 
 
 // A delete still needs every field, including the quantity, to be parsed first, even though the

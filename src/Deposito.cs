@@ -283,13 +283,21 @@ namespace Tabelas
 
             // Dados is fixed width: 0-2 code, 3-42 name, 43 flag, so a full row has at least 44
             // characters. "S" in the flag means ACABADO, and anything else means MATERIAIS. The
-            // code is cut outside the try, so a row under 3 characters throws to the caller.
+            // code is cut first, so a row under 3 characters is reported in Erro.
             // Operacao "D" deletes by code and reads nothing more.
             bool alterar = false;
 
             //Atribui valores para as variaveis    
 
-            CodDepos = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0,3));
+            try
+            {
+                CodDepos = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0,3));
+            }
+            catch( Exception exErro )
+            {
+                Erro.Add("Ext-Deposito.IncluiDados: " + exErro.Message.ToString() );
+                return false;
+            }
 
             // se operacao = D = DELETE, exclui o deposito e retorna
             if( drDados["Operacao"].ToString() == "D")

@@ -251,11 +251,19 @@ namespace Tabelas
             Boolean Existe = false;
 
             // Key layout: SerieDocto 0+5, NroDocto 5+16, CodEmitente 21+9 and NatOperacao 30+6.
-            // These reads are outside the try block, so a short record throws to the caller.
-            SerieDocto = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(00, 5));
-            NroDocto = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(05, 16));
-            CodEmitente = Funcoes.getInt(drDados["Dados"].ToString().Substring(21, 9));
-            NatOperacao = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(30, 6));
+            // A short record is reported in Erro.
+            try
+            {
+                SerieDocto = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(00, 5));
+                NroDocto = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(05, 16));
+                CodEmitente = Funcoes.getInt(drDados["Dados"].ToString().Substring(21, 9));
+                NatOperacao = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(30, 6));
+            }
+            catch (Exception e)
+            {
+                Erro.Add("Ext-DocumEst.IncluiDados: " + e.Message.ToString());
+                return false;
+            }
 
             if (drDados["Operacao"].ToString() == "D")
             {

@@ -221,8 +221,16 @@ public class Embarque
 	{
 		bool ExisteEmbarque = false;
 
-		// This read is outside the try, so a line shorter than 8 characters throws to the caller.
-		NrEmbarque = Funcoes.getInt(drDados["Dados"].ToString().Substring(0,8));
+		// A line shorter than 8 characters is reported in Erro.
+		try
+		{
+			NrEmbarque = Funcoes.getInt(drDados["Dados"].ToString().Substring(0,8));
+		}
+		catch(Exception e)
+		{
+			Erro.Add("Embarque.IncluiDados: "+e.Message.ToString());
+			return false;
+		}
 		
 		// "D" deletes by key only; any other operation inserts or updates.
 		if ( drDados["Operacao"].ToString() == "D")

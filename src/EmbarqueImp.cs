@@ -131,8 +131,16 @@ namespace Tabelas
         public bool IncluiDados(DataRow drDados, string Banco)
         {
             bool flag = false;
-            this.CodEstabel = this.Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0, 3));
-            this.Embarque = this.Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(3, 12));
+            try
+            {
+                this.CodEstabel = this.Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0, 3));
+                this.Embarque = this.Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(3, 12));
+            }
+            catch (Exception exception)
+            {
+                this.Erro.Add("EmbarqueImp.IncluiDados: " + exception.Message);
+                return false;
+            }
             if (drDados["Operacao"].ToString() == "D")
             {
                 if(!this.Excluir(Banco))

@@ -179,8 +179,16 @@ namespace Tabelas
             bool existe = false;
 
             // The species code is the first 2 chars of Dados and is read before the delete check,
-            // so a "D" line needs only this field. A shorter line throws here, outside the try.
-            CodEsp = Funcoes.getString(drDados["Dados"].ToString().Substring(0, 2));
+            // so a "D" line needs only this field. A shorter line is reported in Erro.
+            try
+            {
+                CodEsp = Funcoes.getString(drDados["Dados"].ToString().Substring(0, 2));
+            }
+            catch (Exception e)
+            {
+                Erro.Add("EspecAp.IncluiDados: " + e.Message.ToString());
+                return false;
+            }
 
             if (drDados["Operacao"].ToString() == "D")
             {

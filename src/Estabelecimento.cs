@@ -336,13 +336,21 @@ namespace Tabelas
 
             // Dados is fixed width: 0-2 CodEstabel, 3-42 Nome (40), 43-67 Cidade (25), 68-69
             // Estado (2) and 70-88 CGC (19). Since 70+19=89, a full row has at least 89
-            // characters. The code is cut outside the try, so a row under 3 characters throws to
-            // the caller. Operacao "D" deletes by code alone.
+            // characters. A row under 3 characters is reported in Erro. Operacao "D" deletes by
+            // code alone.
             bool alterar = false;
 
             //Atribui valores para as variaveis    
 
-            CodEstabel = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0,3));
+            try
+            {
+                CodEstabel = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0,3));
+            }
+            catch( Exception exErro )
+            {
+                Erro.Add("Ext-Estabelecimento.IncluiDados: " + exErro.Message.ToString() );
+                return false;
+            }
 
             // se operacao = D = DELETE, exclui o estabelecimento e retorna
             if( drDados["Operacao"].ToString() == "D")

@@ -206,8 +206,16 @@ using dba;
 
 
 			// Read before the operation test because a delete uses only the key; fewer than 8
-			// characters throws outside the try block.
-			this.FmCodCom = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0, 8));
+			// characters is reported in Erro.
+			try
+			{
+				this.FmCodCom = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0, 8));
+			}
+			catch (Exception e)
+			{
+				Erro.Add("FamComerc.IncluiDados: "+e.Message.ToString());
+				return false;
+			}
 			
 			if(drDados["Operacao"].ToString() == "D")
 			{

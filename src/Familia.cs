@@ -206,7 +206,15 @@ using dba;
 			bool modifica = false;
 
 
-			this.FmCodigo = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0, 8));
+			try
+			{
+				this.FmCodigo = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0, 8));
+			}
+			catch (Exception e)
+			{
+				Erro.Add("Familia.IncluiDados: "+e.Message.ToString());
+				return false;
+			}
 			
 			if(drDados["Operacao"].ToString() == "D")
 			{

@@ -153,9 +153,12 @@ namespace Tabelas
         public bool IncluiDados(DataRow drDados, string Banco)
         {
             bool JaExiste =  false;
-			// This Substring call sits outside the try block, so a Dados shorter than 9 characters
-			// throws to the caller instead of being recorded in Erro.
-			CodGrCli =	Funcoes.getInt(drDados["Dados"].ToString().Substring(0,9));
+			// A Dados shorter than 9 characters is recorded in Erro.
+			try
+			{
+				CodGrCli =	Funcoes.getInt(drDados["Dados"].ToString().Substring(0,9));
+			}
+			catch(Exception e) { Erro.Add("GrCli.IncluiDados: " +e.Message.ToString()); return false; }
 			
 			if (drDados["Operacao"].ToString() == "D")
 			{

@@ -208,7 +208,15 @@ using dba;
 
 			// The code is parsed with Funcoes.getInt before the delete test, so deletes also
 			// depend on this conversion.
-			this.GeCodigo = Funcoes.getInt(drDados["Dados"].ToString().Substring(0, 8));
+			try
+			{
+				this.GeCodigo = Funcoes.getInt(drDados["Dados"].ToString().Substring(0, 8));
+			}
+			catch (Exception e)
+			{
+				Erro.Add("GrupoEstoque.IncluiDados: "+e.Message.ToString());
+				return false;
+			}
 			
 			if(drDados["Operacao"].ToString() == "D")
 			{

@@ -277,14 +277,21 @@ namespace Tabelas
             
 
             // The key takes the first 34 characters: CodEstabel 0–2, NrNotaFis 3–18, Serie 19–23,
-            // NrSeqFat 24–27 and ItCodigo 28–33. These reads sit outside the try, so a record
-            // shorter than 34 characters throws out of this method.
-            this.CodEstabel = Funcoes.getStringArquivo((drDados["Dados"].ToString()).Substring(0, 3));
-            this.NrNotaFis = Funcoes.getStringArquivo((drDados["Dados"].ToString()).Substring(3, 16));
-            this.Serie = Funcoes.getStringArquivo((drDados["Dados"].ToString()).Substring(19, 5));
+            // NrSeqFat 24–27 and ItCodigo 28–33. A shorter record is reported in Erro.
+            try
+            {
+                this.CodEstabel = Funcoes.getStringArquivo((drDados["Dados"].ToString()).Substring(0, 3));
+                this.NrNotaFis = Funcoes.getStringArquivo((drDados["Dados"].ToString()).Substring(3, 16));
+                this.Serie = Funcoes.getStringArquivo((drDados["Dados"].ToString()).Substring(19, 5));
             
-            this.NrSeqFat = Funcoes.getInt((drDados["Dados"].ToString()).Substring(24, 4));
-            this.ItCodigo = Funcoes.getStringArquivo((drDados["Dados"].ToString()).Substring(28, 6));
+                this.NrSeqFat = Funcoes.getInt((drDados["Dados"].ToString()).Substring(24, 4));
+                this.ItCodigo = Funcoes.getStringArquivo((drDados["Dados"].ToString()).Substring(28, 6));
+            }
+            catch (Exception ex)
+            {
+                Erro.Add("Ext-ItNotaFiscal.IncluiDados: " + ex.Message.ToString());
+                return false;
+            }
 
             // A delete needs only the key fields, so the rest of the record is not read.
             if (drDados["Operacao"].ToString() == "D")

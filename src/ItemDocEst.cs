@@ -214,11 +214,19 @@ namespace Tabelas
 			// The five key fields fill the first 41 characters: NroDocto 0-15, SerieDocto 16-20,
 			// CodEmitente 21-29, NatOperacao 30-35 and Sequencia 36-40. They are parsed before the
 			// flag check because a delete needs the full key.
-			NroDocto = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0,16));
-			SerieDocto = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(16,5));
-			CodEmitente = Funcoes.getInt(drDados["Dados"].ToString().Substring(21,9));
-			NatOperacao = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(30,6));
-			Sequencia = Funcoes.getInt(drDados["Dados"].ToString().Substring(36,5));
+			try
+			{
+				NroDocto = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0,16));
+				SerieDocto = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(16,5));
+				CodEmitente = Funcoes.getInt(drDados["Dados"].ToString().Substring(21,9));
+				NatOperacao = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(30,6));
+				Sequencia = Funcoes.getInt(drDados["Dados"].ToString().Substring(36,5));
+			}
+			catch(Exception Ex)
+			{
+				Erro.Add("ItemDocEst.IncluiDados: " + Ex.Message.ToString());
+				return false;
+			}
 
 			// A "D" flag deletes by the five-part key and returns. Other values go on to insert or
 			// update.

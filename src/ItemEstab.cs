@@ -201,10 +201,16 @@ namespace Tabelas
 
             // Both key parts are read before the operation check, because a delete needs only
             // characters 0-8.
-            CodEstabel       = Funcoes.getStringArquivo( drDados["Dados"].ToString().Substring(0,3));
-            // Substring is outside the try block. A line shorter than 9 characters therefore
-            // throws out of IncluiDados instead of returning false.
-            ItCodigo         = Funcoes.getStringArquivo( drDados["Dados"].ToString().Substring(3,6));
+            try
+            {
+                CodEstabel       = Funcoes.getStringArquivo( drDados["Dados"].ToString().Substring(0,3));
+                ItCodigo         = Funcoes.getStringArquivo( drDados["Dados"].ToString().Substring(3,6));
+            }
+            catch (Exception e)
+            {
+                Erro.Add("ItemEstab.IncluiDados: " + e.Message.ToString());
+                return false;
+            }
 
             if (drDados["Operacao"].ToString() == "D")
             {

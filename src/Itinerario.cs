@@ -208,15 +208,23 @@ namespace Tabelas
         }
 
         /// <summary>
-        /// Dados layout: CodItiner 0-9, PtoEmbarque 10-19 and PtoChegada 20-29. The key is read
-        /// outside any try block, so a line shorter than 10 chars throws to the caller.
+        /// Dados layout: CodItiner 0-9, PtoEmbarque 10-19 and PtoChegada 20-29. A line shorter
+        /// than 10 chars is reported in Erro.
         /// </summary>
         public bool IncluiDados(DataRow drDados, string Banco)
         {
             
 			bool novoReg = false;
 			// Recupera os campos da chave
-			CodItiner= Funcoes.getInt(drDados["Dados"].ToString().Substring(0,10));
+			try
+			{
+				CodItiner= Funcoes.getInt(drDados["Dados"].ToString().Substring(0,10));
+			}
+			catch (Exception ex)
+			{
+				Erro.Add("Ext-Itinerario.IncluiDados: " +  ex.Message.ToString());
+				return false;
+			}
 			if (drDados["Operacao"].ToString() == "D")
 			{
 				if (!Excluir(Banco)) {

@@ -256,9 +256,17 @@ namespace Tabelas
 
                bool Existe = false;
                // Dados is fixed-width: cat 0-9, group 10-19, description 20-79, active flag at 80.
-               // A short line makes Substring throw here, and that is outside the try block.
-               CodCatLinha = Funcoes.getInt(drDados["Dados"].ToString().Substring(  0,10)); 
-               CodGrLinha = Funcoes.getInt(drDados["Dados"].ToString().Substring(  10,10)); 
+               // A short line is reported in Erro.
+               try
+               {
+                   CodCatLinha = Funcoes.getInt(drDados["Dados"].ToString().Substring(  0,10)); 
+                   CodGrLinha = Funcoes.getInt(drDados["Dados"].ToString().Substring(  10,10)); 
+               }
+               catch(Exception e)
+               {
+                   Erro.Add("LdCategoriaLinha.IncluiDados: " + e.Message.ToString());
+                   return false;
+               }
                // Operation "D" deletes. Any other operation code is an upsert.
                if ( drDados["Operacao"].ToString() == "D")
                   {

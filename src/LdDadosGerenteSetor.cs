@@ -343,20 +343,28 @@ namespace Tabelas
 
         /// <summary>
         /// Applies one import record in which "Dados" holds six ten-character code fields at
-        /// offsets 0, 10, 20, 30, 40 and 50; a string shorter than 60 characters throws here,
-        /// because this parsing is not inside a try.
+        /// offsets 0, 10, 20, 30, 40 and 50; a string shorter than 60 characters is reported in
+        /// Erro.
         /// </summary>
         public bool IncluiDados(DataRow drDados, string Banco)
         {
             bool Existe = false;
             bool i;
             // Example layout: characters 0-9 give CodCanal and characters 50-59 give CodGerente.
-            CodCanal = Funcoes.getInt(drDados["Dados"].ToString().Substring(0, 10));
-            CodRegiao = Funcoes.getInt(drDados["Dados"].ToString().Substring(10, 10));
-            CodArea = Funcoes.getInt(drDados["Dados"].ToString().Substring(20, 10));
-            CodSubCanal = Funcoes.getInt(drDados["Dados"].ToString().Substring(30, 10));
-            CodSetor = Funcoes.getInt(drDados["Dados"].ToString().Substring(40, 10));
-            CodGerente = Funcoes.getInt(drDados["Dados"].ToString().Substring(50, 10));
+            try
+            {
+                CodCanal = Funcoes.getInt(drDados["Dados"].ToString().Substring(0, 10));
+                CodRegiao = Funcoes.getInt(drDados["Dados"].ToString().Substring(10, 10));
+                CodArea = Funcoes.getInt(drDados["Dados"].ToString().Substring(20, 10));
+                CodSubCanal = Funcoes.getInt(drDados["Dados"].ToString().Substring(30, 10));
+                CodSetor = Funcoes.getInt(drDados["Dados"].ToString().Substring(40, 10));
+                CodGerente = Funcoes.getInt(drDados["Dados"].ToString().Substring(50, 10));
+            }
+            catch (Exception e)
+            {
+                Erro.Add("LdDadosGerenteSetor.IncluiDados: " + e.Message.ToString());
+                return false;
+            }
 
             // Exclusão
             if (drDados["Operacao"].ToString() == "D")

@@ -433,10 +433,17 @@ namespace Tabelas
 			// true means the record already exists and is updated, false means it is inserted.
 			bool bInclusao = false;
 
-			// Dados is a fixed-width row. Characters 0-8 hold NrEmbarque. This read is outside the
-			// try, so a row shorter than 9 characters throws to the caller instead of being
-			// reported in Erro.
-			NrEmbarque = Funcoes.getInt(drDados["Dados"].ToString().Substring(0,9));
+			// Dados is a fixed-width row. Characters 0-8 hold NrEmbarque. A shorter row is reported
+			// in Erro.
+			try
+			{
+				NrEmbarque = Funcoes.getInt(drDados["Dados"].ToString().Substring(0,9));
+			}
+			catch (Exception Exc)
+			{
+				Erro.Add("Ext-LdEmbarque.IncluiDados: " + Exc.Message.ToString());
+				return false;
+			}
 
 			// "D" deletes by key alone, and the rest of the row is ignored. Any other Operacao
 			// value is handled as insert or update.

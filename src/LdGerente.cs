@@ -192,8 +192,16 @@ namespace Tabelas
             bool existe = false;
 
             // The manager code is the first 10 chars of Dados and is read before the delete check,
-            // so a "D" line needs only this field. A shorter line throws here, outside the try.
-            CodGerente = Funcoes.getInt(drDados["Dados"].ToString().Substring(0, 10));
+            // so a "D" line needs only this field. A shorter line is reported in Erro.
+            try
+            {
+                CodGerente = Funcoes.getInt(drDados["Dados"].ToString().Substring(0, 10));
+            }
+            catch (Exception e)
+            {
+                Erro.Add("LdGerente.IncluiDados: " + e.Message.ToString());
+                return false;
+            }
 
             if (drDados["Operacao"].ToString() == "D")
             {

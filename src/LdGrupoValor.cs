@@ -263,7 +263,15 @@ namespace Tabelas
 			
 			// The first 10 characters of Dados are the group code. For example, "0000000007" gives
 			// 7.
-			CodGrLinha = Funcoes.getInt(drDados["Dados"].ToString().Substring(0,10));
+			try
+			{
+				CodGrLinha = Funcoes.getInt(drDados["Dados"].ToString().Substring(0,10));
+			}
+			catch(Exception Erro)
+			{
+				this.Erro.Add("LdGrupoValor.IncluiDados: " + Erro.Message.ToString());
+				return false;
+			}
 
 			// A delete returns before the description and flag are read, so only the 10-character
 			// key is needed.

@@ -244,11 +244,19 @@ namespace Tabelas
 
                bool Existe = false;
                // Dados is fixed-width: seq 0-3, error 4-8, series 9-13, number 14-29, message
-               // 30-99. Substring throws on a short line before any try block.
-               ISequen = Funcoes.getInt(drDados["Dados"].ToString().Substring(  0,4)); 
-               CdErro = Funcoes.getInt(drDados["Dados"].ToString().Substring(  4,5)); 
-               SerieDocto = Funcoes.getString(drDados["Dados"].ToString().Substring(  9,5)); 
-               NroDocto = Funcoes.getString(drDados["Dados"].ToString().Substring(  14,16)); 
+               // 30-99. A short line is reported in Erro.
+               try
+               {
+                   ISequen = Funcoes.getInt(drDados["Dados"].ToString().Substring(  0,4)); 
+                   CdErro = Funcoes.getInt(drDados["Dados"].ToString().Substring(  4,5)); 
+                   SerieDocto = Funcoes.getString(drDados["Dados"].ToString().Substring(  9,5)); 
+                   NroDocto = Funcoes.getString(drDados["Dados"].ToString().Substring(  14,16)); 
+               }
+               catch(Exception e)
+               {
+                   Erro.Add("LdIntegrarB2bErro.IncluiDados: " + e.Message.ToString());
+                   return false;
+               }
                if ( drDados["Operacao"].ToString() == "D")
                   {
                      bool Excluido = Excluir(Banco);

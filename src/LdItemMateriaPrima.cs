@@ -157,8 +157,16 @@ namespace Tabelas
         public bool IncluiDados(DataRow drDados, string Banco)
         {
             bool flag = false;
-            this.ItCodigoOrig = this.Funcoes.getString(drDados["Dados"].ToString().Substring(0, 16));
-            this.ItCodigoMat = this.Funcoes.getString(drDados["Dados"].ToString().Substring(16, 16));
+            try
+            {
+                this.ItCodigoOrig = this.Funcoes.getString(drDados["Dados"].ToString().Substring(0, 16));
+                this.ItCodigoMat = this.Funcoes.getString(drDados["Dados"].ToString().Substring(16, 16));
+            }
+            catch (Exception exception)
+            {
+                this.Erro.Add("LdItemMateriaPrima.IncluiDados: " + exception.Message);
+                return false;
+            }
             if (drDados["Operacao"].ToString() == "D")
             {
                  if(!this.Excluir(Banco))

@@ -187,11 +187,19 @@ namespace Tabelas
             bool existe = false;
 
             // Fixed-width layout of Dados: 0-5 item code (6 chars), 6-15 year, 16-25 month, 26-35
-            // CodRmv (10 chars each). A line shorter than 36 chars throws here.
-            ItCodigo = Funcoes.getString(drDados["Dados"].ToString().Substring(0, 6));
-            Ano = Funcoes.getInt(drDados["Dados"].ToString().Substring(6, 10));
-            Mes = Funcoes.getInt(drDados["Dados"].ToString().Substring(16, 10));
-            CodRmv = Funcoes.getInt(drDados["Dados"].ToString().Substring(26, 10));
+            // CodRmv (10 chars each). A line shorter than 36 chars is reported in Erro.
+            try
+            {
+                ItCodigo = Funcoes.getString(drDados["Dados"].ToString().Substring(0, 6));
+                Ano = Funcoes.getInt(drDados["Dados"].ToString().Substring(6, 10));
+                Mes = Funcoes.getInt(drDados["Dados"].ToString().Substring(16, 10));
+                CodRmv = Funcoes.getInt(drDados["Dados"].ToString().Substring(26, 10));
+            }
+            catch (Exception e)
+            {
+                Erro.Add("LdItemPrioritario.IncluiDados: " + e.Message.ToString());
+                return false;
+            }
 
             if (drDados["Operacao"].ToString() == "D")
             {

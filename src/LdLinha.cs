@@ -304,9 +304,17 @@ namespace Tabelas
 			// Dados holds three 10-character key fields in this order: line, group, category. For
 			// example, characters 0-9 "0000000005", 10-19 "0000000002", 20-29 "0000000001" give
 			// CodLinha 5, CodGrLinha 2 and CodCatLinha 1.
-			CodLinha = Funcoes.getInt(drDados["Dados"].ToString().Substring(0,10));
-			CodGrLinha = Funcoes.getInt(drDados["Dados"].ToString().Substring(10,10));
-			CodCatLinha = Funcoes.getInt(drDados["Dados"].ToString().Substring(20,10));
+			try
+			{
+				CodLinha = Funcoes.getInt(drDados["Dados"].ToString().Substring(0,10));
+				CodGrLinha = Funcoes.getInt(drDados["Dados"].ToString().Substring(10,10));
+				CodCatLinha = Funcoes.getInt(drDados["Dados"].ToString().Substring(20,10));
+			}
+			catch(Exception Erro)
+			{
+				this.Erro.Add("LdLinha.IncluiDados: " + Erro.Message.ToString());
+				return false;
+			}
 
 			// A delete record needs only the first 30 characters and returns before the
 			// description and flag are read.

@@ -154,12 +154,19 @@ namespace Tabelas
 		{
 			bool PodeIncluir = false;	
 			// The record is fixed width: code at 0-14, description at 15-44, capacity at 45-59,
-			// cube at 60-74. A record shorter than 75 characters throws here, outside any try
-			// block.
-			CodPerfilVeiculo = Funcoes.getInt(drDados["Dados"].ToString().Substring(0,15));
-			Descricao = Funcoes.getString(drDados["Dados"].ToString().Substring(15,30));
-			Capacidade = Funcoes.getDec(drDados["Dados"].ToString().Substring(45,15));
-			Cubagem = Funcoes.getDec(drDados["Dados"].ToString().Substring(60,15));
+			// cube at 60-74. A record shorter than 75 characters is reported in Erro.
+			try
+			{
+				CodPerfilVeiculo = Funcoes.getInt(drDados["Dados"].ToString().Substring(0,15));
+				Descricao = Funcoes.getString(drDados["Dados"].ToString().Substring(15,30));
+				Capacidade = Funcoes.getDec(drDados["Dados"].ToString().Substring(45,15));
+				Cubagem = Funcoes.getDec(drDados["Dados"].ToString().Substring(60,15));
+			}
+			catch (System.Exception erro)
+			{
+				Erro.Add("LdPerfilVeiculo.IncluiDados: " + erro.Message.ToString());
+				return false;
+			}
 		
 			// A delete needs only the key fields parsed above, so it returns before the lookup.
 			if(drDados["Operacao"].ToString() == "D" )

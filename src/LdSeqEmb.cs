@@ -243,20 +243,28 @@ namespace Tabelas
         {
             bool Registro = false;
 
-            //NrEmbarque
-            NrEmbarque = Funcoes.getInt(drDados["Dados"].ToString().Substring(0, 9));
-            //CodEstabel
-            CodEstabel = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(9, 3));
-            //Serie
-            Serie = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(12, 5));
-            //NrNotaFis
-            NrNotaFis = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(17, 16));
-            //Sequencia
-            Sequencia = Funcoes.getInt(drDados["Dados"].ToString().Substring(33, 5));
-            //NrPedCli
-            NrPedCli = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(38, 10));
-            //NomeAbrev
-            NomeAbrev = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(48, 12));
+            try
+            {
+                //NrEmbarque
+                NrEmbarque = Funcoes.getInt(drDados["Dados"].ToString().Substring(0, 9));
+                //CodEstabel
+                CodEstabel = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(9, 3));
+                //Serie
+                Serie = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(12, 5));
+                //NrNotaFis
+                NrNotaFis = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(17, 16));
+                //Sequencia
+                Sequencia = Funcoes.getInt(drDados["Dados"].ToString().Substring(33, 5));
+                //NrPedCli
+                NrPedCli = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(38, 10));
+                //NomeAbrev
+                NomeAbrev = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(48, 12));
+            }
+            catch (Exception e)
+            {
+                Erro.Add("LdSeqEmb.IncluiDados: " + e.Message.ToString());
+                return false;
+            }
 
             // Only "D" deletes. All other codes go to insert or update.
             if (drDados["Operacao"].ToString() == "D")

@@ -322,9 +322,16 @@ namespace Tabelas
         {
             bool Existe = false;
             bool i;
-            // The key is parsed outside the try, so a "Dados" shorter than 10 characters throws to
-            // the caller.
-            CodSupervisor = Funcoes.getInt(drDados["Dados"].ToString().Substring(0, 10));
+            // A "Dados" shorter than 10 characters is reported in Erro.
+            try
+            {
+                CodSupervisor = Funcoes.getInt(drDados["Dados"].ToString().Substring(0, 10));
+            }
+            catch (Exception e)
+            {
+                Erro.Add("LdSupervisor.IncluiDados: " + e.Message.ToString());
+                return false;
+            }
 
             // Exclusão
             if (drDados["Operacao"].ToString() == "D")

@@ -148,10 +148,18 @@ namespace Tabelas
 			
 			bool PodeIncluir = false;	
 			// Fixed width record: plate at 0-6, profile code at 7-21, carrier code at 22-36. The
-			// record needs at least 37 characters, otherwise the Substring call throws uncaught.
-			Placa = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0,7));
-			CodPerfilVeiculo = Funcoes.getInt(drDados["Dados"].ToString().Substring(7,15));
-			CodTransp = Funcoes.getInt(drDados["Dados"].ToString().Substring(22,15));
+			// record needs at least 37 characters, otherwise the error is reported in Erro.
+			try
+			{
+				Placa = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0,7));
+				CodPerfilVeiculo = Funcoes.getInt(drDados["Dados"].ToString().Substring(7,15));
+				CodTransp = Funcoes.getInt(drDados["Dados"].ToString().Substring(22,15));
+			}
+			catch (System.Exception erro)
+			{
+				Erro.Add("LdVeiculo.IncluiDados: " + erro.Message.ToString());
+				return false;
+			}
 		
 			if(drDados["Operacao"].ToString() == "D" )
 			{

@@ -214,10 +214,18 @@ using dba;
 
 
 			// The key is read before the operation test because a delete needs only the key. A
-			// line shorter than 16 characters throws here, outside the try block.
-			this.CodLocaliz = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0, 10));
-			this.CodDepos = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(10, 3));
-			this.CodEstabel = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(13, 3));
+			// line shorter than 16 characters is reported in Erro.
+			try
+			{
+				this.CodLocaliz = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0, 10));
+				this.CodDepos = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(10, 3));
+				this.CodEstabel = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(13, 3));
+			}
+			catch (Exception e)
+			{
+				Erro.Add("Localizacao.IncluiDados: "+e.Message.ToString());
+				return false;
+			}
 			
 			if(drDados["Operacao"].ToString() == "D")
 			{

@@ -223,7 +223,15 @@ namespace Tabelas
 
             // The key is read before the operation check because a delete needs only the first 9
             // characters of the line. The remaining fields are parsed only for add or update.
-            NumIdMovAp    = Funcoes.getInt(   drDados["Dados"].ToString().Substring(0,9));
+            try
+            {
+                NumIdMovAp    = Funcoes.getInt(   drDados["Dados"].ToString().Substring(0,9));
+            }
+            catch (Exception e)
+            {
+                Erro.Add("MovAp.IncluiDados: " + e.Message.ToString());
+                return false;
+            }
 
             // Operation "D" deletes straight away and skips Localizar. Deleting an id that is not
             // present still returns true unless the database reports an error.

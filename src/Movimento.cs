@@ -248,10 +248,18 @@ namespace Tabelas
         {
             Boolean Existe = false;
 
-            // Key layout: EpCodigo at offsets 0–8 and SeqUni at 9–17, 9 characters each. Substring
-            // throws if Dados is shorter than 18 characters, and nothing here catches it.
-            EpCodigo = Funcoes.getInt(drDados["Dados"].ToString().Substring(00, 9));
-            SeqUni = Funcoes.getInt(drDados["Dados"].ToString().Substring(09, 9));
+            // Key layout: EpCodigo at offsets 0–8 and SeqUni at 9–17, 9 characters each. A Dados
+            // shorter than 18 characters is reported in Erro.
+            try
+            {
+                EpCodigo = Funcoes.getInt(drDados["Dados"].ToString().Substring(00, 9));
+                SeqUni = Funcoes.getInt(drDados["Dados"].ToString().Substring(09, 9));
+            }
+            catch (Exception e)
+            {
+                Erro.Add("Movimento.IncluiDados: " + e.Message.ToString());
+                return false;
+            }
 
             if (drDados["Operacao"].ToString() == "D")
             {

@@ -226,7 +226,15 @@ namespace Tabelas
 
 			// NrTrans is parsed from characters 0-8 before the operation flag is checked, because
 			// deletes need only the key and never read the rest of the record.
-			NrTrans = Funcoes.getInt(drDados["Dados"].ToString().Substring(0,9));
+			try
+			{
+				NrTrans = Funcoes.getInt(drDados["Dados"].ToString().Substring(0,9));
+			}
+			catch(Exception Ex)
+			{
+				Erro.Add("Ext-MovtoEstoq.IncluiDados: " + Ex.Message.ToString());
+				return false;
+			}
 
 			// A "D" flag deletes by NrTrans and returns at once. Any other flag value falls
 			// through to insert-or-update.

@@ -292,9 +292,16 @@ namespace Tabelas{
         public bool IncluiDados(DataRow drDados,String Banco){
             Boolean blnRetorno, blnLocaliz = false;
           
-            // This sits outside the try, so a record shorter than 6 characters throws out of this
-            // method.
-            this.NatOperacao = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0, 6));
+            // A record shorter than 6 characters is reported in Erro.
+            try
+            {
+                this.NatOperacao = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0, 6));
+            }
+            catch(Exception exc)
+            {
+                this.Erro.Add("Natureza.IncluiDados: " + exc.Message.ToString());
+                return false;
+            }
 
             if (drDados["Operacao"].ToString() == "D"){
                 blnRetorno = Excluir(Banco);

@@ -503,15 +503,22 @@ namespace Tabelas
 			bool bInclusao = false;
 
 			// The key is in the first 33 characters: AnoFiscal 0-3, TipoOrcam 4-8, CtCodigo 9-16,
-			// EpCodigo 17-24, ScCodigo 25-32. These reads are outside the try, so a row shorter
-			// than 33 characters throws to the caller.
-			AnoFiscal = Funcoes.getInt(drDados["Dados"].ToString().Substring(0,4));
-			// The key must be parsed before the delete or lookup below, because both search by
-			// these fields.
-			TipoOrcam = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(4,5));
-			CtCodigo = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(9,8));
-			EpCodigo = Funcoes.getInt(drDados["Dados"].ToString().Substring(17,8));
-			ScCodigo = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(25,8));
+			// EpCodigo 17-24, ScCodigo 25-32. A shorter row is reported in Erro.
+			try
+			{
+				AnoFiscal = Funcoes.getInt(drDados["Dados"].ToString().Substring(0,4));
+				// The key must be parsed before the delete or lookup below, because both search by
+				// these fields.
+				TipoOrcam = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(4,5));
+				CtCodigo = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(9,8));
+				EpCodigo = Funcoes.getInt(drDados["Dados"].ToString().Substring(17,8));
+				ScCodigo = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(25,8));
+			}
+			catch (Exception Exc)
+			{
+				Erro.Add("Ext-OrcamConta.IncluiDados: " + Exc.Message.ToString());
+				return false;
+			}
 
 			// "D" deletes by key, and the rest of the row is ignored.
 			if (drDados["Operacao"].ToString() == "D")

@@ -165,7 +165,15 @@ namespace Tabelas {
 			bool Update = false;
 			// Columns 0-8 hold the key. The key is parsed before the operation is checked, because
 			// delete needs it too.
-			NrOrdProdu = Funcoes.getInt(drDados["Dados"].ToString().Substring(0,9));
+			try
+			{
+				NrOrdProdu = Funcoes.getInt(drDados["Dados"].ToString().Substring(0,9));
+			}
+			catch (Exception erro)
+			{
+				Erro.Add("Ext-OrdManut.IncluiDados: "+erro.Message.ToString());
+				return false;
+			}
 			if (drDados["Operacao"].ToString() == "D") {
 				if (!Excluir(Banco))
 					return false;

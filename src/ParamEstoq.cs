@@ -203,7 +203,15 @@ namespace Tabelas
 			bool Registro = false;
 			
 			//SeqParamCE
-			SeqParamCE = Funcoes.getInt(drDados["Dados"].ToString().Substring(0,5)); 
+			try
+			{
+				SeqParamCE = Funcoes.getInt(drDados["Dados"].ToString().Substring(0,5)); 
+			}
+			catch (Exception e)
+			{
+				Erro.Add("Ext-ParamEstoq.IncluiDados: " +  e.Message.ToString());
+				return false;
+			}
 
 			// Only the code "D" deletes. Every other code inserts or updates, depending on whether
 			// Localizar finds the key.

@@ -163,7 +163,15 @@ namespace Tabelas {
 			bool Update = false;
 			// Columns 0-8 hold the order number. It is read before the operation check because
 			// delete needs it.
-			NumPedido = Funcoes.getInt(drDados["Dados"].ToString().Substring(0,9));
+			try
+			{
+				NumPedido = Funcoes.getInt(drDados["Dados"].ToString().Substring(0,9));
+			}
+			catch (Exception erro)
+			{
+				Erro.Add("Ext-PedidoCompr.IncluiDados: "+erro.Message.ToString());
+				return false;
+			}
 			if (drDados["Operacao"].ToString() == "D") {
 				if (!Excluir(Banco))
 					return false;

@@ -172,11 +172,18 @@ namespace Tabelas {
 		/// </summary>
 		public bool IncluiDados(DataRow drDados,string Banco) {
 			bool Update = false;
-			// The key fields are read outside the try. A short line or a bad date throws to the
-			// caller instead of being added to Erro.
-			CodEstabel = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0,3));
-			ItCodigo = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(3,16));
-			Periodo = Funcoes.convData(drDados["Dados"].ToString().Substring(19,10));
+			// A short line or a bad date in the key fields is added to Erro.
+			try
+			{
+				CodEstabel = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0,3));
+				ItCodigo = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(3,16));
+				Periodo = Funcoes.convData(drDados["Dados"].ToString().Substring(19,10));
+			}
+			catch (Exception erro)
+			{
+				Erro.Add("Ext-PrItPer.IncluiDados: "+erro.Message.ToString());
+				return false;
+			}
 			if (drDados["Operacao"].ToString() == "D") {
 				if (!Excluir(Banco))
 					return false;

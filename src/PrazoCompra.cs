@@ -276,8 +276,16 @@ namespace Tabelas
 
             // The key is parsed before the delete branch because Excluir needs only NrOrdem and
             // Parcela. Characters 0 to 7 hold the order and 8 to 12 hold the parcel.
-            NrOrdem = Funcoes.getInt(drDados["Dados"].ToString().Substring(0,8));
-            Parcela = Funcoes.getInt(drDados["Dados"].ToString().Substring(8,5));		
+            try
+            {
+                NrOrdem = Funcoes.getInt(drDados["Dados"].ToString().Substring(0,8));
+                Parcela = Funcoes.getInt(drDados["Dados"].ToString().Substring(8,5));		
+            }
+            catch (Exception ex)
+            {
+                Erro.Add("PrazoCompra.IncluiDados: " + ex.Message.ToString());
+                return false;
+            }
             
             if (drDados["Operacao"].ToString() == "D")
             {

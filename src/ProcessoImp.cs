@@ -222,9 +222,17 @@ namespace Tabelas
 			bool Registro = false;
 			
 			//CodEstabel
-			CodEstabel = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0,3)); 
-			//NrProcImp
-			NrProcImp = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(3,12)); 
+			try
+			{
+				CodEstabel = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0,3)); 
+				//NrProcImp
+				NrProcImp = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(3,12)); 
+			}
+			catch (Exception e)
+			{
+				Erro.Add("ProcessoImp.IncluiDados: " +  e.Message.ToString());
+				return false;
+			}
 
 			// The operation code must be exactly "D" to delete. Any other code falls through to
 			// the insert-or-update path.

@@ -395,15 +395,23 @@ namespace Tabelas{
             Boolean blnRetorno, blnLocaliz = false;
           
             // SerieDocto 0-4, NroDocto 5-11, CodEmitente 12-17, NatOperacao 18-23, ItCodigo 24-29,
-            // CodRefer 30-37, Sequencia 38-41. This parsing sits outside the try, so a record
-            // shorter than 42 characters throws out of this method.
-            this.SerieDocto = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0, 5));
-            this.NroDocto = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(5, 7));
-            this.CodEmitente = Funcoes.getInt(drDados["Dados"].ToString().Substring(12, 6));
-            this.NatOperacao = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(18, 6));
-            this.ItCodigo = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(24, 6));
-            this.CodRefer = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(30, 8));
-            this.Sequencia = Funcoes.getInt(drDados["Dados"].ToString().Substring(38, 4));
+            // CodRefer 30-37, Sequencia 38-41. A record shorter than 42 characters is reported in
+            // Erro.
+            try
+            {
+                this.SerieDocto = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0, 5));
+                this.NroDocto = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(5, 7));
+                this.CodEmitente = Funcoes.getInt(drDados["Dados"].ToString().Substring(12, 6));
+                this.NatOperacao = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(18, 6));
+                this.ItCodigo = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(24, 6));
+                this.CodRefer = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(30, 8));
+                this.Sequencia = Funcoes.getInt(drDados["Dados"].ToString().Substring(38, 4));
+            }
+            catch(Exception exc)
+            {
+                this.Erro.Add("SaldoTerc.IncluiDados: " + exc.Message.ToString());
+                return false;
+            }
 
             // "D" deletes. Any other Operacao value inserts or updates.
             if (drDados["Operacao"].ToString() == "D"){

@@ -190,8 +190,16 @@ public class SubConta
 	{
 		bool ExisteSubConta = false;
 
-		// Outside the try, so a line under 8 characters throws to the caller.
-		ScCodigo = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0,8));
+		// A line under 8 characters is reported in Erro.
+		try
+		{
+			ScCodigo = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0,8));
+		}
+		catch(Exception e)
+		{
+			Erro.Add("SubConta.IncluiDados: "+e.Message.ToString());
+			return false;
+		}
 		
 		// "D" deletes by code only; anything else inserts or updates.
 		if ( drDados["Operacao"].ToString() == "D")

@@ -268,8 +268,16 @@ namespace Tabelas
         {
             bool Existe = false;
             bool i;
-            // Outside the try, so a "Dados" shorter than 2 characters throws to the caller.
-            Un = Funcoes.getString(drDados["Dados"].ToString().Substring(0, 2));
+            // A "Dados" shorter than 2 characters is reported in Erro.
+            try
+            {
+                Un = Funcoes.getString(drDados["Dados"].ToString().Substring(0, 2));
+            }
+            catch (Exception e)
+            {
+                Erro.Add("TabUnidade.IncluiDados: " + e.Message.ToString());
+                return false;
+            }
 
             // Exclusão
             if (drDados["Operacao"].ToString() == "D")

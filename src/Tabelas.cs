@@ -297,9 +297,16 @@ namespace Tabelas
     {
       bool Achou = false;
 
-      // The order number is the first 9 characters. This read is outside the try, so a line
-      // shorter than 9 characters throws to the caller instead of being added to Erro.
-      NumeroOrdem = Funcoes.getInt(drDados["Dados"].ToString().Substring(0, 9));
+      // The order number is the first 9 characters. A shorter line is added to Erro.
+      try
+      {
+        NumeroOrdem = Funcoes.getInt(drDados["Dados"].ToString().Substring(0, 9));
+      }
+      catch (Exception Exc)
+      {
+        Erro.Add("Ext-OrdemCompra.IncluiDados: " + Exc.Message.ToString());
+        return false;
+      }
 
       //----------------------------------------verificar se é pra excluir
       if (drDados["Operacao"].ToString() == "D")
@@ -647,9 +654,17 @@ namespace Tabelas
     {
       bool Achou = false;
 
-      // A requisition number is the first 10 characters, one more than an order number. This read
-      // is outside the try, as in OrdemCompra.
-      NrRequisicao = Funcoes.getInt(drDados["Dados"].ToString().Substring(0, 10));
+      // A requisition number is the first 10 characters, one more than an order number. A short
+      // line fails through Erro, as in OrdemCompra.
+      try
+      {
+        NrRequisicao = Funcoes.getInt(drDados["Dados"].ToString().Substring(0, 10));
+      }
+      catch (Exception Exc)
+      {
+        Erro.Add("Ext-Requisicao.IncluiDados: " + Exc.Message.ToString());
+        return false;
+      }
 
       //----------------------------------------verificar se é pra excluir
       if (drDados["Operacao"].ToString() == "D")

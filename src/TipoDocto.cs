@@ -232,7 +232,15 @@ namespace Tabelas
                bool Existe = false;
                // Dados is fixed-width: code 0-3, description 4-43. The code is read with
                // getStringArquivo while the description uses getString.
-               CodDocto = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(  0,4)); 
+               try
+               {
+                   CodDocto = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(  0,4)); 
+               }
+               catch(Exception e)
+               {
+                   Erro.Add("TipoDocto.IncluiDados: " + e.Message.ToString());
+                   return false;
+               }
                if ( drDados["Operacao"].ToString() == "D")
                   {
                      bool Excluido = Excluir(Banco);

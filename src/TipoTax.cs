@@ -247,7 +247,15 @@ namespace Tabelas
 			
 			// The first 4 characters of Dados are the key. For example, a Dados value of
 			// "0012ICMS..." gives CodTax 12 through Funcoes.getInt.
-			CodTax = Funcoes.getInt(drDados["Dados"].ToString().Substring(0,4));
+			try
+			{
+				CodTax = Funcoes.getInt(drDados["Dados"].ToString().Substring(0,4));
+			}
+			catch(Exception Erro)
+			{
+				this.Erro.Add("TipoTax.IncluiDados: " + Erro.Message.ToString());
+				return false;
+			}
 
 			// Operacao "D" deletes by key alone and returns before Descricao is read, so a delete
 			// record only needs the key field.

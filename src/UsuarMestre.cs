@@ -211,16 +211,23 @@ namespace Tabelas
 
         /// <summary>
         /// Dados is a fixed-width line. Chars 0-11 hold CodUsuario and chars 12-61 hold
-        /// CodEmailLocal. A line shorter than 62 chars makes Substring throw, and no catch handles
-        /// it here.
+        /// CodEmailLocal. A line shorter than 62 chars is reported in Erro.
         /// </summary>
         public bool IncluiDados(DataRow drDados, string Banco)
         {
             
 			bool novoReg = false;
 			// Recupera os campos da chave
-			CodUsuario= Funcoes.getString(drDados["Dados"].ToString().Substring(0,12));
-			CodEmailLocal= Funcoes.getString(drDados["Dados"].ToString().Substring(12,50));
+			try
+			{
+				CodUsuario= Funcoes.getString(drDados["Dados"].ToString().Substring(0,12));
+				CodEmailLocal= Funcoes.getString(drDados["Dados"].ToString().Substring(12,50));
+			}
+			catch (Exception ex)
+			{
+				Erro.Add("UsuarMestre.IncluiDados: " + ex.Message.ToString());
+				return false;
+			}
 			// The operation code "D" deletes the row. Any other code inserts or updates, depending
 			// on whether the key already exists.
 			if (drDados["Operacao"].ToString() == "D")

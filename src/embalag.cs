@@ -247,7 +247,15 @@ namespace Tabelas
 			
 			// The key is the first 2 characters of Dados, read with getStringArquivo. Descricao
 			// below uses getString, which handles the text differently.
-			SiglaEmb = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0,2));
+			try
+			{
+				SiglaEmb = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0,2));
+			}
+			catch(Exception Erro)
+			{
+				this.Erro.Add("Embalag.IncluiDados: " + Erro.Message.ToString());
+				return false;
+			}
 
 			// A delete record returns right after Excluir and never reads Descricao.
 			if(drDados["Operacao"].ToString()=="D")

@@ -169,8 +169,8 @@ namespace Tabelas
 
         /// <summary>
         /// Applies one import row. "Dados" is fixed-width: characters 0–9 hold the seller, 10–19
-        /// the period and 20–29 the customer. Substring throws if the text is shorter than 30
-        /// characters. For example, with 10-character fields, seller 0000000012, a 10-character
+        /// the period and 20–29 the customer. A text shorter than 30 characters is reported in
+        /// Erro. For example, with 10-character fields, seller 0000000012, a 10-character
         /// date and customer 0000000345, the row gives seller 12 and customer 345.
         /// </summary>
         public Boolean IncluiDados(DataRow drDados, String Banco)
@@ -178,9 +178,17 @@ namespace Tabelas
 
             bool Continua = false;
 
-            CodVendedor = Funcoes.getInt(drDados["Dados"].ToString().Substring(0, 10));
-            Periodo = Funcoes.convData(drDados["Dados"].ToString().Substring(10, 10));
-            CodCliente = Funcoes.getInt(drDados["Dados"].ToString().Substring(20, 10));
+            try
+            {
+                CodVendedor = Funcoes.getInt(drDados["Dados"].ToString().Substring(0, 10));
+                Periodo = Funcoes.convData(drDados["Dados"].ToString().Substring(10, 10));
+                CodCliente = Funcoes.getInt(drDados["Dados"].ToString().Substring(20, 10));
+            }
+            catch (Exception e)
+            {
+                Erro.Add("LdCarteiraVendedor.IncluiDados: " + e.Message.ToString());
+                return false;
+            }
 
             // Operacao "D" deletes the triple. Any other value means "make sure it exists".
             if (drDados["Operacao"].ToString() == "D")
