@@ -141,7 +141,7 @@ namespace Tabelas
                 DsCalendarioComercialVerifica = dbAcess.execSql(Sql,Banco);
                 if (dbAcess.Erros.Count > 0)
                 {
-                    Erros = dbAcess.Erros;
+                    Erros.AddRange(dbAcess.Erros);
                     return false;
                 }
                 if(DsCalendarioComercialVerifica.Tables[0].Rows.Count > 0)

@@ -91,9 +91,7 @@ System.Data.DataSet ds = new System.Data.DataSet();
 Sql = "SELECT ClassFiscal FROM ldp_classif_fisc  WHERE ClassFiscal='" + this.ClassFiscal.ToString().Replace("'", "''") + "' ";
 ds = dbAcess.execSql(Sql , Banco );
 if (this.dbAcess.Erros.Count > 0){
-// This replaces the list with the DbAcesso error list, so later messages are added to that shared
-// list.
-this.Erros = dbAcess.Erros;
+this.Erros.AddRange(dbAcess.Erros);
 return false;}
 if( ds.Tables[0].Rows.Count > 0 ){
 this.Erros.Add("ClassifFisc.Validar: ClassifFisc ja cadastrado");

@@ -140,9 +140,7 @@ namespace Tabelas
                 DsContaVerifica = dbAcess.execSql(Sql,Banco);
                 if (dbAcess.Erros.Count > 0)
                 {
-                    // This assigns the access layer's own error list to Erros rather than copying
-                    // it, so later Erros.Clear calls also empty dbAcess.Erros.
-                    Erros = dbAcess.Erros;
+                    Erros.AddRange(dbAcess.Erros);
                     return false;
                 }
                 // Only Tables[0] is read. A query that returns no table would throw here instead

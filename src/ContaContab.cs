@@ -164,7 +164,7 @@ namespace Tabelas
                 DsContaContabVerifica = dbAcess.execSql(Sql,Banco);
                 if (dbAcess.Erros.Count > 0)
                 {
-                    Erros = dbAcess.Erros;
+                    Erros.AddRange(dbAcess.Erros);
                     return false;
                 }
                 if(DsContaContabVerifica.Tables[0].Rows.Count > 0)

@@ -113,7 +113,7 @@ Sql = "SELECT CodCanal FROM sop_dados_positivacao  WHERE CodCanal='" + Texto(thi
 Sql = this.Sql.Replace(",", ".");
 ds = dbAcess.execSql(Sql , Banco );
 if (this.dbAcess.Erros.Count > 0){
-this.Erros = dbAcess.Erros;
+this.Erros.AddRange(dbAcess.Erros);
 return false;}
 if( ds.Tables[0].Rows.Count > 0 ){
 this.Erros.Add("DadosPositivacao.Validar: DadosPositivacao ja cadastrado");

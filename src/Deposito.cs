@@ -215,8 +215,7 @@ namespace Tabelas
 
                 if( dbAcess.Erros.Count > 0 )
                 {
-                    // Erros becomes the access object's own list, not a copy.
-                    Erros = dbAcess.Erros;
+                    Erros.AddRange(dbAcess.Erros);
                     return false;
 
                 }

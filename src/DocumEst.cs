@@ -183,7 +183,7 @@ namespace Tabelas
                 #endregion
                 dsPosq = dbAcess.execSql(Sql,Banco);
                 if (dbAcess.Erros.Count > 0)
-                { Erros = dbAcess.Erros; return false; }
+                { Erros.AddRange(dbAcess.Erros); return false; }
 
                 if (dsPosq.Tables[0].Rows.Count > 0)
                 { Erros.Add("DocumEst.Validar: DocumEst ja cadastrado"); return false; }

@@ -158,7 +158,7 @@ public class Embarque
 			DsVal = dbAcess.execSql(Sql,Banco);
 			if ( dbAcess.Erros.Count > 0)
 			{
-				Erros = dbAcess.Erros;
+				Erros.AddRange(dbAcess.Erros);
 				return false;
 			}
 			if ( DsVal.Tables[0].Rows.Count > 0 )

@@ -116,7 +116,7 @@ namespace Tabelas
                 set = this.dbAcess.execSql(this.Sql, Banco);
                 if (this.dbAcess.Erros.Count > 0)
                 {
-                    this.Erros = this.dbAcess.Erros;
+                    this.Erros.AddRange(this.dbAcess.Erros);
                     return false;
                 }
                 if (set.Tables[0].Rows.Count > 0)

@@ -118,9 +118,7 @@ namespace Tabelas
 
                 if (dbAcess.Erros.Count > 0)
                 {
-                    // This makes Erros the same list object as dbAcess.Erros, so later Clear and
-                    // Add calls on either list change both.
-                    Erros = dbAcess.Erros;
+                    Erros.AddRange(dbAcess.Erros);
                     return false;
                 }
                 if (ds.Tables[0].Rows.Count > 0)

@@ -110,9 +110,7 @@ namespace Tabelas
                 // CodGrCli is an int, so appending it straight into the SQL text needs no quoting.
                 Sql = "SELECT CodGrCli FROM ldp_gr_cli  WHERE CodGrCli=" + CodGrCli.ToString() + " ";
                 DsExistente = dbAcess.execSql(Sql, Banco);
-                // The data layer's list is assigned, not copied, so both objects share one error
-                // list from here on.
-                if (dbAcess.Erros.Count > 0) { Erros = dbAcess.Erros; return false; }
+                if (dbAcess.Erros.Count > 0) { Erros.AddRange(dbAcess.Erros); return false; }
                 if (DsExistente.Tables[0].Rows.Count > 0)
                 {
                     Erros.Add("GrCli.Validar: GrCli ja cadastrado"); return false;

@@ -109,8 +109,7 @@ namespace Tabelas
 				DsProcura = dbAcess.execSql(Sql, Banco);
 				if (dbAcess.Erros.Count > 0)
 				{
-					// Shares the access object's error list.
-					Erros = dbAcess.Erros;
+					Erros.AddRange(dbAcess.Erros);
 					return false;
 				}
 				if (DsProcura.Tables[0].Rows.Count > 0)

@@ -207,7 +207,7 @@ namespace Tabelas
                 Ds = dbAcess.execSql(Sql, Banco);
                 if (dbAcess.Erros.Count > 0)
                 {
-                    Erros = dbAcess.Erros;
+                    Erros.AddRange(dbAcess.Erros);
                     return false;
                 }
                 // Any row with the same five-part key means the insert would duplicate an existing

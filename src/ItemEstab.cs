@@ -148,8 +148,7 @@ namespace Tabelas
                 ds = dbAcess.execSql(Sql,Banco);
                 if (dbAcess.Erros.Count > 0)
                 {
-                    // This shares dbAcess's list. Clearing Erros later also clears that list.
-                    Erros = dbAcess.Erros;
+                    Erros.AddRange(dbAcess.Erros);
                     return false;
                 }
                 

@@ -161,9 +161,7 @@ namespace Tabelas
             DsTemp = dbAcess.execSql(Sql,Banco);
             if (dbAcess.Erros.Count > 0)
                {
-                  // This replaces the list with the one from DbAcesso rather than copying its
-                  // entries. Erro then returns that shared list.
-                  Erros = dbAcess.Erros;
+                  Erros.AddRange(dbAcess.Erros);
                   return false;
                }
             // Any existing row with the same key pair means the add is rejected as a duplicate.

@@ -234,9 +234,7 @@ namespace Tabelas
                 i = (dbAcess.Erros.Count <= 0);
                 if (!(i))
                 {
-                    // Replaces this object's list with the list of DbAcesso itself, so later
-                    // clears of either one also empty the other.
-                    Erros = dbAcess.Erros;
+                    Erros.AddRange(dbAcess.Erros);
                     return false;
                 }
                 // Any existing row with the same six codes counts as a duplicate.

@@ -340,7 +340,7 @@ namespace Tabelas
 			dsLdEmbarque = dbAcess.execSql(Sql,Banco);
 			if (dbAcess.Erros.Count >0)
 			{
-				Erros = dbAcess.Erros;
+				Erros.AddRange(dbAcess.Erros);
 				return false;
 			}
 			// Any existing row with this key blocks the insert.

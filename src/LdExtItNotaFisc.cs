@@ -201,9 +201,7 @@ namespace Tabelas
                     "   AND Serie='" + TrataAspas(Serie) + "' " +
                     "   AND NrSeqFat=" + NrSeqFat.ToString() + " ";
                 DsExistente = dbAcess.execSql(Sql, Banco);
-                // This assigns the data layer's own error list instead of copying from it, so
-                // later Clear or Add calls on Erros also act on dbAcess.Erros.
-                if (dbAcess.Erros.Count > 0) { Erros = dbAcess.Erros; return false; }
+                if (dbAcess.Erros.Count > 0) { Erros.AddRange(dbAcess.Erros); return false; }
                 if (DsExistente.Tables[0].Rows.Count > 0)
                 {
                     Erros.Add("LdExtItNotaFisc.Validar: LdExtItNotaFisc ja cadastrado"); return false;

@@ -220,9 +220,7 @@ public class LdExtItNotaFiscTemp
 
 				if(dbAcess.Erros.Count>0)
 				{
-					// A database error replaces this object's error list with dbAcess's own list
-					// instead of copying the messages into it.
-					Erros = dbAcess.Erros;
+					Erros.AddRange(dbAcess.Erros);
 					return false;
 				}
 

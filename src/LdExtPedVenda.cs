@@ -253,9 +253,7 @@ namespace Tabelas
                 ds = dbAcess.execSql(Sql,Banco);
                 if ( dbAcess.Erros.Count > 0 )
                 {
-                    // This replaces the list object rather than appending to it, so Erro then
-                    // returns the database layer's list.
-                    Erros = dbAcess.Erros;
+                    Erros.AddRange(dbAcess.Erros);
                     return false;
                 }
                 if (ds.Tables[0].Rows.Count > 0 )

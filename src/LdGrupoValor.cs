@@ -179,8 +179,7 @@ namespace Tabelas
 				DsTemp = dbAcess.execSql(Sql,Banco);
 				if(dbAcess.Erros.Count>0)
 				{
-					// After this, the class shares its error list with dbAcess.
-					Erros = dbAcess.Erros;
+					Erros.AddRange(dbAcess.Erros);
 					return false;
 				}
 				if(DsTemp.Tables[0].Rows.Count>0)

@@ -152,8 +152,7 @@ namespace Tabelas
             DsTemp = dbAcess.execSql(Sql,Banco);
             if (dbAcess.Erros.Count > 0)
                {
-                  // This swaps in DbAcesso's own error list instead of copying it.
-                  Erros = dbAcess.Erros;
+                  Erros.AddRange(dbAcess.Erros);
                   return false;
                }
             if (DsTemp.Tables[0].Rows.Count > 0)

@@ -102,7 +102,7 @@ System.Data.DataSet ds = new System.Data.DataSet();
 Sql = "SELECT DtValidade,ItCodigo FROM ldp_ld_item_nao_trava_meta  WHERE DtValidade='" + this.Funcoes.getDataSqlN(this.DtValidade) + "'  AND ItCodigo='" + this.Texto(this.ItCodigo) + "' " ;
 ds = dbAcess.execSql(Sql , Banco );
 if (this.dbAcess.Erros.Count > 0){
-this.Erros = dbAcess.Erros;
+this.Erros.AddRange(dbAcess.Erros);
 return false;}
 if( ds.Tables[0].Rows.Count > 0 ){
 this.Erros.Add("LdItemNaoTravaMeta.Validar: LdItemNaoTravaMeta ja cadastrado");

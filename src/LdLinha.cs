@@ -216,8 +216,7 @@ namespace Tabelas
 				DsTemp = dbAcess.execSql(Sql,Banco);
 				if(dbAcess.Erros.Count>0)
 				{
-					// This replaces Erros with dbAcess's list, so later Clear calls affect both.
-					Erros = dbAcess.Erros;
+					Erros.AddRange(dbAcess.Erros);
 					return false;
 				}
 				if(DsTemp.Tables[0].Rows.Count>0)

@@ -99,9 +99,7 @@ namespace Tabelas
 				DsProcura = dbAcess.execSql(Sql, Banco);
 				if (dbAcess.Erros.Count > 0)
 				{
-					// Shares the access object's own list, so later Clear calls here also empty
-					// dbAcess.Erros.
-					Erros = dbAcess.Erros;
+					Erros.AddRange(dbAcess.Erros);
 					return false;
 				}
 				if (DsProcura.Tables[0].Rows.Count > 0)

@@ -181,8 +181,7 @@ namespace Tabelas
                 DataSetLocal = dbAcess.execSql(Sql, Banco);
                 if (dbAcess.Erros.Count > 0)
                 {
-                    // On a database error, Erros becomes the same list object as dbAcess.Erros.
-                    Erros = dbAcess.Erros;
+                    Erros.AddRange(dbAcess.Erros);
                     return false;
                 }
                 // Any row matching all seven keys rejects the insert as already registered.

@@ -221,7 +221,7 @@ namespace Tabelas
                 i = (dbAcess.Erros.Count <= 0);
                 if (!(i))
                 {
-                    Erros = dbAcess.Erros;
+                    Erros.AddRange(dbAcess.Erros);
                     return false;
                 }
                 i = (Ds.Tables[0].Rows.Count > 0);

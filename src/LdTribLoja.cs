@@ -275,7 +275,7 @@ namespace Tabelas
                                                 ds = dbAcess.execSql(Sql, Banco);
                                                 if (!(dbAcess.Erros.Count <= 0))
                                                 {
-                                                                Erros = dbAcess.Erros;
+                                                                Erros.AddRange(dbAcess.Erros);
                                                                 return false;
                                                 }
 

@@ -95,8 +95,7 @@ namespace Tabelas
 				DsProcura = dbAcess.execSql(Sql, Banco);
 				if (dbAcess.Erros.Count > 0)
 				{
-					// Shares the access object's list instead of copying it.
-					Erros = dbAcess.Erros;
+					Erros.AddRange(dbAcess.Erros);
 					return false;
 				}
 				if (DsProcura.Tables[0].Rows.Count > 0)

@@ -156,7 +156,7 @@ using dba;
                 dsTemp = dbAcess.execSql(Sql, Banco);
 				if(dbAcess.Erros.Count > 0) 
 				{
-					Erros = dbAcess.Erros;   	
+					Erros.AddRange(dbAcess.Erros);   	
 					return false;   	
 		   		}
 

@@ -276,9 +276,7 @@ namespace Tabelas
 
                 if (dbAcess.Erros.Count > 0)
                 {
-                    // This stores the access object's own error list, so from this point Erros and
-                    // dbAcess.Erros are the same list.
-                    Erros = dbAcess.Erros;
+                    Erros.AddRange(dbAcess.Erros);
                     return false;
                 }
 

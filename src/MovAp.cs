@@ -175,9 +175,7 @@ namespace Tabelas
                 ds = dbAcess.execSql(Sql,Banco);
                 if (dbAcess.Erros.Count > 0)
                 {
-                    // This replaces the error list with dbAcess's own list, so later Clear calls
-                    // on Erros also empty dbAcess.Erros.
-                    Erros = dbAcess.Erros;
+                    Erros.AddRange(dbAcess.Erros);
                     return false;
                 }
                 

@@ -190,7 +190,7 @@ namespace Tabelas
                 #endregion
                 dsPosq = dbAcess.execSql(Sql,Banco);
                 if (dbAcess.Erros.Count > 0)
-                { Erros = dbAcess.Erros; return false; }
+                { Erros.AddRange(dbAcess.Erros); return false; }
 
                 // A row with the same key makes the insert fail here instead of at the database.
                 if (dsPosq.Tables[0].Rows.Count > 0)

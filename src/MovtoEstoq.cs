@@ -177,9 +177,7 @@ namespace Tabelas
 
 				if (dbAcess.Erros.Count > 0)
 				{
-					// This replaces the class's error list with the DbAcesso list object itself,
-					// so later Clear calls on Erros also empty dbAcess.Erros.
-					Erros = dbAcess.Erros;
+					Erros.AddRange(dbAcess.Erros);
 					return false;
 				}
 

@@ -226,8 +226,7 @@ namespace Tabelas{
 
                 ds = dbAcess.execSql(Sql, Banco);
                 if (dbAcess.Erros.Count > 0) {
-                    // From here on, Erros is the data access object's own list, not a copy.
-                    Erros = dbAcess.Erros;
+                    Erros.AddRange(dbAcess.Erros);
                     return false;
                 }
 

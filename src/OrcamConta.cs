@@ -422,7 +422,7 @@ namespace Tabelas
 			dsOrcamConta = dbAcess.execSql(Sql,Banco);
 			if (dbAcess.Erros.Count >0)
 			{
-				Erros = dbAcess.Erros;
+				Erros.AddRange(dbAcess.Erros);
 				return false;
 			}
 			// Any existing row with the same five-field key blocks the insert.

@@ -112,9 +112,7 @@ namespace Tabelas {
 
 				//verifica se tem erro
 				if (dbAcess.Erros.Count > 0) {
-					// This replaces the error list with the access object's own list instead of
-					// copying the message. From here on the two objects share it.
-					Erros = dbAcess.Erros;
+					Erros.AddRange(dbAcess.Erros);
 					return false;
 				}
 

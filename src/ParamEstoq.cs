@@ -146,9 +146,7 @@ namespace Tabelas
 				DataSetLocal = dbAcess.execSql(Sql,Banco);
 				if (dbAcess.Erros.Count>0)
 				{
-					// The list from dbAcess is adopted as this object's own Erros, so the two
-					// share one list afterwards.
-					Erros = dbAcess.Erros;
+					Erros.AddRange(dbAcess.Erros);
 					return false;
 				}
 				if (DataSetLocal.Tables[0].Rows.Count>0)

@@ -112,8 +112,7 @@ namespace Tabelas {
 
 				//verifica se tem erro
 				if (dbAcess.Erros.Count > 0) {
-					// On a query error the access object's list becomes this object's error list.
-					Erros = dbAcess.Erros;
+					Erros.AddRange(dbAcess.Erros);
 					return false;
 				}
 

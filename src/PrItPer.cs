@@ -118,9 +118,7 @@ namespace Tabelas {
 
 				//verifica se tem erro
 				if (dbAcess.Erros.Count > 0) {
-					// This shares the access object's error list instead of copying the message,
-					// as in the other record classes.
-					Erros = dbAcess.Erros;
+					Erros.AddRange(dbAcess.Erros);
 					return false;
 				}
 

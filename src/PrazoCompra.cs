@@ -217,9 +217,7 @@ namespace Tabelas
                 ds = dbAcess.execSql(Sql,Banco);
                 if ( dbAcess.Erros.Count > 0 )
                 {
-                    // This replaces Erros with the database layer's own list instead of copying
-                    // into it, so the caller sees that object through Erro.
-                    Erros = dbAcess.Erros;
+                    Erros.AddRange(dbAcess.Erros);
                     return false;
                 }
                 if (ds.Tables[0].Rows.Count > 0 )

@@ -161,10 +161,7 @@ namespace Tabelas
 				DataSetLocal = dbAcess.execSql(Sql,Banco);
 				if (dbAcess.Erros.Count>0)
 				{
-					// This replaces the error list with the instance owned by dbAcess instead of
-					// copying its messages. From here on, Erros and dbAcess.Erros are the same
-					// list.
-					Erros = dbAcess.Erros;
+					Erros.AddRange(dbAcess.Erros);
 					return false;
 				}
 				// Any existing row with this key rejects the insert. A record that is reported

@@ -131,7 +131,7 @@ public class SubConta
 			DsVal = dbAcess.execSql(Sql,Banco);
 			if ( dbAcess.Erros.Count > 0)
 			{
-				Erros = dbAcess.Erros;
+				Erros.AddRange(dbAcess.Erros);
 				return false;
 			}
 			if ( DsVal.Tables[0].Rows.Count > 0 )

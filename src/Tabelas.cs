@@ -208,7 +208,7 @@ namespace Tabelas
 
         if (dbAcess.Erros.Count > 0)
         {
-          Erros = dbAcess.Erros;
+          Erros.AddRange(dbAcess.Erros);
           return false;
         }
 
@@ -580,7 +580,7 @@ namespace Tabelas
 
         if (dbAcess.Erros.Count > 0)
         {
-          Erros = dbAcess.Erros;
+          Erros.AddRange(dbAcess.Erros);
           return false;
         }
 

@@ -140,8 +140,7 @@ namespace Tabelas
             DsTemp = dbAcess.execSql(Sql,Banco);
             if (dbAcess.Erros.Count > 0)
                {
-                  // The list is shared with DbAcesso, not copied.
-                  Erros = dbAcess.Erros;
+                  Erros.AddRange(dbAcess.Erros);
                   return false;
                }
             if (DsTemp.Tables[0].Rows.Count > 0)

@@ -162,9 +162,7 @@ namespace Tabelas
 				DsTemp = dbAcess.execSql(Sql,Banco);
 				if(dbAcess.Erros.Count>0)
 				{
-					// This replaces the class's error list with the one owned by dbAcess, so both
-					// share one list from now on.
-					Erros = dbAcess.Erros;
+					Erros.AddRange(dbAcess.Erros);
 					return false;
 				}
 				// Incluir is refused when the key already exists. Delete ("del") has no check at

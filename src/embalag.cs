@@ -165,8 +165,7 @@ namespace Tabelas
 				DsTemp = dbAcess.execSql(Sql,Banco);
 				if(dbAcess.Erros.Count>0)
 				{
-					// From here on, Erros and dbAcess.Erros are the same list object.
-					Erros = dbAcess.Erros;
+					Erros.AddRange(dbAcess.Erros);
 					return false;
 				}
 				if(DsTemp.Tables[0].Rows.Count>0)

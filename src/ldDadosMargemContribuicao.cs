@@ -292,9 +292,7 @@ namespace Tabelas
 
 				ds = dbAcess.execSql( Sql, Banco );
 				if ( dbAcess.Erros.Count > 0 ) {
-					// On a query failure the database layer's error list becomes this object's
-					// list. Later Erros.Clear calls then clear that shared list.
-					Erros = dbAcess.Erros;
+					Erros.AddRange(dbAcess.Erros);
 					return false;
 				}
 				// Any matching row blocks the insert, so Incluir never creates a second row for

@@ -108,7 +108,7 @@ namespace Tabelas
 
                 if (dbAcess.Erros.Count > 0)
                 {
-                    Erros = dbAcess.Erros;
+                    Erros.AddRange(dbAcess.Erros);
                     return false;
                 }
 
