@@ -173,7 +173,7 @@ namespace Tabelas
         }
         public bool Localizar(string Banco)
         {
-            DsCalendarioComercial.Clear();
+            DsCalendarioComercial = new DataSet();
             Erros.Clear();
             Sql = "SELECT * FROM ldp_calen_coml " +
                    " WHERE EpCodigo = " + EpCodigo + " AND CodEstabel = '"

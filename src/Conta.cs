@@ -175,7 +175,7 @@ namespace Tabelas
         {
             // The DataSet is cleared before the query, so a failed lookup leaves no stale row for
             // Validar("mod") to accept.
-            DsConta.Clear();
+            DsConta = new DataSet();
             Erros.Clear();
             Sql = "SELECT * FROM ldp_Conta " +
                    " WHERE CtCodigo='" + TextoSql(CtCodigo) + "' ";

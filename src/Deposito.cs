@@ -252,7 +252,7 @@ namespace Tabelas
         // Localizar
         public bool Localizar( string Banco )
         {
-            DsDeposito.Clear();
+            DsDeposito = new DataSet();
             Erros.Clear();
 
             Sql = "SELECT * FROM ldp_Deposito " +

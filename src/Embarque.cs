@@ -195,7 +195,7 @@ public class Embarque
 	/// </summary>
 	public bool Localizar(string Banco)
 	{
-		DsEmbarque.Clear();
+		DsEmbarque = new DataSet();
 		Erros.Clear();
 
 		Sql = "SELECT * FROM ldp_embarque ";

@@ -150,7 +150,7 @@ namespace Tabelas
 
         public bool Localizar(string Banco)
         {
-            DsEspecAp.Clear();
+            DsEspecAp = new DataSet();
             Erros.Clear();
             Sql =
             "SELECT * " +

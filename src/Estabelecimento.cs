@@ -283,7 +283,7 @@ namespace Tabelas
         // Localizar
         public bool Localizar( string Banco )
         {
-            DsEstabelecimento.Clear();
+            DsEstabelecimento = new DataSet();
             Erros.Clear();
 
             Sql = "SELECT * FROM ldp_Estabelecimento " +
@@ -309,7 +309,7 @@ namespace Tabelas
         //============================================================================= ListaEstabelecimento
         public DataSet ListaEstabelecimento( string Banco )
         {
-            DsEstabelecimento.Clear();
+            DsEstabelecimento = new DataSet();
             Erros.Clear();
 
             // descricao joins code and name, so code 001 and name Centro give "001 - Centro". The

@@ -177,7 +177,7 @@ using dba;
 		public bool Localizar(string Banco)
 		{
 										
-			DsFamComerc.Clear();
+			DsFamComerc = new DataSet();
 			Erros.Clear();
 			
 			Sql  = "SELECT * FROM ldp_fam_comerc ";

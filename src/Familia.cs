@@ -178,7 +178,7 @@ using dba;
 		public bool Localizar(string Banco)
 		{
 										
-			DsFamilia.Clear();
+			DsFamilia = new DataSet();
 			Erros.Clear();
 			
 			Sql  = "SELECT * FROM ldp_familia ";

@@ -178,7 +178,7 @@ using dba;
 		public bool Localizar(string Banco)
 		{
 										
-			DsGrupoEstoque.Clear();
+			DsGrupoEstoque = new DataSet();
 			Erros.Clear();
 			
 			Sql  = "SELECT * FROM ldp_grupo_estoque ";

@@ -137,7 +137,7 @@ namespace Tabelas
 		public bool Localizar(string Banco)
 		{
 			// Clearing first keeps a failed lookup from passing stale rows to Validar("mod").
-			DsHistoricoEmbarque.Clear();
+			DsHistoricoEmbarque = new DataSet();
 			Erros.Clear();
 			
 			Sql = "SELECT * FROM ldp_historico_embarque" +

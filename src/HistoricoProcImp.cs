@@ -212,7 +212,7 @@ namespace Tabelas
 		
 		public bool Localizar(string Banco)
         {
-            DsHistoricoProcImp.Clear();
+            DsHistoricoProcImp = new DataSet();
             Erros.Clear();
             this.Sql = "SELECT * FROM ldp_historico_proc_imp " +
 			      " WHERE " +

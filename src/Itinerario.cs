@@ -181,7 +181,7 @@ namespace Tabelas
 		
 		public bool Localizar(string Banco)
         {
-            DsItinerario.Clear();
+            DsItinerario = new DataSet();
             Erros.Clear();
             Sql = "SELECT * FROM ldp_itinerario " +
 			      " WHERE " +

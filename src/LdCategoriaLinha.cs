@@ -219,7 +219,7 @@ namespace Tabelas
              {
                 // The cached set is emptied before the query so that a failed query cannot leave
                 // the previous record's row in place.
-                DsLdCategoriaLinha.Clear();
+                DsLdCategoriaLinha = new DataSet();
                 Erros.Clear();
 
                 Sql = "SELECT * FROM ldp_ld_categoria_linha "

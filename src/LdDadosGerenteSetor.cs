@@ -281,7 +281,7 @@ namespace Tabelas
         public bool Localizar(string Banco)
         {
             // Emptied first so a failed lookup does not leave an earlier row for the "mod" check.
-            DsLdDadosGerenteSetor.Clear();
+            DsLdDadosGerenteSetor = new DataSet();
             Erros.Clear();
 
             Sql = "SELECT CodCanal,CodRegiao,CodArea,CodSubCanal,CodSetor,CodGerente FROM ldp_ld_dados_gerente_setor  WHERE CodCanal=" + CodCanal + " AND CodRegiao=" + CodRegiao + " AND CodArea=" + CodArea + " AND CodSubCanal=" + CodSubCanal + " AND CodSetor=" + CodSetor + " AND CodGerente=" + CodGerente + " ";

@@ -400,7 +400,7 @@ namespace Tabelas
 		{
 			// Clearing before the query makes sure a failed lookup leaves no row from an earlier
 			// record, which would otherwise let Modificar pass validation.
-			DsLdEmbarque.Clear();
+			DsLdEmbarque = new DataSet();
 			Erros.Clear();
 			Sql = "SELECT * FROM ldp_ld_embarque " +
 				" WHERE NrEmbarque="+NrEmbarque+" ";

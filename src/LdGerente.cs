@@ -163,7 +163,7 @@ namespace Tabelas
 
         public bool Localizar(string Banco)
         {
-            DsLdGerente.Clear();
+            DsLdGerente = new DataSet();
             Erros.Clear();
             Sql =
             "SELECT * " +

@@ -227,7 +227,7 @@ namespace Tabelas
 		{
 			// The DataSet is cleared first, so a failed lookup cannot leave an earlier row for
 			// Modificar to act on.
-			DsLdGrupoValor.Clear();
+			DsLdGrupoValor = new DataSet();
 			Erros.Clear();
 
 			Sql =  "SELECT * FROM ldp_ld_grupo_valor ";

@@ -258,7 +258,7 @@ namespace Tabelas
                 /// </summary>
                 public bool Localizar(string Banco)
                 {
-                                DsLdItemLoja.Clear();
+                                DsLdItemLoja = new DataSet();
 
                                 Erros.Clear();
 
@@ -287,7 +287,7 @@ namespace Tabelas
                 /// </summary>
                 public DataSet Pesquisa(string item, string Banco)
                 {
-                				DsLdItemLoja.Clear();
+                				DsLdItemLoja = new DataSet();
 
                                 Erros.Clear();
 

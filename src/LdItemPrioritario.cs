@@ -158,7 +158,7 @@ namespace Tabelas
 
         public bool Localizar(string Banco)
         {
-            DsLdItemPrioritario.Clear();
+            DsLdItemPrioritario = new DataSet();
             Erros.Clear();
             Sql =
             "SELECT * " +

@@ -266,7 +266,7 @@ namespace Tabelas
 		public bool Localizar(String Banco)
 		{
 			// The cleared DataSet means a failed query leaves no row for a later Modificar.
-			DsLdLinha.Clear();
+			DsLdLinha = new DataSet();
 			Erros.Clear();
 
 			Sql =  "SELECT * FROM ldp_ld_linha ";

@@ -129,7 +129,7 @@ namespace Tabelas
 		public bool Localizar(string Banco)
 		{
 			// Clearing first means a failed query cannot leave the last record in place.
-			DsPerfilVeiculo.Clear();
+			DsPerfilVeiculo = new DataSet();
 			Erros.Clear();
 			
 			Sql = "SELECT * FROM ldp_ld_perfil_veiculo" +

@@ -257,7 +257,7 @@ namespace Tabelas
 
         public bool Localizar(string Banco)
         {
-            DsLdSupervisor.Clear();
+            DsLdSupervisor = new DataSet();
             Erros.Clear();
 
             // SELECT * returns every column, so CarregaAtributos finds all five; if a column were

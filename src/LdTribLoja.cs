@@ -299,7 +299,7 @@ namespace Tabelas
                 /// </summary>
                 public bool Localizar(string Banco)
                 {
-                                DsLdTribLoja.Clear();
+                                DsLdTribLoja = new DataSet();
 
                                 Erros.Clear();
 
@@ -331,7 +331,7 @@ namespace Tabelas
                 /// </summary>
                 public DataSet Pesquisa(string sit, string Banco)
                 {
-                				DsLdTribLoja.Clear();
+                				DsLdTribLoja = new DataSet();
 
                                 Erros.Clear();
 

@@ -123,7 +123,7 @@ namespace Tabelas
 		public bool Localizar(string Banco)
 		{
 			// Clears the old result so a failed lookup leaves nothing stale behind.
-			DsVeiculo.Clear();
+			DsVeiculo = new DataSet();
 			Erros.Clear();
 			
 			Sql = "SELECT * FROM ldp_ld_veiculo" +

@@ -323,7 +323,7 @@ namespace Tabelas
         {
             // This empties the previous result before the new query. If the query fails, the old
             // rows no longer satisfy the check before Modificar.
-            DsMargemContribuicao.Clear();
+            DsMargemContribuicao = new DataSet();
             Erros.Clear();
             Sql = "SELECT * FROM ldp_margem_contribuicao_temp " +
                    " WHERE CodEstabel='" + CodEstabel.Replace("'", "''") + "' AND NrNotaFis='" + NrNotaFis.Replace("'", "''") + "' AND Serie='" + Serie.Replace("'", "''") + "' AND NrSeqFat=" + NrSeqFat.ToString() + " AND ItCodigo='" + ItCodigo.Replace("'", "''") + "'  AND NatOperacao='" + NatOperacao.Replace("'", "''") + "'  AND Sequencia=" + Sequencia.ToString() + " ";

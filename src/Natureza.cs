@@ -264,7 +264,7 @@ namespace Tabelas{
         /// also when nothing matches.
         /// </summary>
         public bool Localizar(String Banco){
-            DsNatureza.Clear();
+            DsNatureza = new DataSet();
             Erros.Clear();
 
             Sql = "SELECT * FROM ldp_Natureza"+

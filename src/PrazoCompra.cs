@@ -251,7 +251,7 @@ namespace Tabelas
         {
             // Clearing the old result first means a failed query cannot leave a previous row to be
             // loaded by CarregaAtributos.
-            DsPrazoCompra.Clear();
+            DsPrazoCompra = new DataSet();
             Erros.Clear();
             Sql="SELECT * FROM ldp_prazo_compra WHERE nrOrdem = " + NrOrdem + " AND parcela = '" + Parcela + "'" ;
             DsPrazoCompra = dbAcess.execSql(Sql,Banco);

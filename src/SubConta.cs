@@ -165,7 +165,7 @@ public class SubConta
 	/// </summary>
 	public bool Localizar(string Banco)
 	{
-		DsSubConta.Clear();
+		DsSubConta = new DataSet();
 		Erros.Clear();
 
 		Sql = "SELECT * FROM ldp_sub_conta ";

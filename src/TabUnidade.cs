@@ -208,7 +208,7 @@ namespace Tabelas
         /// </summary>
         public bool Localizar(string Banco)
         {
-            DsTabUnidade.Clear();
+            DsTabUnidade = new DataSet();
             Erros.Clear();
 
             Sql = "SELECT Un,Descricao FROM ldp_tab_unidade  WHERE Un='" + Un.Replace("'", "''") + "' ";

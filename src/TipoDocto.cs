@@ -184,7 +184,7 @@ namespace Tabelas
          public bool Localizar(string Banco)
              {
                 // Clearing the cache first means a failed query leaves no earlier row behind.
-                DsTipoDocto.Clear();
+                DsTipoDocto = new DataSet();
                 Erros.Clear();
 
                 Sql = "SELECT * FROM ldp_tipo_docto "

@@ -208,9 +208,9 @@ namespace Tabelas
 		/// <returns>True=OK, False=Erro</returns>
 		public bool Localizar(String Banco)
 		{
-			// If the query fails, the old DataSet is already cleared here, so Modificar then sees
-			// no row.
-			DsTipoTax.Clear();
+			// If the query fails, the old DataSet is already replaced by an empty one, so Modificar
+			// then sees no row.
+			DsTipoTax = new DataSet();
 			Erros.Clear();
 
 			Sql =  "SELECT * FROM ldp_Tipo_Tax ";

@@ -182,7 +182,7 @@ namespace Tabelas
 		/// </summary>
 		public bool Localizar(string Banco)
         {
-            DsUsuarMestre.Clear();
+            DsUsuarMestre = new DataSet();
             Erros.Clear();
             Sql = "SELECT CodUsuario,CodEmailLocal FROM ldp_usuar_mestre " +
 			      " WHERE " +

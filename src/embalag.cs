@@ -211,7 +211,7 @@ namespace Tabelas
 		{
 			// The old result is cleared before the query, so a failed lookup leaves nothing behind
 			// for Modificar to use.
-			DsEmbalag.Clear();
+			DsEmbalag = new DataSet();
 			Erros.Clear();
 
 			Sql =  "SELECT * FROM ldp_embalag ";

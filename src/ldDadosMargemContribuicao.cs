@@ -392,7 +392,7 @@ namespace Tabelas
 		{
 			// Clearing the cached DataSet first means a failed lookup cannot leave an earlier row
 			// behind for Validar("mod") to accept.
-			this.DsLdDadosMargemContribuicao.Clear();
+			this.DsLdDadosMargemContribuicao = new DataSet();
 			Erros.Clear();
 
 			this.Sql="SELECT * FROM ldp_ld_dados_margem_contribuicao "

@@ -149,7 +149,7 @@ namespace Tabelas
 		*/
         public Boolean Localizar(String Banco)
         {
-            DsLdCarteiraVendedor.Clear();
+            DsLdCarteiraVendedor = new DataSet();
             Erros.Clear();
             Sql = "SELECT CodVendedor,Periodo,CodCliente FROM ldp_ld_carteira_vendedor " +
                    " WHERE CodVendedor=" + CodVendedor + " AND Periodo='" + Funcoes.getDataSqlN(Periodo) + "' AND CodCliente=" + CodCliente + " ";

@@ -30,7 +30,10 @@ namespace Backend.Tests
       Assert.True(Item.Localizar(Teste.Banco));
       Assert.Equal((52, "Cafe Forte"), (Item.CodSitTrib, Item.DescCupom));
 
-      Assert.Single(new LdItemLoja().Pesquisa("IT5-LOJA", Teste.Banco).Tables[0].Rows);
+      // A result the caller keeps stays whole when the same object looks up again.
+      DataSet Achados = Item.Pesquisa("IT5-LOJA", Teste.Banco);
+      Assert.True(Item.Localizar(Teste.Banco));
+      Assert.Single(Achados.Tables[0].Rows);
 
       // Excluir deletes from the ERP table and then from the local one.
       Assert.True(new LdItemLoja { ItCodigo = "IT5-LOJA" }.Excluir(Teste.Banco));
