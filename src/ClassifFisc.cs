@@ -120,7 +120,7 @@ return this.DsClassifFisc;
 public bool Localizar(  string Banco
  ){
 
-this.DsClassifFisc.Clear();
+this.DsClassifFisc = new System.Data.DataSet();
 this.Erros.Clear();
 
 Sql = "SELECT ClassFiscal,Descricao FROM ldp_classif_fisc  WHERE ClassFiscal= '" + this.ClassFiscal.ToString().Replace("'", "''") + "' " ;

@@ -142,7 +142,7 @@ return this.DsDadosPositivacao;
 public bool Localizar(  string Banco
  ){
 
-this.DsDadosPositivacao.Clear();
+this.DsDadosPositivacao = new System.Data.DataSet();
 this.Erros.Clear();
 
 Sql = "SELECT CodCanal, CodRegiao, CodArea, CodSubCanal, CodSetor, Periodo, ItCodigo, QtdePositivados FROM "

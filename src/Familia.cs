@@ -232,9 +232,7 @@ using dba;
 			try
 			{
 				this.Descricao = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(8, 30));
-				// Unlike the other fields, this one goes through getString and not
-				// getStringArquivo.
-				this.CodComprado = Funcoes.getString(drDados["Dados"].ToString().Substring(38, 12));
+				this.CodComprado = Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(38, 12));
 			} 
 			catch (Exception e) 
 			{

@@ -87,9 +87,10 @@ namespace Tabelas
 			dbAcess.addParam("@CodItiner",CodItiner);
 			dbAcess.addParam("@Sequencia",Sequencia);
 			dbAcess.addParam("@CodPtoContr",CodPtoContr);
-			// Unlike Incluir, no year adjustment is made here, so the dates are written exactly as
-			// parsed.
+			// The same year adjustment as in Incluir.
+			if  ( DtUltPrevisao.Year < 1990 ) { DtUltPrevisao =  new DateTime(2000, DtUltPrevisao.Month,DtUltPrevisao.Day);}
 			dbAcess.addParam("@DtUltPrevisao",DtUltPrevisao);
+			if  ( DtEfetiva.Year < 1990 ) { DtEfetiva =  new DateTime(2000, DtEfetiva.Month,DtEfetiva.Day);}
 			dbAcess.addParam("@DtEfetiva",DtEfetiva);
 			dbAcess.execQueryUpdate(Sql, Banco);
             status = dbAcess.Erros.Count <= 0;

@@ -308,16 +308,16 @@ namespace Tabelas
             {
                 // Each money field takes 15 characters from offset 10 up to 99, followed by an
                 // 8-character table type, an 8-character discount and an 8-character logistics
-                // name ending at 123. All numeric fields go through getInt, so they arrive as
-                // whole numbers.
-                CustoLogistica = Funcoes.getInt(drDados["Dados"].ToString().Substring(10,15));
-                RentabilidadeProjetada = Funcoes.getInt(drDados["Dados"].ToString().Substring(25,15));
-                RentabilidadeReal = Funcoes.getInt(drDados["Dados"].ToString().Substring(40,15));
-                CustoFrete = Funcoes.getInt(drDados["Dados"].ToString().Substring(55,15));
-                CustoDespAdm = Funcoes.getInt(drDados["Dados"].ToString().Substring(70,15));
-                CustoDespCom = Funcoes.getInt(drDados["Dados"].ToString().Substring(85,15));
+                // name ending at 123. The numeric fields go through getDec and keep their
+                // fractions.
+                CustoLogistica = Funcoes.getDec(drDados["Dados"].ToString().Substring(10,15));
+                RentabilidadeProjetada = Funcoes.getDec(drDados["Dados"].ToString().Substring(25,15));
+                RentabilidadeReal = Funcoes.getDec(drDados["Dados"].ToString().Substring(40,15));
+                CustoFrete = Funcoes.getDec(drDados["Dados"].ToString().Substring(55,15));
+                CustoDespAdm = Funcoes.getDec(drDados["Dados"].ToString().Substring(70,15));
+                CustoDespCom = Funcoes.getDec(drDados["Dados"].ToString().Substring(85,15));
                 TipoTabela = Funcoes.getString(drDados["Dados"].ToString().Substring(100, 8));
-                DescFin = Funcoes.getInt(drDados["Dados"].ToString().Substring(108, 8));
+                DescFin = Funcoes.getDec(drDados["Dados"].ToString().Substring(108, 8));
                 NomeAbLogistica = Funcoes.getString(drDados["Dados"].ToString().Substring(116,8));
             }
             catch (Exception ex)

@@ -198,7 +198,7 @@ namespace Tabelas
 
         public bool Localizar(string Banco)
         {
-            this.DsLdItemMateriaPrima.Clear();
+            this.DsLdItemMateriaPrima = new DataSet();
             this.Erros.Clear();
             this.Sql = "SELECT ItCodigoOrig,ItCodigoMat " +
                 " FROM ldp_ld_item_materia_prima " +

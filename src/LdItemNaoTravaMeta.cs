@@ -125,7 +125,7 @@ return this.DsLdItemNaoTravaMeta;
 public bool Localizar(  string Banco
  ){
 
-this.DsLdItemNaoTravaMeta.Clear();
+this.DsLdItemNaoTravaMeta = new System.Data.DataSet();
 this.Erros.Clear();
 
 Sql = "SELECT DtValidade,ItCodigo FROM ldp_ld_item_nao_trava_meta  WHERE DtValidade='" + this.Funcoes.getDataSqlN(this.DtValidade) + "'  AND ItCodigo='" + this.Texto(this.ItCodigo) + "' " ;

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Collections;
+using System.Globalization;
 using dba;
 using Util;
 
@@ -95,7 +96,7 @@ namespace Tabelas
 				// with a different description passes this check and the outcome is left to the
 				// INSERT.
 				Sql = "SELECT codPerfilVeiculo FROM ldp_ld_perfil_veiculo " +
-					  " WHERE codPerfilVeiculo = " + CodPerfilVeiculo + "  AND capacidade = "+Capacidade+" AND cubagem="+Cubagem+" AND descricao='"+SqlTexto(Descricao)+"'";
+					  " WHERE codPerfilVeiculo = " + CodPerfilVeiculo + "  AND capacidade = "+Capacidade.ToString(CultureInfo.InvariantCulture)+" AND cubagem="+Cubagem.ToString(CultureInfo.InvariantCulture)+" AND descricao='"+SqlTexto(Descricao)+"'";
 				DsProcura = dbAcess.execSql(Sql, Banco);
 				if (dbAcess.Erros.Count > 0)
 				{
@@ -114,7 +115,7 @@ namespace Tabelas
 		{
 			Erros.Clear();
 			Sql = "SELECT * FROM ldp_ld_perfil_veiculo " +
-			      " WHERE codPerfilVeiculo = " + CodPerfilVeiculo+ " AND capacidade = "+Capacidade.ToString()+" AND cubagem="+Cubagem.ToString()+" AND descricao='"+SqlTexto(Descricao)+"'";
+			      " WHERE codPerfilVeiculo = " + CodPerfilVeiculo+ " AND capacidade = "+Capacidade.ToString(CultureInfo.InvariantCulture)+" AND cubagem="+Cubagem.ToString(CultureInfo.InvariantCulture)+" AND descricao='"+SqlTexto(Descricao)+"'";
 			
 			// Replaces the DataSet that Validar("mod") checks, so a search run between Localizar
 			// and Modificar changes what the check sees.

@@ -28,6 +28,11 @@ namespace Backend.Tests
       Assert.True(Lido.Localizar(Teste.Banco));
       Assert.Equal((4202, new DateTime(2026, 4, 20), new DateTime(2026, 4, 25)), (Lido.CodPtoContr, Lido.DtUltPrevisao, Lido.DtEfetiva));
 
+      // A date before 1990 is moved to 2000 by an update as by an insert.
+      Assert.True(Hist.IncluiDados(Teste.Linha("A", Linha(4202, "20/04/1985", "25/04/2026")), Teste.Banco), Hist.Erro.Count > 0 ? Hist.Erro[0].ToString() : "");
+      Assert.True(Lido.Localizar(Teste.Banco));
+      Assert.Equal(new DateTime(2000, 4, 20), Lido.DtUltPrevisao);
+
       DataTable Achados = new HistoricoProcImp().Pesquisa("401", "PI4001", 4001, 1, Teste.Banco).Tables[0];
       Assert.Equal(4202, Assert.Single(Achados.Select())["CodPtoContr"]);
 

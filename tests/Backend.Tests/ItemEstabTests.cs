@@ -28,6 +28,10 @@ namespace Backend.Tests
 
       Assert.True(Item.IncluiDados(Teste.Linha("D", Linha("", "0", "0", "0", "0")), Teste.Banco));
       Assert.Empty(Teste.Consulta("SELECT * FROM ldp_item_estab WHERE CodEstabel='401' AND ItCodigo='IT4001'").Rows);
+
+      // A line too short for the key is refused through Erro.
+      Assert.False(Item.IncluiDados(Teste.Linha("D", "401"), Teste.Banco));
+      Assert.StartsWith("ItemEstab.IncluiDados: ", Item.Erro[0].ToString());
     }
   }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Tabelas;
 using Xunit;
 
@@ -15,6 +16,21 @@ namespace Backend.Tests
     [Fact]
     public void ImportaAlteraEExclui()
     {
+      // Under a culture that writes decimals with a comma.
+      CultureInfo Cultura = CultureInfo.CurrentCulture;
+      CultureInfo.CurrentCulture = new CultureInfo("pt-BR");
+      try
+      {
+        Importa();
+      }
+      finally
+      {
+        CultureInfo.CurrentCulture = Cultura;
+      }
+    }
+
+    static void Importa()
+    {
       LdPerfilVeiculo Perfil = new LdPerfilVeiculo();
       Assert.True(Perfil.IncluiDados(Teste.Linha("I", Linha("Truck", "12000.5", "45.25")), Teste.Banco), Perfil.Erro.Count > 0 ? Perfil.Erro[0].ToString() : "");
 
@@ -30,6 +46,10 @@ namespace Backend.Tests
 
       Assert.True(Perfil.IncluiDados(Teste.Linha("D", Linha("", "0", "0")), Teste.Banco));
       Assert.Empty(Teste.Consulta("SELECT * FROM ldp_ld_perfil_veiculo WHERE codPerfilVeiculo=60001").Rows);
+
+      // A record too short for its fields is refused through Erro.
+      Assert.False(Perfil.IncluiDados(Teste.Linha("I", "000000000060001"), Teste.Banco));
+      Assert.StartsWith("LdPerfilVeiculo.IncluiDados: ", Perfil.Erro[0].ToString());
     }
   }
 }
