@@ -210,6 +210,7 @@ namespace Tabelas
             }
             catch (Exception Ex)
             {
+                Erro.Clear();
                 Erro.Add("CalendarioComercial.IncluiDados: " + Ex.Message.ToString());
                 return false;
             }

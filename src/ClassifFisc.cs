@@ -149,6 +149,7 @@ bool Existe = false;
         }
         catch( Exception ex )
         {
+            this.Erro.Clear();
             this.Erro.Add("ClassifFisc.IncluiDados: " + ex.Message.ToString());
             return false;
         }

@@ -207,6 +207,7 @@ namespace Tabelas
             }
             catch (Exception Ex)
             {
+                Erro.Clear();
                 Erro.Add("Conta.IncluiDados: " + Ex.Message.ToString());
                 return false;
             }

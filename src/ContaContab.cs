@@ -213,6 +213,7 @@ namespace Tabelas
             }
             catch (Exception Ex)
             {
+                Erro.Clear();
                 Erro.Add("ContaContab.IncluiDados: " + Ex.Message.ToString());
                 return false;
             }

@@ -304,6 +304,7 @@ namespace Tabelas
             }
             catch( Exception exErro )
             {
+                Erro.Clear();
                 Erro.Add("Ext-CustoGerencial.IncluiDados: " + exErro.Message.ToString() );
                 return false;
             }

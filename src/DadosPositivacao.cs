@@ -189,6 +189,7 @@ bool Existe = false;
         }
         catch (Exception e)
         {
+            this.Erro.Clear();
             this.Erro.Add("DadosPositivacao.IncluiDados: " + e.Message.ToString());
             return false;
         }

@@ -294,6 +294,7 @@ namespace Tabelas
             }
             catch( Exception exErro )
             {
+                Erro.Clear();
                 Erro.Add("Ext-Deposito.IncluiDados: " + exErro.Message.ToString() );
                 return false;
             }

@@ -261,6 +261,7 @@ namespace Tabelas
             }
             catch (Exception e)
             {
+                Erro.Clear();
                 Erro.Add("Ext-DocumEst.IncluiDados: " + e.Message.ToString());
                 return false;
             }

@@ -228,6 +228,7 @@ public class Embarque
 		}
 		catch(Exception e)
 		{
+			Erro.Clear();
 			Erro.Add("Embarque.IncluiDados: "+e.Message.ToString());
 			return false;
 		}

@@ -138,6 +138,7 @@ namespace Tabelas
             }
             catch (Exception exception)
             {
+                this.Erro.Clear();
                 this.Erro.Add("EmbarqueImp.IncluiDados: " + exception.Message);
                 return false;
             }

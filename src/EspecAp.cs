@@ -184,6 +184,7 @@ namespace Tabelas
             }
             catch (Exception e)
             {
+                Erro.Clear();
                 Erro.Add("EspecAp.IncluiDados: " + e.Message.ToString());
                 return false;
             }

@@ -347,6 +347,7 @@ namespace Tabelas
             }
             catch( Exception exErro )
             {
+                Erro.Clear();
                 Erro.Add("Ext-Estabelecimento.IncluiDados: " + exErro.Message.ToString() );
                 return false;
             }

@@ -213,6 +213,7 @@ using dba;
 			}
 			catch (Exception e)
 			{
+				Erro.Clear();
 				Erro.Add("FamComerc.IncluiDados: "+e.Message.ToString());
 				return false;
 			}

@@ -212,6 +212,7 @@ using dba;
 			}
 			catch (Exception e)
 			{
+				Erro.Clear();
 				Erro.Add("Familia.IncluiDados: "+e.Message.ToString());
 				return false;
 			}

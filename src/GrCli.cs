@@ -156,7 +156,7 @@ namespace Tabelas
 			{
 				CodGrCli =	Funcoes.getInt(drDados["Dados"].ToString().Substring(0,9));
 			}
-			catch(Exception e) { Erro.Add("GrCli.IncluiDados: " +e.Message.ToString()); return false; }
+			catch(Exception e) { Erro.Clear(); Erro.Add("GrCli.IncluiDados: " +e.Message.ToString()); return false; }
 			
 			if (drDados["Operacao"].ToString() == "D")
 			{

@@ -214,6 +214,7 @@ using dba;
 			}
 			catch (Exception e)
 			{
+				Erro.Clear();
 				Erro.Add("GrupoEstoque.IncluiDados: "+e.Message.ToString());
 				return false;
 			}

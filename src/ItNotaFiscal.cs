@@ -289,6 +289,7 @@ namespace Tabelas
             }
             catch (Exception ex)
             {
+                Erro.Clear();
                 Erro.Add("Ext-ItNotaFiscal.IncluiDados: " + ex.Message.ToString());
                 return false;
             }

@@ -224,6 +224,7 @@ namespace Tabelas
 			}
 			catch(Exception Ex)
 			{
+				Erro.Clear();
 				Erro.Add("ItemDocEst.IncluiDados: " + Ex.Message.ToString());
 				return false;
 			}

@@ -222,6 +222,7 @@ namespace Tabelas
 			}
 			catch (Exception ex)
 			{
+				Erro.Clear();
 				Erro.Add("Ext-Itinerario.IncluiDados: " +  ex.Message.ToString());
 				return false;
 			}

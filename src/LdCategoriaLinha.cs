@@ -262,6 +262,7 @@ namespace Tabelas
                }
                catch(Exception e)
                {
+                   Erro.Clear();
                    Erro.Add("LdCategoriaLinha.IncluiDados: " + e.Message.ToString());
                    return false;
                }

@@ -360,6 +360,7 @@ namespace Tabelas
             }
             catch (Exception e)
             {
+                Erro.Clear();
                 Erro.Add("LdDadosGerenteSetor.IncluiDados: " + e.Message.ToString());
                 return false;
             }

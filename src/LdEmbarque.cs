@@ -441,6 +441,7 @@ namespace Tabelas
 			}
 			catch (Exception Exc)
 			{
+				Erro.Clear();
 				Erro.Add("Ext-LdEmbarque.IncluiDados: " + Exc.Message.ToString());
 				return false;
 			}

@@ -197,6 +197,7 @@ namespace Tabelas
             }
             catch (Exception e)
             {
+                Erro.Clear();
                 Erro.Add("LdGerente.IncluiDados: " + e.Message.ToString());
                 return false;
             }

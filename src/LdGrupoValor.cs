@@ -268,6 +268,7 @@ namespace Tabelas
 			}
 			catch(Exception Erro)
 			{
+				this.Erro.Clear();
 				this.Erro.Add("LdGrupoValor.IncluiDados: " + Erro.Message.ToString());
 				return false;
 			}

@@ -253,6 +253,7 @@ namespace Tabelas
                }
                catch(Exception e)
                {
+                   Erro.Clear();
                    Erro.Add("LdIntegrarB2bErro.IncluiDados: " + e.Message.ToString());
                    return false;
                }

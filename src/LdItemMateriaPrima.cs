@@ -164,6 +164,7 @@ namespace Tabelas
             }
             catch (Exception exception)
             {
+                this.Erro.Clear();
                 this.Erro.Add("LdItemMateriaPrima.IncluiDados: " + exception.Message);
                 return false;
             }

@@ -195,6 +195,7 @@ namespace Tabelas
             }
             catch (Exception e)
             {
+                Erro.Clear();
                 Erro.Add("LdItemPrioritario.IncluiDados: " + e.Message.ToString());
                 return false;
             }

@@ -311,6 +311,7 @@ namespace Tabelas
 			}
 			catch(Exception Erro)
 			{
+				this.Erro.Clear();
 				this.Erro.Add("LdLinha.IncluiDados: " + Erro.Message.ToString());
 				return false;
 			}

@@ -163,6 +163,7 @@ namespace Tabelas
 			}
 			catch (System.Exception erro)
 			{
+				Erro.Clear();
 				Erro.Add("LdPerfilVeiculo.IncluiDados: " + erro.Message.ToString());
 				return false;
 			}

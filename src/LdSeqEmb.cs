@@ -261,6 +261,7 @@ namespace Tabelas
             }
             catch (Exception e)
             {
+                Erro.Clear();
                 Erro.Add("LdSeqEmb.IncluiDados: " + e.Message.ToString());
                 return false;
             }

@@ -329,6 +329,7 @@ namespace Tabelas
             }
             catch (Exception e)
             {
+                Erro.Clear();
                 Erro.Add("LdSupervisor.IncluiDados: " + e.Message.ToString());
                 return false;
             }

@@ -156,6 +156,7 @@ namespace Tabelas
 			}
 			catch (System.Exception erro)
 			{
+				Erro.Clear();
 				Erro.Add("LdVeiculo.IncluiDados: " + erro.Message.ToString());
 				return false;
 			}

@@ -223,6 +223,7 @@ using dba;
 			}
 			catch (Exception e)
 			{
+				Erro.Clear();
 				Erro.Add("Localizacao.IncluiDados: "+e.Message.ToString());
 				return false;
 			}

@@ -257,6 +257,7 @@ namespace Tabelas
             }
             catch (Exception e)
             {
+                Erro.Clear();
                 Erro.Add("Movimento.IncluiDados: " + e.Message.ToString());
                 return false;
             }

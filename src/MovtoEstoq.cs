@@ -230,6 +230,7 @@ namespace Tabelas
 			}
 			catch(Exception Ex)
 			{
+				Erro.Clear();
 				Erro.Add("Ext-MovtoEstoq.IncluiDados: " + Ex.Message.ToString());
 				return false;
 			}

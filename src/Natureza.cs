@@ -298,6 +298,7 @@ namespace Tabelas{
             }
             catch(Exception exc)
             {
+                this.Erro.Clear();
                 this.Erro.Add("Natureza.IncluiDados: " + exc.Message.ToString());
                 return false;
             }

@@ -516,6 +516,7 @@ namespace Tabelas
 			}
 			catch (Exception Exc)
 			{
+				Erro.Clear();
 				Erro.Add("Ext-OrcamConta.IncluiDados: " + Exc.Message.ToString());
 				return false;
 			}

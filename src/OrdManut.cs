@@ -169,6 +169,7 @@ namespace Tabelas {
 			}
 			catch (Exception erro)
 			{
+				Erro.Clear();
 				Erro.Add("Ext-OrdManut.IncluiDados: "+erro.Message.ToString());
 				return false;
 			}

@@ -207,6 +207,7 @@ namespace Tabelas
 			}
 			catch (Exception e)
 			{
+				Erro.Clear();
 				Erro.Add("Ext-ParamEstoq.IncluiDados: " +  e.Message.ToString());
 				return false;
 			}

@@ -168,6 +168,7 @@ namespace Tabelas {
 			}
 			catch (Exception erro)
 			{
+				Erro.Clear();
 				Erro.Add("Ext-PedidoCompr.IncluiDados: "+erro.Message.ToString());
 				return false;
 			}

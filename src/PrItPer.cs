@@ -179,6 +179,7 @@ namespace Tabelas {
 			}
 			catch (Exception erro)
 			{
+				Erro.Clear();
 				Erro.Add("Ext-PrItPer.IncluiDados: "+erro.Message.ToString());
 				return false;
 			}

@@ -281,6 +281,7 @@ namespace Tabelas
             }
             catch (Exception ex)
             {
+                Erro.Clear();
                 Erro.Add("PrazoCompra.IncluiDados: " + ex.Message.ToString());
                 return false;
             }

@@ -227,6 +227,7 @@ namespace Tabelas
 			}
 			catch (Exception e)
 			{
+				Erro.Clear();
 				Erro.Add("ProcessoImp.IncluiDados: " +  e.Message.ToString());
 				return false;
 			}

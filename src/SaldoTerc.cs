@@ -408,6 +408,7 @@ namespace Tabelas{
             }
             catch(Exception exc)
             {
+                this.Erro.Clear();
                 this.Erro.Add("SaldoTerc.IncluiDados: " + exc.Message.ToString());
                 return false;
             }

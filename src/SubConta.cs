@@ -197,6 +197,7 @@ public class SubConta
 		}
 		catch(Exception e)
 		{
+			Erro.Clear();
 			Erro.Add("SubConta.IncluiDados: "+e.Message.ToString());
 			return false;
 		}

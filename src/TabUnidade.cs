@@ -275,6 +275,7 @@ namespace Tabelas
             }
             catch (Exception e)
             {
+                Erro.Clear();
                 Erro.Add("TabUnidade.IncluiDados: " + e.Message.ToString());
                 return false;
             }

@@ -304,6 +304,7 @@ namespace Tabelas
       }
       catch (Exception Exc)
       {
+        Erro.Clear();
         Erro.Add("Ext-OrdemCompra.IncluiDados: " + Exc.Message.ToString());
         return false;
       }
@@ -662,6 +663,7 @@ namespace Tabelas
       }
       catch (Exception Exc)
       {
+        Erro.Clear();
         Erro.Add("Ext-Requisicao.IncluiDados: " + Exc.Message.ToString());
         return false;
       }

@@ -237,6 +237,7 @@ namespace Tabelas
                }
                catch(Exception e)
                {
+                   Erro.Clear();
                    Erro.Add("TipoDocto.IncluiDados: " + e.Message.ToString());
                    return false;
                }

@@ -251,6 +251,7 @@ namespace Tabelas
 			}
 			catch(Exception Erro)
 			{
+				this.Erro.Clear();
 				this.Erro.Add("TipoTax.IncluiDados: " + Erro.Message.ToString());
 				return false;
 			}

@@ -225,6 +225,7 @@ namespace Tabelas
 			}
 			catch (Exception ex)
 			{
+				Erro.Clear();
 				Erro.Add("UsuarMestre.IncluiDados: " + ex.Message.ToString());
 				return false;
 			}

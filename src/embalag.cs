@@ -252,6 +252,7 @@ namespace Tabelas
 			}
 			catch(Exception Erro)
 			{
+				this.Erro.Clear();
 				this.Erro.Add("Embalag.IncluiDados: " + Erro.Message.ToString());
 				return false;
 			}

@@ -186,6 +186,7 @@ namespace Tabelas
             }
             catch (Exception e)
             {
+                Erro.Clear();
                 Erro.Add("LdCarteiraVendedor.IncluiDados: " + e.Message.ToString());
                 return false;
             }

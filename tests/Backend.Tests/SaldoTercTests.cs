@@ -34,9 +34,10 @@ namespace Backend.Tests
       Assert.True(Saldo.IncluiDados(Teste.Linha("D", Linha("", "0", "0", "01/01/2026")), Teste.Banco));
       Assert.Empty(Teste.Consulta("SELECT * FROM ldp_saldo_terc WHERE SerieDocto='7S' AND NroDocto='7000001'").Rows);
 
-      // A record too short for the key is refused through Erro.
+      // A record too short for the key is refused through Erro, which holds its message alone.
       Assert.False(Saldo.IncluiDados(Teste.Linha("I", ""), Teste.Banco));
-      Assert.StartsWith("SaldoTerc.IncluiDados: ", Saldo.Erro[0].ToString());
+      Assert.False(Saldo.IncluiDados(Teste.Linha("I", ""), Teste.Banco));
+      Assert.StartsWith("SaldoTerc.IncluiDados: ", Assert.Single(Saldo.Erro).ToString());
     }
   }
 }
