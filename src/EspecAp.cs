@@ -19,8 +19,7 @@ namespace Tabelas
         public bool Incluir(string Banco)
         {
             Erros.Clear();
-            bool bOk = Validar("add", Banco);
-            if (bOk == false)
+            if (Validar("add", Banco) == false)
             {
                 return false;
             }
@@ -31,8 +30,7 @@ namespace Tabelas
             dbAcess.addParam("@Descricao", Descricao);
             dbAcess.execQueryUpdate(Sql, Banco);
 
-            bOk = (dbAcess.Erros.Count <= 0);
-            if (bOk == false)
+            if (dbAcess.Erros.Count > 0)
             {
                 Erros.Add("EspecAp.Incluir: " + dbAcess.Erros[0]);
                 return false;
@@ -43,8 +41,7 @@ namespace Tabelas
         public bool Modificar(string Banco)
         {
             Erros.Clear();
-            bool bOk = Validar("mod", Banco);
-            if (bOk == false)
+            if (Validar("mod", Banco) == false)
             {
                 return false;
             }
@@ -54,8 +51,7 @@ namespace Tabelas
             dbAcess.addParam("@Descricao", Descricao);
             dbAcess.execQueryUpdate(Sql, Banco);
 
-            bOk = (dbAcess.Erros.Count <= 0);
-            if (bOk == false)
+            if (dbAcess.Erros.Count > 0)
             {
                 Erros.Add("EspecAp.Modificar: " + dbAcess.Erros[0]);
                 return false;
@@ -66,8 +62,7 @@ namespace Tabelas
         public bool Excluir(string Banco)
         {
             Erros.Clear();
-            bool bOk = Validar("del", Banco);
-            if (bOk == false)
+            if (Validar("del", Banco) == false)
             {
                 return false;
             }
@@ -77,8 +72,7 @@ namespace Tabelas
             dbAcess.addParam("@CodEsp", CodEsp);
             dbAcess.execQueryUpdate(Sql, Banco);
 
-            bOk = (dbAcess.Erros.Count <= 0);
-            if (bOk == false)
+            if (dbAcess.Erros.Count > 0)
             {
                 Erros.Add("EspecAp.Excluir: " + dbAcess.Erros[0]);
                 return false;
@@ -158,14 +152,12 @@ namespace Tabelas
             " WHERE CodEsp='" + (CodEsp ?? "").Replace("'", "''") + "' ";
             DsEspecAp = dbAcess.execSql(Sql, Banco);
 
-            bool bOk = (dbAcess.Erros.Count <= 0);
-            if (bOk == false)
+            if (dbAcess.Erros.Count > 0)
             {
                 Erros.Add("EspecAp.Localizar: " + dbAcess.Erros[0]);
                 return false;
             }
-            bOk = CarregaAtributos();
-            if (bOk == false)
+            if (CarregaAtributos() == false)
             {
                 return false;
             }
@@ -191,8 +183,7 @@ namespace Tabelas
 
             if (drDados["Operacao"].ToString() == "D")
             {
-                bool bOk = Excluir(Banco);
-                if (bOk == false)
+                if (Excluir(Banco) == false)
                 {
                     return false;
                 }
@@ -258,14 +249,12 @@ namespace Tabelas
         /// </summary>
         private bool CarregaAtributos()
         {
-            bool bOk = (DsEspecAp.Tables.Count == 0);
-            if (bOk == true)
+            if (DsEspecAp.Tables.Count == 0)
             {
                 Erros.Add("EspecAp.CarregaAtributos: Nenhum registro foi encontrado");
                 return false;
             }
-            bOk = (DsEspecAp.Tables[0].Rows.Count == 0);
-            if (bOk == true)
+            if (DsEspecAp.Tables[0].Rows.Count == 0)
             {
                 Erros.Add("EspecAp.CarregaAtributos: Nenhum registro foi encontrado");
                 return false;

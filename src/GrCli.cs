@@ -17,8 +17,7 @@ namespace Tabelas
         public bool Incluir(string Banco)
         {
             Erros.Clear();
-            bool Status = Validar("add", Banco);
-            if (Status == false) { 
+            if (Validar("add", Banco) == false) { 
                 return false; 
             }else { 
                 Sql = "INSERT INTO ldp_gr_cli (CodGrCli,Descricao,Portador)      VALUES            (@CodGrCli,@Descricao,@Portador) ";
@@ -26,8 +25,7 @@ namespace Tabelas
    dbAcess.addParam("@Descricao",Descricao);
    dbAcess.addParam("@Portador",Portador);
    dbAcess.execQueryUpdate(Sql, Banco);
-                Status = (dbAcess.Erros.Count <= 0 ? true : false);
-                if (Status == false) { 
+                if (dbAcess.Erros.Count > 0) { 
                      Erros.Add("GrCli.Incluir: "+dbAcess.Erros[0].ToString()); 
                     return false;
                 }else{ 
@@ -39,8 +37,7 @@ namespace Tabelas
         public bool Modificar(string Banco)
         {			
             Erros.Clear();
-            bool Status = Validar("mod", Banco);
-            if (Status == false) { 
+            if (Validar("mod", Banco) == false) { 
                 return false; 
             }else { 
                  // Only Descricao and Portador are updated. CodGrCli is the sole identity of the
@@ -50,8 +47,7 @@ namespace Tabelas
    dbAcess.addParam("@Descricao",Descricao);
    dbAcess.addParam("@Portador",Portador);
    dbAcess.execQueryUpdate(Sql, Banco);
-                Status = (dbAcess.Erros.Count <= 0 ? true : false);
-                if (Status == false) { 
+                if (dbAcess.Erros.Count > 0) { 
                      Erros.Add("GrCli.Modificar: "+dbAcess.Erros[0].ToString()); 
                     return false;
                 }else{ 
@@ -63,8 +59,7 @@ namespace Tabelas
         public bool Excluir(string Banco)
         {
             Erros.Clear();
-            bool Status = Validar("del", Banco);
-            if (Status == false) { 
+            if (Validar("del", Banco) == false) { 
                 return false; 
             }else { 
                  // No existence check runs first, so deleting a code that is not stored still
@@ -72,8 +67,7 @@ namespace Tabelas
                  Sql = " DELETE FROM ldp_gr_cli  WHERE  CodGrCli=@CodGrCli";
                 dbAcess.addParam("@CodGrCli",CodGrCli);
                 dbAcess.execQueryUpdate(Sql, Banco);
-                Status = (dbAcess.Erros.Count <= 0 ? true : false);
-                if (Status == false) { 
+                if (dbAcess.Erros.Count > 0) { 
                      Erros.Add("GrCli.Excluir: "+dbAcess.Erros[0].ToString()); 
                     return false;
                 }else{ 
@@ -128,13 +122,11 @@ namespace Tabelas
             Erros.Clear();
             Sql = "SELECT * FROM ldp_gr_cli  WHERE CodGrCli=" + CodGrCli.ToString() + " ";
             DsGrCli = dbAcess.execSql(Sql, Banco);
-            bool Status = (dbAcess.Erros.Count <= 0 ? true : false);
-            if (Status == false) { 
+            if (dbAcess.Erros.Count > 0) { 
                 Erros.Add("GrCli.Localizar: "+dbAcess.Erros[0].ToString()); 
                 return false;
             }else{ 
-                Status = CarregaAtributos();
-                if(Status == false){
+                if(CarregaAtributos() == false){
                     return false;
                 }else{ 
                     return true;
@@ -162,14 +154,12 @@ namespace Tabelas
 			{
 				// A delete needs only the code, so the remaining fields of the line are never
 				// parsed.
-				bool Status = Excluir(Banco);
-				if (Status == false) { return false; }
+				if (Excluir(Banco) == false) { return false; }
 				else{ return true; }
 			}
             // Localizar also loads the DataSet that Validar("mod") requires. It records a "not
             // found" message for new codes, but Incluir clears that message before it matters.
-            bool existe = Localizar(Banco);
-            if (existe == true)
+            if (Localizar(Banco) == true)
             {
                 JaExiste = true;
             }
@@ -186,12 +176,10 @@ Portador = Funcoes.getInt(drDados["Dados"].ToString().Substring(59,5));
             // Insert or update is decided by the earlier lookup, so the same line can be applied
             // again without creating a duplicate.
             if (JaExiste != true) {
-                bool retorno = Incluir(Banco);
-                if (retorno == false) { return false; }
+                if (Incluir(Banco) == false) { return false; }
             }
             else{
-                bool retorno = Modificar(Banco);
-                if (retorno == false) { return false; }
+                if (Modificar(Banco) == false) { return false; }
             }
 			
 	        return true;
@@ -258,7 +246,7 @@ Portador = Funcoes.getInt(drDados["Dados"].ToString().Substring(59,5));
 
         #endregion
 
-        #region Metodos do Objetos
+        #region Metodos do Objeto
 
         /// <summary>
         /// Copies the first row of the loaded table into the properties. Any conversion failure is
@@ -266,10 +254,8 @@ Portador = Funcoes.getInt(drDados["Dados"].ToString().Substring(59,5));
         /// </summary>
         private bool CarregaAtributos()
         {
-            bool Status = (DsGrCli.Tables.Count == 0 ? false : true);
-            if (Status == false) { Erros.Add("GrCli.CarregaAtributos: Nenhum registro foi encontrado"); return false; }
-            Status = (DsGrCli.Tables[0].Rows.Count == 0 ? false : true);
-            if (Status == false) { Erros.Add("GrCli.CarregaAtributos: Nenhum registro foi encontrado"); return false; }
+            if (DsGrCli.Tables.Count == 0) { Erros.Add("GrCli.CarregaAtributos: Nenhum registro foi encontrado"); return false; }
+            if (DsGrCli.Tables[0].Rows.Count == 0) { Erros.Add("GrCli.CarregaAtributos: Nenhum registro foi encontrado"); return false; }
             try
             {
 			CodGrCli = Funcoes.getInt(DsGrCli.Tables[0].Rows[0]["CodGrCli"]);

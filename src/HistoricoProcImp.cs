@@ -30,9 +30,8 @@ namespace Tabelas
         {
             //		--: Testa se todos campos not null foram passados e se FK existem.
 			Erros.Clear();
-			bool status = Validar("add", Banco);
             
-			if(!status)
+			if(!Validar("add", Banco))
             {
                 return false;
             }
@@ -51,9 +50,8 @@ namespace Tabelas
             
             //		--: Executa query para inserir os dados e testa se houve algum erro.
             dbAcess.execQueryUpdate(Sql, Banco);
-            status = dbAcess.Erros.Count <= 0;
 
-            if(!status)
+            if(dbAcess.Erros.Count > 0)
             {
                 Erros.Add("HistoricoProcImp.Incluir: " + dbAcess.Erros[0].ToString());
                 return false;
@@ -65,8 +63,7 @@ namespace Tabelas
         {
             //		--: Testa se todos campos not null foram passados e se FK existem.
 			Erros.Clear();
-			bool status = Validar("mod", Banco);
-			if(!status)
+			if(!Validar("mod", Banco))
             {
                 return false;
             }
@@ -93,9 +90,8 @@ namespace Tabelas
 			if  ( DtEfetiva.Year < 1990 ) { DtEfetiva =  new DateTime(2000, DtEfetiva.Month,DtEfetiva.Day);}
 			dbAcess.addParam("@DtEfetiva",DtEfetiva);
 			dbAcess.execQueryUpdate(Sql, Banco);
-            status = dbAcess.Erros.Count <= 0;
 
-            if(!status)
+            if(dbAcess.Erros.Count > 0)
             {
                 Erros.Add("HistoricoProcImp.Modificar: " + dbAcess.Erros[0].ToString());
                 return false;
@@ -108,8 +104,7 @@ namespace Tabelas
         {
             //		--: Testa se todos campos not null foram passados e se FK existem.
 			Erros.Clear();
-            bool status = Validar("del", Banco);
-            if(!status)
+            if(!Validar("del", Banco))
             {
                 return false;
             }
@@ -127,9 +122,8 @@ namespace Tabelas
             
             //		--: Executa query para excluir os dados e testa se houve algum erro.
             dbAcess.execQueryUpdate(Sql, Banco);
-            status = dbAcess.Erros.Count <= 0;
 
-            if(!status)
+            if(dbAcess.Erros.Count > 0)
             {
                 Erros.Add("HistoricoProcImp.Excluir: " + dbAcess.Erros[0].ToString());
                 return false;

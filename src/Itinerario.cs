@@ -25,9 +25,8 @@ namespace Tabelas
         {
             //		--: Testa se todos campos not null foram passados e se FK existem.
 			Erros.Clear();
-			bool status = Validar("add", Banco);
             
-			if(!status)
+			if(!Validar("add", Banco))
             {
                 return false;
             }
@@ -39,9 +38,8 @@ namespace Tabelas
             
             //		--: Executa query para inserir os dados e testa se houve algum erro.
             dbAcess.execQueryUpdate(Sql, Banco);
-            status = dbAcess.Erros.Count <= 0;
 
-            if(!status)
+            if(dbAcess.Erros.Count > 0)
             {
                 Erros.Add("Itinerario.Incluir: " + dbAcess.Erros[0].ToString());
                 return false;
@@ -53,8 +51,7 @@ namespace Tabelas
         {
             //		--: Testa se todos campos not null foram passados e se FK existem.
 			Erros.Clear();
-			bool status = Validar("mod", Banco);
-			if(!status)
+			if(!Validar("mod", Banco))
             {
                 return false;
             }
@@ -70,9 +67,8 @@ namespace Tabelas
 			dbAcess.addParam("@PtoEmbarque",PtoEmbarque);
 			dbAcess.addParam("@PtoChegada",PtoChegada);
 			dbAcess.execQueryUpdate(Sql, Banco);
-            status = dbAcess.Erros.Count <= 0;
 
-            if(!status)
+            if(dbAcess.Erros.Count > 0)
             {
                 Erros.Add("Itinerario.Modificar: " + dbAcess.Erros[0].ToString());
                 return false;
@@ -85,8 +81,7 @@ namespace Tabelas
         {
             //		--: Testa se todos campos not null foram passados e se FK existem.
 			Erros.Clear();
-            bool status = Validar("del", Banco);
-            if(!status)
+            if(!Validar("del", Banco))
             {
                 return false;
             }
@@ -100,9 +95,8 @@ namespace Tabelas
             
             //		--: Executa query para excluir os dados e testa se houve algum erro.
             dbAcess.execQueryUpdate(Sql, Banco);
-            status = dbAcess.Erros.Count <= 0;
 
-            if(!status)
+            if(dbAcess.Erros.Count > 0)
             {
                 Erros.Add("Itinerario.Excluir: " + dbAcess.Erros[0].ToString());
                 return false;

@@ -44,8 +44,7 @@ namespace Tabelas
           public  bool Incluir(string Banco)
              {
                 Erros.Clear();
-                bool Incluido = Validar("add",Banco);
-                if (Incluido == false)
+                if (Validar("add",Banco) == false)
                   {
                      return false;
                   }
@@ -77,8 +76,7 @@ namespace Tabelas
           public  bool Modificar(string Banco)
              {
                 Erros.Clear();
-                bool Alterado = Validar("mod",Banco);
-                if (Alterado == false)
+                if (Validar("mod",Banco) == false)
                   {
                      return false;
                   }
@@ -108,8 +106,7 @@ namespace Tabelas
           public  bool Excluir(string Banco)
              {
                 Erros.Clear();
-                bool Excluido = Validar("del",Banco);
-                if (Excluido == false)
+                if (Validar("del",Banco) == false)
                   {
                      return false;
                   }
@@ -234,8 +231,7 @@ namespace Tabelas
                
                 // This returns false when no row matches, and that false is what IncluiDados
                 // treats as "does not exist yet".
-                bool carregou = CarregaAtributos();
-                if (carregou == false)
+                if (CarregaAtributos() == false)
                     {
                         return false;
                     }
@@ -269,8 +265,7 @@ namespace Tabelas
                // Operation "D" deletes. Any other operation code is an upsert.
                if ( drDados["Operacao"].ToString() == "D")
                   {
-                     bool Excluido = Excluir(Banco);
-                     if (Excluido == false)
+                     if (Excluir(Banco) == false)
                         {
                            return false;
                         }
@@ -306,16 +301,14 @@ namespace Tabelas
 
                     if ( Existe )
                        {
-                           bool OK = Modificar(Banco);
-                           if (OK == false)
+                           if (Modificar(Banco) == false)
                               {
                                  return false;
                               }
                        }
                     else
                        {
-                           bool OK = Incluir(Banco);
-                           if (OK == false)
+                           if (Incluir(Banco) == false)
                               {
                                 return false;
                               } 

@@ -133,8 +133,7 @@ namespace Tabelas
         public bool Incluir(string Banco)
         {
             Erros.Clear();
-            bool i = Validar("add", Banco);
-            if (!(i))
+            if (!Validar("add", Banco))
             {
                 return false;
             }
@@ -151,8 +150,7 @@ namespace Tabelas
             dbAcess.execQueryUpdate(Sql, Banco);
             // Success is judged only by the error list of DbAcesso, not by a count of affected
             // rows.
-            i = (dbAcess.Erros.Count <= 0);
-            if (!(i))
+            if (dbAcess.Erros.Count > 0)
             {
                 Erros.Add("LdDadosGerenteSetor.Incluir: " + dbAcess.Erros[0]);
                 return false;
@@ -168,8 +166,7 @@ namespace Tabelas
         public bool Excluir(string Banco)
         {
             Erros.Clear();
-            bool i = Validar("del", Banco);
-            if (!(i))
+            if (!Validar("del", Banco))
             {
                 return false;
             }
@@ -183,8 +180,7 @@ namespace Tabelas
             dbAcess.addParam("@CodSetor", CodSetor);
             dbAcess.addParam("@CodGerente", CodGerente);
             dbAcess.execQueryUpdate(Sql, Banco);
-            i = (dbAcess.Erros.Count <= 0);
-            if (!(i))
+            if (dbAcess.Erros.Count > 0)
             {
                 Erros.Add("LdDadosGerenteSetor.Excluir: " + dbAcess.Erros[0]);
                 return false;
@@ -202,22 +198,19 @@ namespace Tabelas
         {
             Erros.Clear();
             
-            bool i;
             DataSet Ds;
 
             if (Status == "mod")
             {
                 // A "mod" check needs a DataSet filled by an earlier Localizar; a fresh object has
                 // no tables and is refused.
-                i = (DsLdDadosGerenteSetor.Tables.Count == 0);
-                if (i)
+                if (DsLdDadosGerenteSetor.Tables.Count == 0)
                 {
                     Erros.Add("LdDadosGerenteSetor.Validar: O Metodo Localizar deve ser executado antes do Modificar");
                     return false;
                 }
              
-                i = (DsLdDadosGerenteSetor.Tables[0].Rows.Count == 0);
-                if (i)
+                if (DsLdDadosGerenteSetor.Tables[0].Rows.Count == 0)
                 {
                     Erros.Add("LdDadosGerenteSetor.Validar: LdDadosMetasRmv nao encontrado");
                     return false;
@@ -231,15 +224,13 @@ namespace Tabelas
                 // e.g. all codes 1 gives "WHERE CodCanal=1 AND ... CodGerente=1".
                 Sql = "SELECT CodCanal,CodRegiao,CodArea,CodSubCanal,CodSetor,CodGerente FROM ldp_ld_dados_gerente_setor  WHERE CodCanal=" + CodCanal + " AND CodRegiao=" + CodRegiao + " AND CodArea=" + CodArea + " AND CodSubCanal=" + CodSubCanal + " AND CodSetor=" + CodSetor + " AND CodGerente=" + CodGerente +" ";
                 Ds = dbAcess.execSql(Sql, Banco);
-                i = (dbAcess.Erros.Count <= 0);
-                if (!(i))
+                if (dbAcess.Erros.Count > 0)
                 {
                     Erros.AddRange(dbAcess.Erros);
                     return false;
                 }
                 // Any existing row with the same six codes counts as a duplicate.
-                i = (Ds.Tables[0].Rows.Count > 0);
-                if (i)
+                if (Ds.Tables[0].Rows.Count > 0)
                 {
                     Erros.Add("LdDadosGerenteSetor.Validar: LdDadosMetasRmv ja cadastrado");
                     return false;
@@ -286,15 +277,13 @@ namespace Tabelas
 
             Sql = "SELECT CodCanal,CodRegiao,CodArea,CodSubCanal,CodSetor,CodGerente FROM ldp_ld_dados_gerente_setor  WHERE CodCanal=" + CodCanal + " AND CodRegiao=" + CodRegiao + " AND CodArea=" + CodArea + " AND CodSubCanal=" + CodSubCanal + " AND CodSetor=" + CodSetor + " AND CodGerente=" + CodGerente + " ";
             DsLdDadosGerenteSetor = dbAcess.execSql(Sql, Banco);
-            bool i = (dbAcess.Erros.Count <= 0);
-            if (!(i))
+            if (dbAcess.Erros.Count > 0)
             {
                 Erros.Add("LdDadosGerenteSetor.Localizar: " + dbAcess.Erros[0]);
                 return false;
             }
 
-            i = CarregaAtributos();
-            if (!(i))
+            if (!CarregaAtributos())
             {
                 return false;
             }
@@ -307,16 +296,13 @@ namespace Tabelas
         /// </summary>
         private bool CarregaAtributos()
         {
-            bool i;
-            i = (DsLdDadosGerenteSetor.Tables.Count == 0);
-            if (i)
+            if (DsLdDadosGerenteSetor.Tables.Count == 0)
             {
                 Erros.Add("LdDadosGerenteSetor.CarregaAtributos: Nenhum registro foi encontrado");
                 return false;
             }
 
-            i = (DsLdDadosGerenteSetor.Tables[0].Rows.Count == 0);
-            if (i)
+            if (DsLdDadosGerenteSetor.Tables[0].Rows.Count == 0)
             {
                 Erros.Add("LdDadosGerenteSetor.CarregaAtributos: Nenhum registro foi encontrado");
                 return false;
@@ -347,7 +333,6 @@ namespace Tabelas
         public bool IncluiDados(DataRow drDados, string Banco)
         {
             bool Existe = false;
-            bool i;
             // Example layout: characters 0-9 give CodCanal and characters 50-59 give CodGerente.
             try
             {
@@ -368,8 +353,7 @@ namespace Tabelas
             // Exclusão
             if (drDados["Operacao"].ToString() == "D")
             {
-                i = Excluir(Banco);
-                if (!(i))
+                if (!Excluir(Banco))
                 {
                     return false;
                 }
@@ -378,16 +362,14 @@ namespace Tabelas
             }
 
             // Alteração
-            i = Localizar(Banco);
-            if (i)
+            if (Localizar(Banco))
             {
                 Existe = true;
             }
           
-            if (!(Existe))
+            if (!Existe)
             {
-                i = Incluir(Banco);
-                if (!(i))
+                if (!Incluir(Banco))
                 {
                     return false;
                 }

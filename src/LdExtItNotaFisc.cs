@@ -22,8 +22,7 @@ namespace Tabelas
 		public bool Incluir(string Banco)
 		{
             Erros.Clear();
-            bool Status = Validar("add", Banco);
-            if (Status == false) { 
+            if (!Validar("add", Banco)) { 
                 return false; 
             }else { 
                 // Every property is sent as a parameter, so a new instance that was never loaded
@@ -63,8 +62,7 @@ namespace Tabelas
                 dbAcess.execQueryUpdate(Sql, Banco);
 				// Success is judged only by dbAcess.Erros being empty after the call. The number
 				// of affected rows is never checked.
-				Status = (dbAcess.Erros.Count <= 0 ? true : false);
-				if(Status == false){
+				if(dbAcess.Erros.Count > 0){
 					// Only the first database error is copied into this object's list, with the
 					// method name as a prefix.
 					Erros.Add("LdExtItNotaFisc.Incluir: "+dbAcess.Erros[0].ToString()); 
@@ -82,8 +80,7 @@ namespace Tabelas
 		public bool Modificar(string Banco)
 		{			
             Erros.Clear();
-            bool Status = Validar("mod", Banco);
-            if (Status == false) { 
+            if (!Validar("mod", Banco)) { 
                 return false; 
             }else { 
                  // ItCodigo is in the SET list, not the WHERE clause, so the item code of an
@@ -122,8 +119,7 @@ namespace Tabelas
                 dbAcess.addParam("@PrecoTabela", PrecoTabela);
                 dbAcess.addParam("@Armazenagem", Armazenagem);
                 dbAcess.execQueryUpdate(Sql, Banco);
-				Status = (dbAcess.Erros.Count <= 0 ? true : false);
-				if(Status == false){
+				if(dbAcess.Erros.Count > 0){
 					Erros.Add("LdExtItNotaFisc.Modificar: "+dbAcess.Erros[0].ToString()); 
 					return false;
 				}else{ 
@@ -139,8 +135,7 @@ namespace Tabelas
 		public bool Excluir(string Banco)
 		{
             Erros.Clear();
-            bool Status = Validar("del", Banco);
-            if (Status == false) { 
+            if (!Validar("del", Banco)) { 
                 return false; 
             }else {
                  Sql = " DELETE FROM ldp_ld_ext_it_nota_fisc " +
@@ -153,8 +148,7 @@ namespace Tabelas
 				dbAcess.addParam("@Serie",Serie);
 				dbAcess.addParam("@NrSeqFat",NrSeqFat);
                 dbAcess.execQueryUpdate(Sql, Banco);
-				Status = (dbAcess.Erros.Count <= 0 ? true : false);
-				if(Status == false){
+				if(dbAcess.Erros.Count > 0){
 					Erros.Add("LdExtItNotaFisc.Excluir: "+dbAcess.Erros[0].ToString()); 
 					return false;
 				}else{ 
@@ -223,15 +217,13 @@ namespace Tabelas
                 "   AND Serie='" + TrataAspas(Serie) + "' " +
                 "   AND NrSeqFat=" + NrSeqFat.ToString() + " ";
             DsLdExtItNotaFisc = dbAcess.execSql(Sql, Banco);
-            bool Status = (dbAcess.Erros.Count <= 0 ? true : false);
-			if(Status == false){
+			if(dbAcess.Erros.Count > 0){
 				Erros.Add("LdExtItNotaFisc.Localizar: "+dbAcess.Erros[0].ToString()); 
 				return false;
 			}else{ 
 				// A query that succeeds but returns no row still fails here, through
 				// CarregaAtributos.
-				Status = CarregaAtributos();
-				if(Status == false){
+				if(!CarregaAtributos()){
 					return false;
 				}else{ 
 					return true;
@@ -634,10 +626,8 @@ namespace Tabelas
         /// </summary>
         private bool CarregaAtributos()
         {
-            bool Status = (DsLdExtItNotaFisc.Tables.Count == 0 ? false : true);
-            if (Status == false) { Erros.Add("LdExtItNotaFisc.CarregaAtributos: Nenhum registro foi encontrado"); return false; }
-            Status = (DsLdExtItNotaFisc.Tables[0].Rows.Count == 0 ? false : true);
-            if (Status == false) { Erros.Add("LdExtItNotaFisc.CarregaAtributos: Nenhum registro foi encontrado"); return false; }
+            if (DsLdExtItNotaFisc.Tables.Count == 0) { Erros.Add("LdExtItNotaFisc.CarregaAtributos: Nenhum registro foi encontrado"); return false; }
+            if (DsLdExtItNotaFisc.Tables[0].Rows.Count == 0) { Erros.Add("LdExtItNotaFisc.CarregaAtributos: Nenhum registro foi encontrado"); return false; }
             try
             {
                 CodEstabel = Funcoes.getString(DsLdExtItNotaFisc.Tables[0].Rows[0]["CodEstabel"]);

@@ -20,8 +20,7 @@ namespace Tabelas
         public bool Incluir(string Banco)
         {
             Erros.Clear();
-            bool bOk = Validar("add", Banco);
-            if (bOk == false)
+            if (Validar("add", Banco) == false)
             {
                 return false;
             }
@@ -37,8 +36,7 @@ namespace Tabelas
             dbAcess.addParam("@Ativo", Convert.ToString(Ativo));
             dbAcess.execQueryUpdate(Sql, Banco);
 
-            bOk = (dbAcess.Erros.Count <= 0);
-            if (bOk == false)
+            if (dbAcess.Erros.Count > 0)
             {
                 Erros.Add("LdGerente.Incluir: " + dbAcess.Erros[0]);
                 return false;
@@ -49,8 +47,7 @@ namespace Tabelas
         public bool Modificar(string Banco)
         {
             Erros.Clear();
-            bool bOk = Validar("mod", Banco);
-            if (bOk == false)
+            if (Validar("mod", Banco) == false)
             {
                 return false;
             }
@@ -65,8 +62,7 @@ namespace Tabelas
             dbAcess.addParam("@Ativo", Convert.ToString(Ativo));
             dbAcess.execQueryUpdate(Sql, Banco);
 
-            bOk = (dbAcess.Erros.Count <= 0);
-            if (bOk == false)
+            if (dbAcess.Erros.Count > 0)
             {
                 Erros.Add("LdGerente.Modificar: " + dbAcess.Erros[0]);
                 return false;
@@ -77,8 +73,7 @@ namespace Tabelas
         public bool Excluir(string Banco)
         {
             Erros.Clear();
-            bool bOk = Validar("del", Banco);
-            if (bOk == false)
+            if (Validar("del", Banco) == false)
             {
                 return false;
             }
@@ -88,8 +83,7 @@ namespace Tabelas
             dbAcess.addParam("@CodGerente", CodGerente);
             dbAcess.execQueryUpdate(Sql, Banco);
 
-            bOk = (dbAcess.Erros.Count <= 0);
-            if (bOk == false)
+            if (dbAcess.Erros.Count > 0)
             {
                 Erros.Add("LdGerente.Excluir: " + dbAcess.Erros[0]);
                 return false;
@@ -171,14 +165,12 @@ namespace Tabelas
             " WHERE CodGerente=" + CodGerente + " ";
             DsLdGerente = dbAcess.execSql(Sql, Banco);
 
-            bool bOk = (dbAcess.Erros.Count <= 0);
-            if (bOk == false)
+            if (dbAcess.Erros.Count > 0)
             {
                 Erros.Add("LdGerente.Localizar: " + dbAcess.Erros[0]);
                 return false;
             }
-            bOk = CarregaAtributos();
-            if (bOk == false)
+            if (CarregaAtributos() == false)
             {
                 return false;
             }
@@ -204,8 +196,7 @@ namespace Tabelas
 
             if (drDados["Operacao"].ToString() == "D")
             {
-                bool bOk = Excluir(Banco);
-                if (bOk == false)
+                if (Excluir(Banco) == false)
                 {
                     return false;
                 }
@@ -300,14 +291,12 @@ namespace Tabelas
         }
         private bool CarregaAtributos()
         {
-            bool bOk = (DsLdGerente.Tables.Count == 0);
-            if (bOk == true)
+            if (DsLdGerente.Tables.Count == 0)
             {
                 Erros.Add("LdGerente.CarregaAtributos: Nenhum registro foi encontrado");
                 return false;
             }
-            bOk = (DsLdGerente.Tables[0].Rows.Count == 0);
-            if (bOk == true)
+            if (DsLdGerente.Tables[0].Rows.Count == 0)
             {
                 Erros.Add("LdGerente.CarregaAtributos: Nenhum registro foi encontrado");
                 return false;

@@ -62,8 +62,7 @@ namespace Tabelas
 		{
 			Erros.Clear();
 
-			bool Var=Validar("add",Banco);
-			if(!Var)
+			if(!Validar("add",Banco))
 				return false;	
 			
 			Sql  = "INSERT INTO ldp_ld_grupo_valor (CodGrLinha, Descricao, Ativo) ";
@@ -78,8 +77,7 @@ namespace Tabelas
 
 			dbAcess.execQueryUpdate(Sql,Banco);
 
-			Var=(dbAcess.Erros.Count<=0);
-			if(!Var)
+			if(dbAcess.Erros.Count>0)
 			{
 				Erros.Add("LdGrupoValor.Incluir: " + dbAcess.Erros[0].ToString());
 				return false;
@@ -94,8 +92,7 @@ namespace Tabelas
 		public bool Modificar(String Banco)
 		{
 			Erros.Clear();
-			bool Var=Validar("mod",Banco);
-			if(!Var)
+			if(!Validar("mod",Banco))
 				return false;	
 			
 			Sql  = "UPDATE ldp_ld_grupo_valor SET ";
@@ -111,8 +108,7 @@ namespace Tabelas
 
 			dbAcess.execQueryUpdate(Sql,Banco);
 
-			Var=(dbAcess.Erros.Count<=0);
-			if(!Var)
+			if(dbAcess.Erros.Count>0)
 			{
 				Erros.Add("LdGrupoValor.Modificar: " + dbAcess.Erros[0].ToString());
 				return false;
@@ -123,8 +119,7 @@ namespace Tabelas
 		public bool Excluir(String Banco)
 		{
 			Erros.Clear();
-			bool Var=Validar("del",Banco);
-			if(!Var)
+			if(!Validar("del",Banco))
 				return false;	
 			
 			Sql = " DELETE FROM ldp_ld_grupo_valor ";
@@ -135,8 +130,7 @@ namespace Tabelas
 
 			dbAcess.execQueryUpdate(Sql,Banco);
 
-			Var=(dbAcess.Erros.Count<=0);
-			if(!Var)
+			if(dbAcess.Erros.Count>0)
 			{
 				Erros.Add("LdGrupoValor.Excluir: " + dbAcess.Erros[0].ToString());
 				return false;
@@ -235,15 +229,13 @@ namespace Tabelas
 
 			DsLdGrupoValor = dbAcess.execSql(Sql,Banco);
 
-			bool Var=(dbAcess.Erros.Count<=0);
-			if(!Var)
+			if(dbAcess.Erros.Count>0)
 			{
 				Erros.Add("LdGrupoValor.Localizar: " + dbAcess.Erros[0].ToString());
 				return false;
 			}
 
-			Var=CarregaAtributos();
-			if(!Var)
+			if(!CarregaAtributos())
 				return false;
 
 			return true;
@@ -277,8 +269,7 @@ namespace Tabelas
 			// key is needed.
 			if(drDados["Operacao"].ToString()=="D")
 			{
-				bool Var=Excluir(Banco);
-				if(!Var)
+				if(!Excluir(Banco))
 				{
 					return false;
 				}
@@ -290,8 +281,7 @@ namespace Tabelas
 
 			// A failed Localizar, whether from a missing row or an error, leads to Incluir. A
 			// duplicate is then rejected by Validar.
-			bool Variavel=Localizar(Banco);
-			if(Variavel)
+			if(Localizar(Banco))
 			{	// Verifica se o registro existe
 				Existe = true;
 			}
@@ -320,16 +310,14 @@ namespace Tabelas
 
 			if(!Existe)
 			{
-				bool Var=Incluir(Banco);
-				if(!Var)
+				if(!Incluir(Banco))
 				{
 					return false;
 				}
 			}
 			else
 			{
-				bool Var=Modificar(Banco);
-				if(!Var)
+				if(!Modificar(Banco))
 				{
 					return false;
 				}
@@ -345,14 +333,12 @@ namespace Tabelas
 		/// <returns>True=Tudo Ok	False=Erro</returns>
 		private bool CarregaAtributos()
 		{
-			bool Var=(DsLdGrupoValor.Tables.Count>0);
-			if(!Var)
+			if(DsLdGrupoValor.Tables.Count==0)
 			{
 				Erros.Add("LdGrupoValor.CarregaAtributos: Nenhum registro foi encontrado");
 				return false;
 			}
-			Var=(DsLdGrupoValor.Tables[0].Rows.Count>0);
-			if(!Var)
+			if(DsLdGrupoValor.Tables[0].Rows.Count==0)
 			{
 				Erros.Add("LdGrupoValor.CarregaAtributos: Nenhum registro foi encontrado");
 				return false;

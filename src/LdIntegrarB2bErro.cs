@@ -36,8 +36,7 @@ namespace Tabelas
           public  bool Incluir(string Banco)
              {
                 Erros.Clear();
-                bool Incluido = Validar("add",Banco);
-                if (Incluido == false)
+                if (Validar("add",Banco) == false)
                   {
                      return false;
                   }
@@ -66,8 +65,7 @@ namespace Tabelas
           public  bool Modificar(string Banco)
              {
                 Erros.Clear();
-                bool Alterado = Validar("mod",Banco);
-                if (Alterado == false)
+                if (Validar("mod",Banco) == false)
                   {
                      return false;
                   }
@@ -97,8 +95,7 @@ namespace Tabelas
           public  bool Excluir(string Banco)
              {
                 Erros.Clear();
-                bool Excluido = Validar("del",Banco);
-                if (Excluido == false)
+                if (Validar("del",Banco) == false)
                   {
                      return false;
                   }
@@ -210,8 +207,7 @@ namespace Tabelas
                      return false;
                   }
                
-                bool carregou = CarregaAtributos();
-                if (carregou == false)
+                if (CarregaAtributos() == false)
                     {
                         return false;
                     }
@@ -259,8 +255,7 @@ namespace Tabelas
                }
                if ( drDados["Operacao"].ToString() == "D")
                   {
-                     bool Excluido = Excluir(Banco);
-                     if (Excluido == false)
+                     if (Excluir(Banco) == false)
                         {
                            return false;
                         }
@@ -288,16 +283,14 @@ namespace Tabelas
 
                     if ( Existe )
                        {
-                           bool OK = Modificar(Banco);
-                           if (OK == false)
+                           if (Modificar(Banco) == false)
                               {
                                  return false;
                               }
                        }
                     else
                        {
-                           bool OK = Incluir(Banco);
-                           if (OK == false)
+                           if (Incluir(Banco) == false)
                               {
                                 return false;
                               } 

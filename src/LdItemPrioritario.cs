@@ -20,8 +20,7 @@ namespace Tabelas
         public bool Incluir(string Banco)
         {
             Erros.Clear();
-            bool bOk = Validar("add", Banco);
-            if (bOk == false)
+            if (Validar("add", Banco) == false)
             {
                 return false;
             }
@@ -34,8 +33,7 @@ namespace Tabelas
             dbAcess.addParam("@CodRmv", CodRmv);
             dbAcess.execQueryUpdate(Sql, Banco);
 
-            bOk = (dbAcess.Erros.Count <= 0);
-            if (bOk == false)
+            if (dbAcess.Erros.Count > 0)
             {
                 Erros.Add("LdItemPrioritario.Incluir: " + dbAcess.Erros[0]);
                 return false;
@@ -46,8 +44,7 @@ namespace Tabelas
         public bool Modificar(string Banco)
         {
             Erros.Clear();
-            bool bOk = Validar("mod", Banco);
-            if (bOk == false)
+            if (Validar("mod", Banco) == false)
             {
                 return false;
             }
@@ -59,8 +56,7 @@ namespace Tabelas
             dbAcess.addParam("@CodRmv", CodRmv);
             dbAcess.execQueryUpdate(Sql, Banco);
 
-            bOk = (dbAcess.Erros.Count <= 0);
-            if (bOk == false)
+            if (dbAcess.Erros.Count > 0)
             {
                 Erros.Add("LdItemPrioritario.Modificar: " + dbAcess.Erros[0]);
                 return false;
@@ -71,8 +67,7 @@ namespace Tabelas
         public bool Excluir(string Banco)
         {
             Erros.Clear();
-            bool bOk = Validar("del", Banco);
-            if (bOk == false)
+            if (Validar("del", Banco) == false)
             {
                 return false;
             }
@@ -85,8 +80,7 @@ namespace Tabelas
             dbAcess.addParam("@CodRmv", CodRmv);
             dbAcess.execQueryUpdate(Sql, Banco);
 
-            bOk = (dbAcess.Erros.Count <= 0);
-            if (bOk == false)
+            if (dbAcess.Erros.Count > 0)
             {
                 Erros.Add("LdItemPrioritario.Excluir: " + dbAcess.Erros[0]);
                 return false;
@@ -166,14 +160,12 @@ namespace Tabelas
             " WHERE ItCodigo='" + ItCodigo.Replace("'", "''") + "' AND Ano=" + Ano + " AND Mes=" + Mes + " AND CodRmv=" + CodRmv + " ";
             DsLdItemPrioritario = dbAcess.execSql(Sql, Banco);
 
-            bool bOk = (dbAcess.Erros.Count <= 0);
-            if (bOk == false)
+            if (dbAcess.Erros.Count > 0)
             {
                 Erros.Add("LdItemPrioritario.Localizar: " + dbAcess.Erros[0]);
                 return false;
             }
-            bOk = CarregaAtributos();
-            if (bOk == false)
+            if (CarregaAtributos() == false)
             {
                 return false;
             }
@@ -202,8 +194,7 @@ namespace Tabelas
 
             if (drDados["Operacao"].ToString() == "D")
             {
-                bool bOk = Excluir(Banco);
-                if (bOk == false)
+                if (Excluir(Banco) == false)
                 {
                     return false;
                 }
@@ -270,14 +261,12 @@ namespace Tabelas
         {
             // Used by Localizar. Only the first row is loaded into the properties, so Tables[0]
             // must hold at least one row.
-            bool bOk = (DsLdItemPrioritario.Tables.Count == 0);
-            if (bOk == true)
+            if (DsLdItemPrioritario.Tables.Count == 0)
             {
                 Erros.Add("LdItemPrioritario.CarregaAtributos: Nenhum registro foi encontrado");
                 return false;
             }
-            bOk = (DsLdItemPrioritario.Tables[0].Rows.Count == 0);
-            if (bOk == true)
+            if (DsLdItemPrioritario.Tables[0].Rows.Count == 0)
             {
                 Erros.Add("LdItemPrioritario.CarregaAtributos: Nenhum registro foi encontrado");
                 return false;

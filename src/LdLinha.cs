@@ -80,8 +80,7 @@ namespace Tabelas
 		{
 			Erros.Clear();
 
-			bool Var=Validar("add",Banco);
-			if(!Var)
+			if(!Validar("add",Banco))
 				return false;	
 			
 			Sql  = "INSERT INTO ldp_ld_linha (CodLinha, CodCatLinha, CodGrLinha, Descricao, Ativo) ";
@@ -101,8 +100,7 @@ namespace Tabelas
 
 			dbAcess.execQueryUpdate(Sql,Banco);
 
-			Var=(dbAcess.Erros.Count<=0);
-			if(!Var)
+			if(dbAcess.Erros.Count>0)
 			{
 				Erros.Add("LdLinha.Incluir: " + dbAcess.Erros[0].ToString());
 				return false;
@@ -117,8 +115,7 @@ namespace Tabelas
 		public bool Modificar(String Banco)
 		{
 			Erros.Clear();
-			bool Var=Validar("mod",Banco);
-			if(!Var)
+			if(!Validar("mod",Banco))
 				return false;	
 			
 			Sql  = "UPDATE ldp_ld_linha SET ";
@@ -141,8 +138,7 @@ namespace Tabelas
 
 			dbAcess.execQueryUpdate(Sql,Banco);
 
-			Var=(dbAcess.Erros.Count<=0);
-			if(!Var)
+			if(dbAcess.Erros.Count>0)
 			{
 				Erros.Add("LdLinha.Modificar: " + dbAcess.Erros[0].ToString());
 				return false;
@@ -153,8 +149,7 @@ namespace Tabelas
 		public bool Excluir(String Banco)
 		{
 			Erros.Clear();
-			bool Var=Validar("del",Banco);
-			if(!Var)
+			if(!Validar("del",Banco))
 				return false;	
 			
 			Sql = " DELETE FROM ldp_ld_linha ";
@@ -170,8 +165,7 @@ namespace Tabelas
 
 			dbAcess.execQueryUpdate(Sql,Banco);
 
-			Var=(dbAcess.Erros.Count<=0);
-			if(!Var)
+			if(dbAcess.Erros.Count>0)
 			{
 				Erros.Add("LdLinha.Excluir: " + dbAcess.Erros[0].ToString());
 				return false;
@@ -275,15 +269,13 @@ namespace Tabelas
 
 			DsLdLinha = dbAcess.execSql(Sql,Banco);
 
-			bool Var=(dbAcess.Erros.Count<=0);
-			if(!Var)
+			if(dbAcess.Erros.Count>0)
 			{
 				Erros.Add("LdLinha.Localizar: " + dbAcess.Erros[0].ToString());
 				return false;
 			}
 
-			Var=CarregaAtributos();
-			if(!Var)
+			if(!CarregaAtributos())
 				return false;
 
 			return true;
@@ -320,8 +312,7 @@ namespace Tabelas
 			// description and flag are read.
 			if(drDados["Operacao"].ToString()=="D")
 			{
-				bool Var=Excluir(Banco);
-				if(!Var)
+				if(!Excluir(Banco))
 				{
 					return false;
 				}
@@ -331,8 +322,7 @@ namespace Tabelas
 				}
 			}
 
-			bool Variavel=Localizar(Banco);
-			if(Variavel)
+			if(Localizar(Banco))
 			{	// Verifica se o registro existe
 				Existe = true;
 			}
@@ -362,16 +352,14 @@ namespace Tabelas
 
 			if(!Existe)
 			{
-				bool Var=Incluir(Banco);
-				if(!Var)
+				if(!Incluir(Banco))
 				{
 					return false;
 				}
 			}
 			else
 			{
-				bool Var=Modificar(Banco);
-				if(!Var)
+				if(!Modificar(Banco))
 				{
 					return false;
 				}
@@ -387,14 +375,12 @@ namespace Tabelas
 		/// <returns>True=Tudo Ok	False=Erro</returns>
 		private bool CarregaAtributos()
 		{
-			bool Var=(DsLdLinha.Tables.Count>0);
-			if(!Var)
+			if(DsLdLinha.Tables.Count==0)
 			{
 				Erros.Add("LdLinha.CarregaAtributos: Nenhum registro foi encontrado");
 				return false;
 			}
-			Var=(DsLdLinha.Tables[0].Rows.Count>0);
-			if(!Var)
+			if(DsLdLinha.Tables[0].Rows.Count==0)
 			{
 				Erros.Add("LdLinha.CarregaAtributos: Nenhum registro foi encontrado");
 				return false;

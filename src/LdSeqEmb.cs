@@ -22,8 +22,7 @@ namespace Tabelas
         public bool Incluir(String Banco)
         {
             Erros.Clear();
-            Boolean Validou = Validar("add", Banco);
-            if (!Validou)
+            if (!Validar("add", Banco))
             {
                 return false;
             }
@@ -43,8 +42,7 @@ namespace Tabelas
 
             dbAcess.execQueryUpdate(Sql, Banco);
 
-            Validou = (dbAcess.Erros.Count <= 0);
-            if (!Validou)
+            if (dbAcess.Erros.Count > 0)
             {
                 Erros.Add("LdSeqEmb.Incluir: " + dbAcess.Erros[0].ToString());
                 return false;
@@ -62,8 +60,7 @@ namespace Tabelas
         public bool Modificar(String Banco)
         {
             Erros.Clear();
-            Boolean Validou = Validar("mod", Banco);
-            if (!Validou)
+            if (!Validar("mod", Banco))
             {
                 return false;
             }
@@ -88,8 +85,7 @@ namespace Tabelas
 
             dbAcess.execQueryUpdate(Sql, Banco);
 
-            Validou = (dbAcess.Erros.Count <= 0);
-            if (!Validou)
+            if (dbAcess.Erros.Count > 0)
             {
                 Erros.Add("LdSeqEmb.Modificar: " + dbAcess.Erros[0].ToString());
                 return false;
@@ -108,8 +104,7 @@ namespace Tabelas
         {
             Erros.Clear();
             // "del" is not validated. A delete that matches no row still returns true.
-            Boolean Validou = Validar("del", Banco);
-            if (!Validou)
+            if (!Validar("del", Banco))
             {
                 return false;
             }
@@ -129,8 +124,7 @@ namespace Tabelas
 
             dbAcess.execQueryUpdate(Sql, Banco);
 
-            Validou = (dbAcess.Erros.Count <= 0);
-            if (!Validou)
+            if (dbAcess.Erros.Count > 0)
             {
                 Erros.Add("LdSeqEmb.Excluir: " + dbAcess.Erros[0].ToString());
                 return false;
@@ -222,8 +216,7 @@ namespace Tabelas
                 return false;
             }
 
-            Boolean Ret = CarregaAtributos();
-            if (!Ret)
+            if (!CarregaAtributos())
             {
                 return false;
             }

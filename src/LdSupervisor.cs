@@ -107,8 +107,7 @@ namespace Tabelas
         public bool Incluir(string Banco)
         {
             Erros.Clear();
-            bool i = Validar("add", Banco);
-            if (!(i))
+            if (!Validar("add", Banco))
             {
                 return false;
             }
@@ -121,8 +120,7 @@ namespace Tabelas
             dbAcess.addParam("@EmailSupervisor", EmailSupervisor);
             dbAcess.addParam("@UserAd", UserAd);
             dbAcess.execQueryUpdate(Sql, Banco);
-            i = (dbAcess.Erros.Count <= 0);
-            if (!(i))
+            if (dbAcess.Erros.Count > 0)
             {
                 Erros.Add("LdSupervisor.Incluir: " + dbAcess.Erros[0]);
                 return false;
@@ -134,8 +132,7 @@ namespace Tabelas
         public bool Modificar(string Banco)
         {
             Erros.Clear();
-            bool i = Validar("mod", Banco);
-            if (!(i))
+            if (!Validar("mod", Banco))
             {
                 return false;
             }
@@ -149,8 +146,7 @@ namespace Tabelas
             dbAcess.addParam("@EmailSupervisor", EmailSupervisor);
             dbAcess.addParam("@UserAd", UserAd);
             dbAcess.execQueryUpdate(Sql, Banco);
-            i = (dbAcess.Erros.Count <= 0);
-            if (!(i))
+            if (dbAcess.Erros.Count > 0)
             {
                 Erros.Add("LdSupervisor.Modificar: " + dbAcess.Erros[0]);
                 return false;
@@ -167,8 +163,7 @@ namespace Tabelas
         public bool Excluir(string Banco)
         {
             Erros.Clear();
-            bool i = Validar("del", Banco);
-            if (!(i))
+            if (!Validar("del", Banco))
             {
                 return false;
             }
@@ -177,8 +172,7 @@ namespace Tabelas
             Sql = " DELETE FROM ldp_ld_supervisor  WHERE CodSupervisor=@CodSupervisor ";
             dbAcess.addParam("@CodSupervisor", CodSupervisor);
             dbAcess.execQueryUpdate(Sql, Banco);
-            i = (dbAcess.Erros.Count <= 0);
-            if (!(i))
+            if (dbAcess.Erros.Count > 0)
             {
                 Erros.Add("LdSupervisor.Excluir: " + dbAcess.Erros[0]);
                 return false;
@@ -192,20 +186,17 @@ namespace Tabelas
         {
             Erros.Clear();
             
-            bool i;
             DataSet Ds;
 
             if (Status == "mod")
             {
-                i = (DsLdSupervisor.Tables.Count == 0);
-                if (i)
+                if (DsLdSupervisor.Tables.Count == 0)
                 {
                     Erros.Add("LdSupervisor.Validar: O Metodo Localizar deve ser executado antes do Modificar");
                     return false;
                 }
              
-                i = (DsLdSupervisor.Tables[0].Rows.Count == 0);
-                if (i)
+                if (DsLdSupervisor.Tables[0].Rows.Count == 0)
                 {
                     Erros.Add("LdSupervisor.Validar: LdSupervisor nao encontrado");
                     return false;
@@ -218,14 +209,12 @@ namespace Tabelas
                 // CodSupervisor is an int, so concatenation gives e.g. "WHERE CodSupervisor=42".
                 Sql = "SELECT CodSupervisor FROM ldp_ld_supervisor  WHERE CodSupervisor=" + CodSupervisor + " ";
                 Ds = dbAcess.execSql(Sql, Banco);
-                i = (dbAcess.Erros.Count <= 0);
-                if (!(i))
+                if (dbAcess.Erros.Count > 0)
                 {
                     Erros.AddRange(dbAcess.Erros);
                     return false;
                 }
-                i = (Ds.Tables[0].Rows.Count > 0);
-                if (i)
+                if (Ds.Tables[0].Rows.Count > 0)
                 {
                     Erros.Add("LdSupervisor.Validar: LdSupervisor ja cadastrado");
                     return false;
@@ -264,15 +253,13 @@ namespace Tabelas
             // renamed, getting it by name would throw inside the try.
             Sql = "SELECT * FROM ldp_ld_supervisor  WHERE CodSupervisor=" + CodSupervisor + " ";
             DsLdSupervisor = dbAcess.execSql(Sql, Banco);
-            bool i = (dbAcess.Erros.Count <= 0);
-            if (!(i))
+            if (dbAcess.Erros.Count > 0)
             {
                 Erros.Add("LdSupervisor.Localizar: " + dbAcess.Erros[0]);
                 return false;
             }
 
-            i = CarregaAtributos();
-            if (!(i))
+            if (!CarregaAtributos())
             {
                 return false;
             }
@@ -283,16 +270,13 @@ namespace Tabelas
 
         private bool CarregaAtributos()
         {
-            bool i;
-            i = (DsLdSupervisor.Tables.Count == 0);
-            if (i)
+            if (DsLdSupervisor.Tables.Count == 0)
             {
                 Erros.Add("LdSupervisor.CarregaAtributos: Nenhum registro foi encontrado");
                 return false;
             }
 
-            i = (DsLdSupervisor.Tables[0].Rows.Count == 0);
-            if (i)
+            if (DsLdSupervisor.Tables[0].Rows.Count == 0)
             {
                 Erros.Add("LdSupervisor.CarregaAtributos: Nenhum registro foi encontrado");
                 return false;
@@ -321,7 +305,6 @@ namespace Tabelas
         public bool IncluiDados(DataRow drDados, string Banco)
         {
             bool Existe = false;
-            bool i;
             // A "Dados" shorter than 10 characters is reported in Erro.
             try
             {
@@ -337,8 +320,7 @@ namespace Tabelas
             // Exclusão
             if (drDados["Operacao"].ToString() == "D")
             {
-                i = Excluir(Banco);
-                if (!(i))
+                if (!Excluir(Banco))
                 {
                     return false;
                 }
@@ -347,8 +329,7 @@ namespace Tabelas
             }
 
             // Alteração
-            i = Localizar(Banco);
-            if (i)
+            if (Localizar(Banco))
             {
                 Existe = true;
             }
@@ -368,18 +349,16 @@ namespace Tabelas
                 return false;
             }
 
-            if (!(Existe))
+            if (!Existe)
             {
-                i = Incluir(Banco);
-                if (!(i))
+                if (!Incluir(Banco))
                 {
                     return false;
                 }
             }
             else
             {
-                i = Modificar(Banco);
-                if (!(i))
+                if (!Modificar(Banco))
                 {
                     return false;
                 }

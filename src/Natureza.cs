@@ -106,8 +106,7 @@ namespace Tabelas{
         public bool Incluir(String Banco){
             Erros.Clear();
 
-            Boolean blnRetorno = Validar("add",Banco);
-            if(!blnRetorno) return false;
+            if(!Validar("add",Banco)) return false;
 
             Sql = "INSERT INTO ldp_Natureza (NatOperacao,Denominacao,EmiteDuplic,BaixaEstoq,Tipo,Transf,CodEsp,CdTribIpi,CdTribIss,CdTribIcm) " +
                      "VALUES " +
@@ -126,8 +125,7 @@ namespace Tabelas{
 
             dbAcess.execQueryUpdate(Sql, Banco);
 
-            blnRetorno = dbAcess.Erros.Count<=0;
-            if(!blnRetorno){
+            if(dbAcess.Erros.Count>0){
                 Erros.Add("Natureza.Incluir: " + dbAcess.Erros[0].ToString());
                 return false;
             }
@@ -142,8 +140,7 @@ namespace Tabelas{
         public bool Modificar(String Banco){
             Erros.Clear();
 
-            Boolean blnRetorno = Validar("mod",Banco);            
-            if(!blnRetorno) return false;
+            if(!Validar("mod",Banco)) return false;
 
             Sql = "UPDATE ldp_Natureza SET Denominacao=@Denominacao,EmiteDuplic=@EmiteDuplic,BaixaEstoq=@BaixaEstoq,Tipo=@Tipo,Transf=@Transf,CodEsp=@CodEsp,CdTribIpi=@CdTribIpi,CdTribIss=@CdTribIss,CdTribIcm=@CdTribIcm "+
                    "WHERE NatOperacao=@NatOperacao ";
@@ -161,8 +158,7 @@ namespace Tabelas{
 
             dbAcess.execQueryUpdate(Sql, Banco);
 
-            blnRetorno = dbAcess.Erros.Count<=0;
-            if(!blnRetorno){
+            if(dbAcess.Erros.Count>0){
                 Erros.Add("Natureza.Modificar: " + dbAcess.Erros[0].ToString());
                 return false;
             }
@@ -176,8 +172,7 @@ namespace Tabelas{
         public bool Excluir(String Banco){
             Erros.Clear();
 
-            Boolean blnRetorno = Validar("del",Banco);
-            if(!blnRetorno) return false;
+            if(!Validar("del",Banco)) return false;
 
             Sql =" DELETE FROM ldp_Natureza "+
                                "    WHERE " +
@@ -187,8 +182,7 @@ namespace Tabelas{
 
             dbAcess.execQueryUpdate(Sql,Banco);
 
-            blnRetorno = dbAcess.Erros.Count<=0;
-            if(!blnRetorno){
+            if(dbAcess.Erros.Count>0){
                 Erros.Add("Natureza.Excluir: " + dbAcess.Erros[0].ToString());
                 return false;
             }
@@ -272,14 +266,12 @@ namespace Tabelas{
 
             DsNatureza = dbAcess.execSql(Sql, Banco);
 
-            Boolean blnRetorno = dbAcess.Erros.Count <= 0;
-            if(!blnRetorno){
+            if(dbAcess.Erros.Count > 0){
                 Erros.Add("Natureza.Localizar: " + dbAcess.Erros[0].ToString());
                 return false;
             }
 
-            blnRetorno = CarregaAtributos();
-            if(!blnRetorno) return false;
+            if(!CarregaAtributos()) return false;
 
 
             return true;
@@ -304,12 +296,10 @@ namespace Tabelas{
             }
 
             if (drDados["Operacao"].ToString() == "D"){
-                blnRetorno = Excluir(Banco);
-                if(!blnRetorno) return false;
+                if(!Excluir(Banco)) return false;
             }else{
                 // Any Localizar failure, not only "not found", leads to Incluir.
-                blnRetorno=Localizar(Banco);
-                if(blnRetorno){
+                if(Localizar(Banco)){
                     blnLocaliz = true;
                 }
                 // This must run after Localizar, because CarregaAtributos overwrites every

@@ -21,8 +21,7 @@ namespace Tabelas
 		public bool Incluir(String Banco)
 		{
 			Erros.Clear();
-			Boolean Validou = Validar("add",Banco);
-			if (!Validou)
+			if (!Validar("add",Banco))
 			{
 				return false;
 			}
@@ -36,8 +35,7 @@ namespace Tabelas
 
 			dbAcess.execQueryUpdate(Sql,Banco);
 			
-			Validou = (dbAcess.Erros.Count <= 0);
-			if (!Validou)
+			if (dbAcess.Erros.Count > 0)
 			{
 				Erros.Add("ParamEstoq.Incluir: " + dbAcess.Erros[0].ToString());
 				return false;
@@ -55,8 +53,7 @@ namespace Tabelas
 		public bool Modificar(String Banco)
 		{
 			Erros.Clear();
-			Boolean Validou = Validar("mod",Banco);
-			if (!Validou)
+			if (!Validar("mod",Banco))
 			{
 				return false;
 			}
@@ -70,8 +67,7 @@ namespace Tabelas
 
 			dbAcess.execQueryUpdate(Sql,Banco);
 			
-			Validou = (dbAcess.Erros.Count <= 0);
-			if (!Validou)
+			if (dbAcess.Erros.Count > 0)
 			{
 				Erros.Add("ParamEstoq.Modificar: " + dbAcess.Erros[0].ToString());
 				return false;
@@ -91,8 +87,7 @@ namespace Tabelas
 			Erros.Clear();
 			// A "del" status passes validation without a lookup. Deleting a key that does not
 			// exist therefore succeeds.
-			Boolean Validou = Validar("del",Banco);
-			if (!Validou)
+			if (!Validar("del",Banco))
 			{
 				return false;
 			}
@@ -103,8 +98,7 @@ namespace Tabelas
 
 			dbAcess.execQueryUpdate(Sql,Banco);
 			
-			Validou = (dbAcess.Erros.Count <= 0);
-			if (!Validou)
+			if (dbAcess.Erros.Count > 0)
 			{
 				Erros.Add("ParamEstoq.Excluir: " + dbAcess.Erros[0].ToString());
 				return false;
@@ -180,8 +174,7 @@ namespace Tabelas
 				return false;
 			}
 			
-			Boolean Ret = CarregaAtributos();
-			if (!Ret)
+			if (!CarregaAtributos())
 			{
 				return false;
 			}

@@ -22,8 +22,7 @@ namespace Tabelas
 		public bool Incluir(String Banco)
 		{
 			Erros.Clear();
-			Boolean Validou = Validar("add",Banco);
-			if (!Validou)
+			if (!Validar("add",Banco))
 			{
 				return false;
 			}
@@ -40,8 +39,7 @@ namespace Tabelas
 
 			dbAcess.execQueryUpdate(Sql,Banco);
 			
-			Validou = (dbAcess.Erros.Count <= 0);
-			if (!Validou)
+			if (dbAcess.Erros.Count > 0)
 			{
 				Erros.Add("ProcessoImp.Incluir: " + dbAcess.Erros[0].ToString());
 				return false;
@@ -62,8 +60,7 @@ namespace Tabelas
 			// This relies on Localizar having run first, because Validar only checks that
 			// DsProcessoImp holds a row. IncluiDados calls this method only after a successful
 			// Localizar.
-			Boolean Validou = Validar("mod",Banco);
-			if (!Validou)
+			if (!Validar("mod",Banco))
 			{
 				return false;
 			}
@@ -81,8 +78,7 @@ namespace Tabelas
 
 			dbAcess.execQueryUpdate(Sql,Banco);
 			
-			Validou = (dbAcess.Erros.Count <= 0);
-			if (!Validou)
+			if (dbAcess.Erros.Count > 0)
 			{
 				Erros.Add("ProcessoImp.Modificar: " + dbAcess.Erros[0].ToString());
 				return false;
@@ -102,8 +98,7 @@ namespace Tabelas
 			Erros.Clear();
 			// Validar does not check anything for "del". Deleting a key that has no row still
 			// returns true.
-			Boolean Validou = Validar("del",Banco);
-			if (!Validou)
+			if (!Validar("del",Banco))
 			{
 				return false;
 			}
@@ -115,8 +110,7 @@ namespace Tabelas
 
 			dbAcess.execQueryUpdate(Sql,Banco);
 			
-			Validou = (dbAcess.Erros.Count <= 0);
-			if (!Validou)
+			if (dbAcess.Erros.Count > 0)
 			{
 				Erros.Add("ProcessoImp.Excluir: " + dbAcess.Erros[0].ToString());
 				return false;
@@ -198,8 +192,7 @@ namespace Tabelas
 				return false;
 			}
 			
-			Boolean Ret = CarregaAtributos();
-			if (!Ret)
+			if (!CarregaAtributos())
 			{
 				return false;
 			}

@@ -174,8 +174,7 @@ namespace Tabelas{
         public bool Incluir(String Banco){
             Erros.Clear();
 
-            Boolean blnRetorno = Validar("add",Banco);
-            if(!blnRetorno) return false;
+            if(!Validar("add",Banco)) return false;
 
             Sql = "INSERT INTO ldp_saldo_terc (SerieDocto,NroDocto,NatOperacao,ItCodigo,CodRefer,Tipo,Lote, " +
                             "CodEstabel,CodLocaliz,CodDepos,CodEmitente,Sequencia,TipoSalTerc, " +
@@ -207,8 +206,7 @@ namespace Tabelas{
 
             dbAcess.execQueryUpdate(Sql, Banco);
 
-            blnRetorno = dbAcess.Erros.Count<=0;
-            if(!blnRetorno){
+            if(dbAcess.Erros.Count>0){
                 // Only the first data access error is passed on.
                 Erros.Add("SaldoTerc.Incluir: " + dbAcess.Erros[0].ToString());
                 return false;
@@ -224,8 +222,7 @@ namespace Tabelas{
         public bool Modificar(String Banco){
             Erros.Clear();
 
-            Boolean blnRetorno = Validar("mod",Banco);            
-            if(!blnRetorno) return false;
+            if(!Validar("mod",Banco)) return false;
 
             Sql = "UPDATE ldp_saldo_terc SET Tipo=@Tipo,Lote=@Lote,CodEstabel=@CodEstabel,CodLocaliz=@CodLocaliz, " +
                           "CodDepos=@CodDepos,TipoSalTerc=@TipoSalTerc,NrOrdProd=@NrOrdProd, " +
@@ -257,8 +254,7 @@ namespace Tabelas{
 
             dbAcess.execQueryUpdate(Sql, Banco);
 
-            blnRetorno = dbAcess.Erros.Count<=0;
-            if(!blnRetorno){
+            if(dbAcess.Erros.Count>0){
                 Erros.Add("SaldoTerc.Modificar: " + dbAcess.Erros[0].ToString());
                 return false;
             }
@@ -272,8 +268,7 @@ namespace Tabelas{
         public bool Excluir(String Banco){
             Erros.Clear();
 
-            Boolean blnRetorno = Validar("del",Banco);
-            if(!blnRetorno) return false;
+            if(!Validar("del",Banco)) return false;
 
             Sql =" DELETE FROM ldp_saldo_terc"+
                                "    WHERE SerieDocto=@SerieDocto AND NroDocto=@NroDocto AND CodEmitente=@CodEmitente"+
@@ -290,8 +285,7 @@ namespace Tabelas{
 
             dbAcess.execQueryUpdate(Sql,Banco);
 
-            blnRetorno = dbAcess.Erros.Count<=0;
-            if(!blnRetorno){
+            if(dbAcess.Erros.Count>0){
                 Erros.Add("SaldoTerc.Excluir: " + dbAcess.Erros[0].ToString());
                 return false;
             }
@@ -375,14 +369,12 @@ namespace Tabelas{
 
             DsSaldoTerc = dbAcess.execSql(Sql, Banco);
 
-            Boolean blnRetorno = dbAcess.Erros.Count <= 0;
-            if(!blnRetorno){
+            if(dbAcess.Erros.Count > 0){
                 Erros.Add("SaldoTerc.Localizar: " + dbAcess.Erros[0].ToString());
                 return false;
             }
 
-            blnRetorno = CarregaAtributos();
-            if(!blnRetorno) return false;
+            if(!CarregaAtributos()) return false;
 
             return true;
         }
@@ -415,13 +407,11 @@ namespace Tabelas{
 
             // "D" deletes. Any other Operacao value inserts or updates.
             if (drDados["Operacao"].ToString() == "D"){
-                blnRetorno = Excluir(Banco);
-                if(!blnRetorno) return false;
+                if(!Excluir(Banco)) return false;
             }else{
                 // Any Localizar failure, including a database error, sends the record down the
                 // insert path.
-                blnRetorno=Localizar(Banco);
-                if(blnRetorno){
+                if(Localizar(Banco)){
                     blnLocaliz = true;
                 }
                 // This must run after Localizar, because CarregaAtributos overwrites every

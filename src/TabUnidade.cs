@@ -60,8 +60,7 @@ namespace Tabelas
         public bool Incluir(string Banco)
         {
             Erros.Clear();
-            bool i = Validar("add", Banco);
-            if (!(i))
+            if (!Validar("add", Banco))
             {
                 return false;
             }
@@ -72,8 +71,7 @@ namespace Tabelas
             dbAcess.addParam("@Un", Un);
             dbAcess.addParam("@Descricao", Descricao);
             dbAcess.execQueryUpdate(Sql, Banco);
-            i = (dbAcess.Erros.Count <= 0);
-            if (!(i))
+            if (dbAcess.Erros.Count > 0)
             {
                 Erros.Add("TabUnidade.Incluir: " + dbAcess.Erros[0]);
                 return false;
@@ -85,8 +83,7 @@ namespace Tabelas
         public bool Modificar(string Banco)
         {
             Erros.Clear();
-            bool i = Validar("mod", Banco);
-            if (!(i))
+            if (!Validar("mod", Banco))
             {
                 return false;
             }
@@ -96,8 +93,7 @@ namespace Tabelas
             dbAcess.addParam("@Un", Un);
             dbAcess.addParam("@Descricao", Descricao);
             dbAcess.execQueryUpdate(Sql, Banco);
-            i = (dbAcess.Erros.Count <= 0);
-            if (!(i))
+            if (dbAcess.Erros.Count > 0)
             {
                 Erros.Add("TabUnidade.Modificar: " + dbAcess.Erros[0]);
                 return false;
@@ -114,8 +110,7 @@ namespace Tabelas
         public bool Excluir(string Banco)
         {
             Erros.Clear();
-            bool i = Validar("del", Banco);
-            if (!(i))
+            if (!Validar("del", Banco))
             {
                 return false;
             }
@@ -124,8 +119,7 @@ namespace Tabelas
             Sql = " DELETE FROM ldp_tab_unidade  WHERE Un=@Un ";
             dbAcess.addParam("@Un", Un);
             dbAcess.execQueryUpdate(Sql, Banco);
-            i = (dbAcess.Erros.Count <= 0);
-            if (!(i))
+            if (dbAcess.Erros.Count > 0)
             {
                 Erros.Add("TabUnidade.Excluir: " + dbAcess.Erros[0]);
                 return false;
@@ -139,20 +133,17 @@ namespace Tabelas
         {
             Erros.Clear();
             
-            bool i;
             DataSet Ds;
 
             if (Status == "mod")
             {
-                i = (DsTabUnidade.Tables.Count == 0);
-                if (i)
+                if (DsTabUnidade.Tables.Count == 0)
                 {
                     Erros.Add("TabUnidade.Validar: O Metodo Localizar deve ser executado antes do Modificar");
                     return false;
                 }
              
-                i = (DsTabUnidade.Tables[0].Rows.Count == 0);
-                if (i)
+                if (DsTabUnidade.Tables[0].Rows.Count == 0)
                 {
                     Erros.Add("TabUnidade.Validar: TabUnidade nao encontrado");
                     return false;
@@ -166,14 +157,12 @@ namespace Tabelas
                 // null Un throws here.
                 Sql = "SELECT Un FROM ldp_tab_unidade  WHERE Un='" + Un.Replace("'", "''") + "' ";
                 Ds = dbAcess.execSql(Sql, Banco);
-                i = (dbAcess.Erros.Count <= 0);
-                if (!(i))
+                if (dbAcess.Erros.Count > 0)
                 {
                     Erros.AddRange(dbAcess.Erros);
                     return false;
                 }
-                i = (Ds.Tables[0].Rows.Count > 0);
-                if (i)
+                if (Ds.Tables[0].Rows.Count > 0)
                 {
                     Erros.Add("TabUnidade.Validar: TabUnidade ja cadastrado");
                     return false;
@@ -213,15 +202,13 @@ namespace Tabelas
 
             Sql = "SELECT Un,Descricao FROM ldp_tab_unidade  WHERE Un='" + Un.Replace("'", "''") + "' ";
             DsTabUnidade = dbAcess.execSql(Sql, Banco);
-            bool i = (dbAcess.Erros.Count <= 0);
-            if (!(i))
+            if (dbAcess.Erros.Count > 0)
             {
                 Erros.Add("TabUnidade.Localizar: " + dbAcess.Erros[0]);
                 return false;
             }
 
-            i = CarregaAtributos();
-            if (!(i))
+            if (!CarregaAtributos())
             {
                 return false;
             }
@@ -232,16 +219,13 @@ namespace Tabelas
 
         private bool CarregaAtributos()
         {
-            bool i;
-            i = (DsTabUnidade.Tables.Count == 0);
-            if (i)
+            if (DsTabUnidade.Tables.Count == 0)
             {
                 Erros.Add("TabUnidade.CarregaAtributos: Nenhum registro foi encontrado");
                 return false;
             }
 
-            i = (DsTabUnidade.Tables[0].Rows.Count == 0);
-            if (i)
+            if (DsTabUnidade.Tables[0].Rows.Count == 0)
             {
                 Erros.Add("TabUnidade.CarregaAtributos: Nenhum registro foi encontrado");
                 return false;
@@ -267,7 +251,6 @@ namespace Tabelas
         public bool IncluiDados(DataRow drDados, string Banco)
         {
             bool Existe = false;
-            bool i;
             // A "Dados" shorter than 2 characters is reported in Erro.
             try
             {
@@ -283,8 +266,7 @@ namespace Tabelas
             // Exclusão
             if (drDados["Operacao"].ToString() == "D")
             {
-                i = Excluir(Banco);
-                if (!(i))
+                if (!Excluir(Banco))
                 {
                     return false;
                 }
@@ -293,8 +275,7 @@ namespace Tabelas
             }
 
             // Alteração
-            i = Localizar(Banco);
-            if (i)
+            if (Localizar(Banco))
             {
                 Existe = true;
             }
@@ -311,18 +292,16 @@ namespace Tabelas
             }
 
             // Upsert: insert when Localizar found nothing, otherwise update the description.
-            if (!(Existe))
+            if (!Existe)
             {
-                i = Incluir(Banco);
-                if (!(i))
+                if (!Incluir(Banco))
                 {
                     return false;
                 }
             }
             else
             {
-                i = Modificar(Banco);
-                if (!(i))
+                if (!Modificar(Banco))
                 {
                     return false;
                 }

@@ -33,8 +33,7 @@ namespace Tabelas
           public  bool Incluir(string Banco)
              {
                 Erros.Clear();
-                bool Incluido = Validar("add",Banco);
-                if (Incluido == false)
+                if (Validar("add",Banco) == false)
                   {
                      return false;
                   }
@@ -60,8 +59,7 @@ namespace Tabelas
           public  bool Modificar(string Banco)
              {
                 Erros.Clear();
-                bool Alterado = Validar("mod",Banco);
-                if (Alterado == false)
+                if (Validar("mod",Banco) == false)
                   {
                      return false;
                   }
@@ -88,8 +86,7 @@ namespace Tabelas
           public  bool Excluir(string Banco)
              {
                 Erros.Clear();
-                bool Excluido = Validar("del",Banco);
-                if (Excluido == false)
+                if (Validar("del",Banco) == false)
                   {
                      return false;
                   }
@@ -197,8 +194,7 @@ namespace Tabelas
                      return false;
                   }
                
-                bool carregou = CarregaAtributos();
-                if (carregou == false)
+                if (CarregaAtributos() == false)
                     {
                         return false;
                     }
@@ -243,8 +239,7 @@ namespace Tabelas
                }
                if ( drDados["Operacao"].ToString() == "D")
                   {
-                     bool Excluido = Excluir(Banco);
-                     if (Excluido == false)
+                     if (Excluir(Banco) == false)
                         {
                            return false;
                         }
@@ -271,16 +266,14 @@ namespace Tabelas
 
                     if ( Existe )
                        {
-                           bool OK = Modificar(Banco);
-                           if (OK == false)
+                           if (Modificar(Banco) == false)
                               {
                                  return false;
                               }
                        }
                     else
                        {
-                           bool OK = Incluir(Banco);
-                           if (OK == false)
+                           if (Incluir(Banco) == false)
                               {
                                 return false;
                               } 

@@ -51,8 +51,7 @@ namespace Tabelas
 		{
 			Erros.Clear();
 
-			bool Var=Validar("add",Banco);
-			if(!Var)
+			if(!Validar("add",Banco))
 				return false;	
 			
 			Sql  = "INSERT INTO ldp_Tipo_Tax (CodTax,Descricao) ";
@@ -64,8 +63,7 @@ namespace Tabelas
 
 			dbAcess.execQueryUpdate(Sql,Banco);
 
-			Var=(dbAcess.Erros.Count<=0);
-			if(!Var)
+			if(dbAcess.Erros.Count>0)
 			{
 				Erros.Add("TipoTax.Incluir: " + dbAcess.Erros[0].ToString());
 				return false;
@@ -80,8 +78,7 @@ namespace Tabelas
 		public bool Modificar(String Banco)
 		{
 			Erros.Clear();
-			bool Var=Validar("mod",Banco);
-			if(!Var)
+			if(!Validar("mod",Banco))
 				return false;	
 			
 			Sql  = "UPDATE ldp_Tipo_Tax SET ";
@@ -94,8 +91,7 @@ namespace Tabelas
 
 			dbAcess.execQueryUpdate(Sql,Banco);
 
-			Var=(dbAcess.Erros.Count<=0);
-			if(!Var)
+			if(dbAcess.Erros.Count>0)
 			{
 				Erros.Add("TipoTax.Modificar: " + dbAcess.Erros[0].ToString());
 				return false;
@@ -106,8 +102,7 @@ namespace Tabelas
 		public bool Excluir(String Banco)
 		{
 			Erros.Clear();
-			bool Var=Validar("del",Banco);
-			if(!Var)
+			if(!Validar("del",Banco))
 				return false;	
 			
 			Sql = " DELETE FROM ldp_Tipo_Tax ";
@@ -118,8 +113,7 @@ namespace Tabelas
 
 			dbAcess.execQueryUpdate(Sql,Banco);
 
-			Var=(dbAcess.Erros.Count<=0);
-			if(!Var)
+			if(dbAcess.Erros.Count>0)
 			{
 				Erros.Add("TipoTax.Excluir: " + dbAcess.Erros[0].ToString());
 				return false;
@@ -218,15 +212,13 @@ namespace Tabelas
 
 			DsTipoTax = dbAcess.execSql(Sql,Banco);
 
-			bool Var=(dbAcess.Erros.Count<=0);
-			if(!Var)
+			if(dbAcess.Erros.Count>0)
 			{
 				Erros.Add("TipoTax.Localizar: " + dbAcess.Erros[0].ToString());
 				return false;
 			}
 
-			Var=CarregaAtributos();
-			if(!Var)
+			if(!CarregaAtributos())
 				return false;
 
 			return true;
@@ -260,8 +252,7 @@ namespace Tabelas
 			// record only needs the key field.
 			if(drDados["Operacao"].ToString()=="D")
 			{
-				bool Var=Excluir(Banco);
-				if(!Var)
+				if(!Excluir(Banco))
 				{
 					return false;
 				}
@@ -273,8 +264,7 @@ namespace Tabelas
 
 			// A failed Localizar, whether from no row or a database error, counts as "not found"
 			// and leads to Incluir.
-			bool Variavel=Localizar(Banco);
-			if(Variavel)
+			if(Localizar(Banco))
 			{	// Verifica se o registro existe
 				Existe = true;
 			}
@@ -293,16 +283,14 @@ namespace Tabelas
 
 			if(!Existe)
 			{
-				bool Var=Incluir(Banco);
-				if(!Var)
+				if(!Incluir(Banco))
 				{
 					return false;
 				}
 			}
 			else
 			{
-				bool Var=Modificar(Banco);
-				if(!Var)
+				if(!Modificar(Banco))
 				{
 					return false;
 				}
@@ -320,14 +308,12 @@ namespace Tabelas
 		{
 			// Both checks add the same message, so a missing table and zero rows look identical to
 			// the caller.
-			bool Var=(DsTipoTax.Tables.Count>0);
-			if(!Var)
+			if(DsTipoTax.Tables.Count==0)
 			{
 				Erros.Add("TipoTax.CarregaAtributos: Nenhum registro foi encontrado");
 				return false;
 			}
-			Var=(DsTipoTax.Tables[0].Rows.Count>0);
-			if(!Var)
+			if(DsTipoTax.Tables[0].Rows.Count==0)
 			{
 				Erros.Add("TipoTax.CarregaAtributos: Nenhum registro foi encontrado");
 				return false;

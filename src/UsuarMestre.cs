@@ -27,9 +27,7 @@ namespace Tabelas
 			Erros.Clear();
 			// Validar clears Erros again, and for "add" it queries for the same key first, so a
 			// duplicate is reported as "ja cadastrado" instead of reaching the INSERT.
-			bool status = Validar("add", Banco);
-            
-			if(!status)
+			if(!Validar("add", Banco))
             {
                 return false;
             }
@@ -42,9 +40,7 @@ namespace Tabelas
             dbAcess.execQueryUpdate(Sql, Banco);
             // Success is judged only by the error list of dbAcess, not by the number of rows
             // affected.
-            status = dbAcess.Erros.Count <= 0;
-
-            if(!status)
+            if(dbAcess.Erros.Count > 0)
             {
                 Erros.Add("UsuarMestre.Incluir: " + dbAcess.Erros[0].ToString());
                 return false;
@@ -60,8 +56,7 @@ namespace Tabelas
         {
             //		--: Testa se todos campos not null foram passados e se FK existem.
 			Erros.Clear();
-			bool status = Validar("mod", Banco);
-			if(!status)
+			if(!Validar("mod", Banco))
             {
                 return false;
             }
@@ -74,8 +69,7 @@ namespace Tabelas
         {
             //		--: Testa se todos campos not null foram passados e se FK existem.
 			Erros.Clear();
-            bool status = Validar("del", Banco);
-            if(!status)
+            if(!Validar("del", Banco))
             {
                 return false;
             }
@@ -91,9 +85,7 @@ namespace Tabelas
             
             //		--: Executa query para excluir os dados e testa se houve algum erro.
             dbAcess.execQueryUpdate(Sql, Banco);
-            status = dbAcess.Erros.Count <= 0;
-
-            if(!status)
+            if(dbAcess.Erros.Count > 0)
             {
                 Erros.Add("UsuarMestre.Excluir: " + dbAcess.Erros[0].ToString());
                 return false;

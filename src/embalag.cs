@@ -52,8 +52,7 @@ namespace Tabelas
 		{
 			Erros.Clear();
 
-			bool Var=Validar("add",Banco);
-			if(!Var)
+			if(!Validar("add",Banco))
 				return false;	
 			
 			Sql  = "INSERT INTO ldp_embalag (SiglaEmb,Descricao) ";
@@ -65,8 +64,7 @@ namespace Tabelas
 
 			dbAcess.execQueryUpdate(Sql,Banco);
 
-			Var=(dbAcess.Erros.Count<=0);
-			if(!Var)
+			if(dbAcess.Erros.Count>0)
 			{
 				Erros.Add("Embalag.Incluir: " + dbAcess.Erros[0].ToString());
 				return false;
@@ -81,8 +79,7 @@ namespace Tabelas
 		public bool Modificar(String Banco)
 		{
 			Erros.Clear();
-			bool Var=Validar("mod",Banco);
-			if(!Var)
+			if(!Validar("mod",Banco))
 				return false;	
 			
 			Sql  = "UPDATE ldp_embalag SET ";
@@ -95,8 +92,7 @@ namespace Tabelas
 
 			dbAcess.execQueryUpdate(Sql,Banco);
 
-			Var=(dbAcess.Erros.Count<=0);
-			if(!Var)
+			if(dbAcess.Erros.Count>0)
 			{
 				Erros.Add("Embalag.Modificar: " + dbAcess.Erros[0].ToString());
 				return false;
@@ -107,8 +103,7 @@ namespace Tabelas
 		public bool Excluir(String Banco)
 		{
 			Erros.Clear();
-			bool Var=Validar("del",Banco);
-			if(!Var)
+			if(!Validar("del",Banco))
 				return false;	
 			
 			Sql = " DELETE FROM ldp_embalag ";
@@ -119,8 +114,7 @@ namespace Tabelas
 
 			dbAcess.execQueryUpdate(Sql,Banco);
 
-			Var=(dbAcess.Erros.Count<=0);
-			if(!Var)
+			if(dbAcess.Erros.Count>0)
 			{
 				Erros.Add("Embalag.Excluir: " + dbAcess.Erros[0].ToString());
 				return false;
@@ -219,15 +213,13 @@ namespace Tabelas
 
 			DsEmbalag = dbAcess.execSql(Sql,Banco);
 
-			bool Var=(dbAcess.Erros.Count<=0);
-			if(!Var)
+			if(dbAcess.Erros.Count>0)
 			{
 				Erros.Add("Embalag.Localizar: " + dbAcess.Erros[0].ToString());
 				return false;
 			}
 
-			Var=CarregaAtributos();
-			if(!Var)
+			if(!CarregaAtributos())
 				return false;
 
 			return true;
@@ -260,8 +252,7 @@ namespace Tabelas
 			// A delete record returns right after Excluir and never reads Descricao.
 			if(drDados["Operacao"].ToString()=="D")
 			{
-				bool Var=Excluir(Banco);
-				if(!Var)
+				if(!Excluir(Banco))
 				{
 					return false;
 				}
@@ -273,8 +264,7 @@ namespace Tabelas
 
 			// Whether this insert or update runs depends only on Localizar succeeding, so a query
 			// error is also treated as a new record.
-			bool Variavel=Localizar(Banco);
-			if(Variavel)
+			if(Localizar(Banco))
 			{	// Verifica se o registro existe
 				Existe = true;
 			}
@@ -293,16 +283,14 @@ namespace Tabelas
 
 			if(!Existe)
 			{
-				bool Var=Incluir(Banco);
-				if(!Var)
+				if(!Incluir(Banco))
 				{
 					return false;
 				}
 			}
 			else
 			{
-				bool Var=Modificar(Banco);
-				if(!Var)
+				if(!Modificar(Banco))
 				{
 					return false;
 				}
@@ -318,14 +306,12 @@ namespace Tabelas
 		/// <returns>True=Tudo Ok	False=Erro</returns>
 		private bool CarregaAtributos()
 		{
-			bool Var=(DsEmbalag.Tables.Count>0);
-			if(!Var)
+			if(DsEmbalag.Tables.Count==0)
 			{
 				Erros.Add("Embalag.CarregaAtributos: Nenhum registro foi encontrado");
 				return false;
 			}
-			Var=(DsEmbalag.Tables[0].Rows.Count>0);
-			if(!Var)
+			if(DsEmbalag.Tables[0].Rows.Count==0)
 			{
 				Erros.Add("Embalag.CarregaAtributos: Nenhum registro foi encontrado");
 				return false;
