@@ -170,7 +170,7 @@ namespace Tabelas
             //Caso seja inclusao , Verificar se a chave ja foi inserida.
             if (Status == "add")
             {
-                DataSet dsPosq = new DataSet();
+                DataSet dsPesq = new DataSet();
 
                 #region
                 // String key parts go through Aspas because they are concatenated into the SQL
@@ -181,11 +181,11 @@ namespace Tabelas
                       "   AND CodEmitente=" + this.CodEmitente + " " +
                       "   AND NatOperacao='" + Aspas(this.NatOperacao) + "' ";
                 #endregion
-                dsPosq = dbAcess.execSql(Sql,Banco);
+                dsPesq = dbAcess.execSql(Sql,Banco);
                 if (dbAcess.Erros.Count > 0)
                 { Erros.AddRange(dbAcess.Erros); return false; }
 
-                if (dsPosq.Tables[0].Rows.Count > 0)
+                if (dsPesq.Tables[0].Rows.Count > 0)
                 { Erros.Add("DocumEst.Validar: DocumEst ja cadastrado"); return false; }
 
 
@@ -328,7 +328,7 @@ namespace Tabelas
 
         #endregion
 
-        #region Propries
+        #region Propriedades
 
         public String PO
         {

@@ -108,18 +108,18 @@ namespace Tabelas
             }
             if (Status == "add")
             {
-                DataSet set = new DataSet();
+                DataSet ds = new DataSet();
                 this.Sql = "SELECT CodEstabel,Embarque "+
                     "FROM ldp_embarque_imp " +
                     " WHERE CodEstabel='"+TextoSql(CodEstabel)+"' " +
                     "   AND Embarque='"+TextoSql(this.Embarque)+"' ";
-                set = this.dbAcess.execSql(this.Sql, Banco);
+                ds = this.dbAcess.execSql(this.Sql, Banco);
                 if (this.dbAcess.Erros.Count > 0)
                 {
                     this.Erros.AddRange(this.dbAcess.Erros);
                     return false;
                 }
-                if (set.Tables[0].Rows.Count > 0)
+                if (ds.Tables[0].Rows.Count > 0)
                 {
                     this.Erros.Add("EmbarqueImp.Validar: EmbarqueImp ja cadastrado");
                     return false;
@@ -130,7 +130,7 @@ namespace Tabelas
 
         public bool IncluiDados(DataRow drDados, string Banco)
         {
-            bool flag = false;
+            bool Existe = false;
             try
             {
                 this.CodEstabel = this.Funcoes.getStringArquivo(drDados["Dados"].ToString().Substring(0, 3));
@@ -152,9 +152,9 @@ namespace Tabelas
             {
                 if (this.Localizar(Banco))
                 {
-                    flag = true;
+                    Existe = true;
                 }
-                if (!flag)
+                if (!Existe)
                 {
                     if(!this.Incluir(Banco))
                         return false;

@@ -132,7 +132,7 @@ namespace Tabelas
 				Erros.Add("HistoricoEmbarque.Pesquisar: " + dbAcess.Erros[0].ToString());
 				return null;
 			}
-			return DsHistoricoEmbarque;;
+			return DsHistoricoEmbarque;
 		}
 		public bool Localizar(string Banco)
 		{
@@ -159,7 +159,7 @@ namespace Tabelas
 		public bool IncluiDados( DataRow drDados, String Banco)
 		{
 			
-			bool PodeIncluir = false;	
+			bool Existe = false;	
 			// Key layout: estabel at 0-1, embarque at 2-13, itinerário at 14-19, sequência at
 			// 20-22. A record shorter than 23 characters is skipped and reported as success, with
 			// nothing written to Erros.
@@ -187,7 +187,7 @@ namespace Tabelas
 			// that are parsed again below.
 			if(Localizar(Banco))
 			{
-				PodeIncluir = true;
+				Existe = true;
 			}
 			
 			
@@ -209,7 +209,7 @@ namespace Tabelas
 					
 			// An existing key leads to an UPDATE of the non-key columns; any other key leads to an
 			// INSERT.
-			if (!PodeIncluir)
+			if (!Existe)
 			{
 				if(!Incluir(Banco))
 				{

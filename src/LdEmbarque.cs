@@ -431,7 +431,7 @@ namespace Tabelas
 		public bool IncluiDados (DataRow drDados,String Banco)
 		{
 			// true means the record already exists and is updated, false means it is inserted.
-			bool bInclusao = false;
+			bool bExiste = false;
 
 			// Dados is a fixed-width row. Characters 0-8 hold NrEmbarque. A shorter row is reported
 			// in Erro.
@@ -462,7 +462,7 @@ namespace Tabelas
 			// order would save the old values.
 			if (Localizar(Banco) )
 			{
-				bInclusao = true;
+				bExiste = true;
 			}
 
 			try{
@@ -490,7 +490,7 @@ namespace Tabelas
 			}
 			// The database is written only after every field has parsed, so a bad row changes
 			// nothing.
-			if (! bInclusao)
+			if (! bExiste)
 			{
 				if (!Incluir(Banco))
 				{

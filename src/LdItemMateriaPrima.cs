@@ -19,7 +19,7 @@ namespace Tabelas
 
         private static string TextoSql(string valor)
         {
-            return valor.ToString().Replace("'", "''");
+            return valor.Replace("'", "''");
         }
 
         private bool CarregaAtributos()
@@ -134,18 +134,18 @@ namespace Tabelas
             }
             if (Status == "add")
             {
-                DataSet set = new DataSet();
+                DataSet ds = new DataSet();
                 this.Sql = "SELECT ItCodigoOrig,ItCodigoMat " +
                     " FROM ldp_ld_item_materia_prima " +
                     " WHERE ItCodigoOrig='" + TextoSql(ItCodigoOrig) + "' " +
                     "   AND ItCodigoMat= '" + TextoSql(ItCodigoMat) + "' ";
-                set = this.dbAcess.execSql(this.Sql, Banco);
+                ds = this.dbAcess.execSql(this.Sql, Banco);
                 if (this.dbAcess.Erros.Count > 0)
                 {
                     this.Erros.AddRange(this.dbAcess.Erros);
                     return false;
                 }
-                if (set.Tables[0].Rows.Count > 0)
+                if (ds.Tables[0].Rows.Count > 0)
                 {
                     this.Erros.Add("LdItemMateriaPrima.Validar: LdItemMateriaPrima ja cadastrado");
                     return false;
@@ -156,7 +156,7 @@ namespace Tabelas
 
         public bool IncluiDados(DataRow drDados, string Banco)
         {
-            bool flag = false;
+            bool Existe = false;
             try
             {
                 this.ItCodigoOrig = this.Funcoes.getString(drDados["Dados"].ToString().Substring(0, 16));
@@ -177,9 +177,9 @@ namespace Tabelas
             {
                 if (this.Localizar(Banco))
                 {
-                    flag = true;
+                    Existe = true;
                 }
-                if (!flag)
+                if (!Existe)
                 {
                     if (!this.Incluir(Banco))
                     {

@@ -125,7 +125,7 @@ namespace Tabelas
 				Erros.Add("LdPerfilVeiculo.Pesquisar: " + dbAcess.Erros[0].ToString());
 				return null;
 			}
-			return DsPerfilVeiculo;;
+			return DsPerfilVeiculo;
 		}
 		public bool Localizar(string Banco)
 		{
@@ -151,7 +151,7 @@ namespace Tabelas
 		}
 		public bool IncluiDados( DataRow drDados, String Banco)
 		{
-			bool PodeIncluir = false;	
+			bool Existe = false;	
 			// The record is fixed width: code at 0-14, description at 15-44, capacity at 45-59,
 			// cube at 60-74. A record shorter than 75 characters is reported in Erro.
 			try
@@ -183,7 +183,7 @@ namespace Tabelas
 			// Modificar call that follows clears them.
 			if(Localizar(Banco))
 			{
-				PodeIncluir = true;
+				Existe = true;
 			}
 			
 			
@@ -202,7 +202,7 @@ namespace Tabelas
 			}
 					
 			// A key that is already stored is updated; any other key is inserted.
-			if (!PodeIncluir)
+			if (!Existe)
 			{
 				if(!Incluir(Banco))
 				{

@@ -118,7 +118,7 @@ namespace Tabelas
 				Erros.Add("LdVeiculo.Pesquisar: " + dbAcess.Erros[0].ToString());
 				return null;
 			}
-			return DsVeiculo;;
+			return DsVeiculo;
 		}
 		public bool Localizar(string Banco)
 		{
@@ -145,7 +145,7 @@ namespace Tabelas
 		public bool IncluiDados( DataRow drDados, String Banco)
 		{
 			
-			bool PodeIncluir = false;	
+			bool Existe = false;	
 			// Fixed width record: plate at 0-6, profile code at 7-21, carrier code at 22-36. The
 			// record needs at least 37 characters, otherwise the error is reported in Erro.
 			try
@@ -174,7 +174,7 @@ namespace Tabelas
 			// applied again before saving.
 			if(Localizar(Banco))
 			{
-				PodeIncluir = true;
+				Existe = true;
 			}
 			
 			
@@ -191,7 +191,7 @@ namespace Tabelas
 				return false;
 			}
 					
-			if (!PodeIncluir)
+			if (!Existe)
 			{
 				if(!Incluir(Banco))
 				{

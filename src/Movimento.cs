@@ -179,7 +179,7 @@ namespace Tabelas
             //Caso seja inclusao , Verificar se a chave ja foi inserida.
             if (Status == "add")
             {
-                DataSet dsPosq = new DataSet();
+                DataSet dsPesq = new DataSet();
 
                 #region
                 // The key values are Int32, so concatenating them into the text can only produce
@@ -188,12 +188,12 @@ namespace Tabelas
                       " WHERE EpCodigo=" + this.EpCodigo+
                       "    AND SeqUni=" + this.SeqUni+ " ";
                 #endregion
-                dsPosq = dbAcess.execSql(Sql,Banco);
+                dsPesq = dbAcess.execSql(Sql,Banco);
                 if (dbAcess.Erros.Count > 0)
                 { Erros.AddRange(dbAcess.Erros); return false; }
 
                 // A row with the same key makes the insert fail here instead of at the database.
-                if (dsPosq.Tables[0].Rows.Count > 0)
+                if (dsPesq.Tables[0].Rows.Count > 0)
                 { Erros.Add("Movimento.Validar: Movimento ja cadastrado"); return false; }
 
 
@@ -328,7 +328,7 @@ namespace Tabelas
         #endregion
 
 
-        #region Propries
+        #region Propriedades
 
         public Int32 EpCodigo
         {

@@ -500,7 +500,7 @@ namespace Tabelas
 		*/
 		public bool IncluiDados (DataRow drDados,String Banco)
 		{
-			bool bInclusao = false;
+			bool bExiste = false;
 
 			// The key is in the first 33 characters: AnoFiscal 0-3, TipoOrcam 4-8, CtCodigo 9-16,
 			// EpCodigo 17-24, ScCodigo 25-32. A shorter row is reported in Erro.
@@ -535,7 +535,7 @@ namespace Tabelas
 			// then the row's values replace them.
 			if (Localizar(Banco) )
 			{
-				bInclusao = true;
+				bExiste = true;
 			}
 
 			try{
@@ -563,7 +563,7 @@ namespace Tabelas
 				return false;
 			}
 			// Nothing is written unless every field parsed.
-			if (! bInclusao)
+			if (! bExiste)
 			{
 				if (!Incluir(Banco))
 				{

@@ -176,7 +176,7 @@ namespace Tabelas
         public Boolean IncluiDados(DataRow drDados, String Banco)
         {
 
-            bool Continua = false;
+            bool Existe = false;
 
             try
             {
@@ -204,9 +204,9 @@ namespace Tabelas
                 // An existing triple is left unchanged. Insert is only attempted when Localizar
                 // returns false. If Localizar failed because of a database error, Validar's
                 // duplicate check still guards the insert.
-                if (Localizar(Banco)) { Continua = true; }
+                if (Localizar(Banco)) { Existe = true; }
 
-                if (!Continua)
+                if (!Existe)
                 {
 
                     if (!Incluir(Banco))
