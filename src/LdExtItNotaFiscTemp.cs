@@ -162,7 +162,7 @@ public class LdExtItNotaFiscTemp
 			Erros.Clear();
 			
             // Validar has no branch for "del", so a delete always goes ahead with no existence
-            // check. A key with no matching row gives no error in the shown code.
+            // check. A key with no matching row gives no error.
             if(!Validar("del",Banco))
 				return false;
            

@@ -95,7 +95,7 @@ namespace Tabelas
                                 Sql = @"INSERT INTO pub.[ld-item-loja] ([It-Codigo],[Cod-Sit-Trib],[Desc-Cupom]) " +
                                 " VALUES ('" + Aspas(ItCodigo) + "'," + CodSitTrib + ",'" + Aspas(DescCupom) + "' )";
                                 dbAcesso.Update(Sql, "ems2espe", Banco);
-                                if (!(dbAcesso.Erro.Count <= 0))
+                                if (dbAcesso.Erro.Count > 0)
                                 {
                                                 // The ERP access object's error list becomes this
                                                 // object's list.
@@ -111,7 +111,7 @@ namespace Tabelas
                                 dbAcess.addParam("@DescCupom",DescCupom);
 
                                 dbAcess.execQueryUpdate(Sql, Banco);
-                                if (!(dbAcess.Erros.Count <= 0))
+                                if (dbAcess.Erros.Count > 0)
                                 {
                                                 Erros.Add("LdItemLoja.Incluir: " + dbAcess.Erros[0].ToString());
                                                 return false;
@@ -139,7 +139,7 @@ namespace Tabelas
                                 " [Cod-Sit-Trib]=" + CodSitTrib + ", [Desc-Cupom]='" + Aspas(DescCupom) + "' " +
                                 " WHERE [It-Codigo]='" + Aspas(ItCodigo) + "' ";
                                 dbAcesso.Update(Sql, "ems2espe", Banco);
-                                if (!(dbAcesso.Erro.Count <= 0))
+                                if (dbAcesso.Erro.Count > 0)
                                 {
                                                 Erros = dbAcesso.Erro;
                                                 return false;
@@ -155,7 +155,7 @@ namespace Tabelas
                                 dbAcess.addParam("@DescCupom",DescCupom);
 
                                 dbAcess.execQueryUpdate(Sql, Banco);
-                                if (!(dbAcess.Erros.Count <= 0))
+                                if (dbAcess.Erros.Count > 0)
                                 {
                                                 Erros.Add("LdItemLoja.Modificar: " + dbAcess.Erros[0].ToString());
                                                 return false;
@@ -182,7 +182,7 @@ namespace Tabelas
                                 Sql = "DELETE FROM pub.[ld-item-loja] " +
                                 " WHERE [It-Codigo]='" + Aspas(ItCodigo) + "' ";
                                 dbAcesso.Update(Sql, "ems2espe", Banco);
-                                if (!(dbAcesso.Erro.Count <= 0))
+                                if (dbAcesso.Erro.Count > 0)
                                 {
                                                 Erros = dbAcesso.Erro;
                                                 return false;
@@ -194,7 +194,7 @@ namespace Tabelas
                                 dbAcess.addParam("@ItCodigo",ItCodigo);
 
                                 dbAcess.execQueryUpdate(Sql, Banco);
-                                if (!(dbAcess.Erros.Count <= 0))
+                                if (dbAcess.Erros.Count > 0)
                                 {
                                                 Erros.Add("LdItemLoja.Excluir: " + dbAcess.Erros[0].ToString());
                                                 return false;
@@ -233,7 +233,7 @@ namespace Tabelas
                                                 Sql = "SELECT ItCodigo FROM ldp_ld_item_loja " +
                                                             " WHERE ItCodigo='" + Aspas(ItCodigo) + "' ";
                                                 ds = dbAcess.execSql(Sql, Banco);
-                                                if (!(dbAcess.Erros.Count <= 0))
+                                                if (dbAcess.Erros.Count > 0)
                                                 {
                                                                 Erros.AddRange(dbAcess.Erros);
                                                                 return false;
@@ -267,7 +267,7 @@ namespace Tabelas
 
                                 DsLdItemLoja = dbAcess.execSql(Sql, Banco);
 
-                                if (!(dbAcess.Erros.Count <= 0))
+                                if (dbAcess.Erros.Count > 0)
                                 {
                                                 Erros.Add("LdItemLoja.Localizar: " + dbAcess.Erros[0].ToString());
                                                 return false;
@@ -296,7 +296,7 @@ namespace Tabelas
 
                                 DsLdItemLoja = dbAcess.execSql(Sql, Banco);
 
-                                if (!(dbAcess.Erros.Count <= 0))
+                                if (dbAcess.Erros.Count > 0)
                                 {
                                                 // The message is labeled Localizar even though it
                                                 // comes from Pesquisa.

@@ -125,7 +125,7 @@ namespace Tabelas
                                 Sql = @"INSERT INTO pub.[ld-trib-loja] ([Tipo-Trib],[Cod-Sit-Trib],[Desc-Sit-Trib],[Perc-Sit-Trib]) " +
                                 " VALUES ('" + Aspas(TipoTrib) + "'," + CodSitTrib + ",'" + Aspas(DescSitTrib) + "'," + PercSitTrib + " )";
                                 dbAcesso.Update(Sql, "ems2espe", Banco);
-                                if (!(dbAcesso.Erro.Count <= 0))
+                                if (dbAcesso.Erro.Count > 0)
                                 {
                                                 // Takes the ERP access object's own error list as
                                                 // this object's list instead of copying the messages
@@ -145,7 +145,7 @@ namespace Tabelas
                                 dbAcess.addParam("@PercSitTrib",PercSitTrib);
 
                                 dbAcess.execQueryUpdate(Sql, Banco);
-                                if (!(dbAcess.Erros.Count <= 0))
+                                if (dbAcess.Erros.Count > 0)
                                 {
                                                 Erros.Add("LdTribLoja.Incluir: " + dbAcess.Erros[0].ToString());
                                                 return false;
@@ -176,7 +176,7 @@ namespace Tabelas
                                 " [Perc-Sit-Trib]="  + PercSitTrib + ", [Tipo-Trib]='" + Aspas(TipoTrib) + "', [Desc-Sit-Trib]='" + Aspas(DescSitTrib) + "' " +
                                 " WHERE [Cod-Sit-Trib]=" + CodSitTrib + " ";
                                 dbAcesso.Update(Sql, "ems2espe", Banco);
-                                if (!(dbAcesso.Erro.Count <= 0))
+                                if (dbAcesso.Erro.Count > 0)
                                 {
                                                 Erros = dbAcesso.Erro;
                                                 return false;
@@ -191,7 +191,7 @@ namespace Tabelas
                                 dbAcess.addParam("@PercSitTrib",PercSitTrib);
 
                                 dbAcess.execQueryUpdate(Sql, Banco);
-                                if (!(dbAcess.Erros.Count <= 0))
+                                if (dbAcess.Erros.Count > 0)
                                 {
                                                 Erros.Add("LdTribLoja.Modificar: " + dbAcess.Erros[0].ToString());
                                                 return false;
@@ -219,7 +219,7 @@ namespace Tabelas
                                 Sql = "DELETE FROM pub.[ld-trib-loja] " +
                                 " WHERE [Cod-Sit-Trib]=" + CodSitTrib + " ";
                                 dbAcesso.Update(Sql, "ems2espe", Banco);
-                                if (!(dbAcesso.Erro.Count <= 0))
+                                if (dbAcesso.Erro.Count > 0)
                                 {
                                                 Erros = dbAcesso.Erro;
                                                 return false;
@@ -231,7 +231,7 @@ namespace Tabelas
                                 dbAcess.addParam("@CodSitTrib",CodSitTrib);
 
                                 dbAcess.execQueryUpdate(Sql, Banco);
-                                if (!(dbAcess.Erros.Count <= 0))
+                                if (dbAcess.Erros.Count > 0)
                                 {
                                                 Erros.Add("LdTribLoja.Excluir: " + dbAcess.Erros[0].ToString());
                                                 return false;
@@ -273,7 +273,7 @@ namespace Tabelas
                                                 Sql = "SELECT CodSitTrib FROM ldp_ld_trib_loja " +
                                                             " WHERE CodSitTrib=" + CodSitTrib + " ";
                                                 ds = dbAcess.execSql(Sql, Banco);
-                                                if (!(dbAcess.Erros.Count <= 0))
+                                                if (dbAcess.Erros.Count > 0)
                                                 {
                                                                 Erros.AddRange(dbAcess.Erros);
                                                                 return false;
@@ -308,7 +308,7 @@ namespace Tabelas
 
                                 DsLdTribLoja = dbAcess.execSql(Sql, Banco);
 
-                                if (!(dbAcess.Erros.Count <= 0))
+                                if (dbAcess.Erros.Count > 0)
                                 {
                                                 Erros.Add("LdTribLoja.Localizar: " + dbAcess.Erros[0].ToString());
                                                 return false;
@@ -342,7 +342,7 @@ namespace Tabelas
 
                                 DsLdTribLoja = dbAcess.execSql(Sql, Banco);
 
-                                if (!(dbAcess.Erros.Count <= 0))
+                                if (dbAcess.Erros.Count > 0)
                                 {
                                                 // The message is labeled Localizar even though it
                                                 // comes from Pesquisa.

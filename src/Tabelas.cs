@@ -99,7 +99,7 @@ namespace Tabelas
       // tell which step failed.
       if (dbAcess.Erros.Count > 0)
       {
-        Erros.Add("OrdemCompra.Incluir: " + dbAcess.Erros[(0)].ToString());
+        Erros.Add("OrdemCompra.Incluir: " + dbAcess.Erros[0].ToString());
         return false;
       }
       else
@@ -149,7 +149,7 @@ namespace Tabelas
 
       if (dbAcess.Erros.Count > 0)
       {
-        Erros.Add("OrdemCompra.Modificar: " + dbAcess.Erros[(0)].ToString());
+        Erros.Add("OrdemCompra.Modificar: " + dbAcess.Erros[0].ToString());
         return false;
       }
       else
@@ -169,7 +169,7 @@ namespace Tabelas
 
       if (dbAcess.Erros.Count > 0)
       {
-        Erros.Add("OrdemCompra.Excluir: " + dbAcess.Erros[(0)].ToString());
+        Erros.Add("OrdemCompra.Excluir: " + dbAcess.Erros[0].ToString());
         return false;
       }
       else
@@ -236,7 +236,7 @@ namespace Tabelas
       DsOrdemCompra = dbAcess.execSql(Sql, Banco);
       if (dbAcess.Erros.Count > 0)
       {
-        Erros.Add("OrdemCompra.Localizar: " + dbAcess.Erros[(0)].ToString());
+        Erros.Add("OrdemCompra.Localizar: " + dbAcess.Erros[0].ToString());
         return false;
       }
       if (!CarregaAtributos())
@@ -499,7 +499,7 @@ namespace Tabelas
 
       if (dbAcess.Erros.Count > 0)
       {
-        Erros.Add("Requisicao.Incluir: " + dbAcess.Erros[(0)].ToString());
+        Erros.Add("Requisicao.Incluir: " + dbAcess.Erros[0].ToString());
         return false;
       }
       else
@@ -522,7 +522,7 @@ namespace Tabelas
 
       if (dbAcess.Erros.Count > 0)
       {
-        Erros.Add("Requisicao.Modificar: " + dbAcess.Erros[(0)].ToString());
+        Erros.Add("Requisicao.Modificar: " + dbAcess.Erros[0].ToString());
         return false;
       }
       else
@@ -543,7 +543,7 @@ namespace Tabelas
 
       if (dbAcess.Erros.Count > 0)
       {
-        Erros.Add("Requisicao.Excluir: " + dbAcess.Erros[(0)].ToString());
+        Erros.Add("Requisicao.Excluir: " + dbAcess.Erros[0].ToString());
         return false;
       }
       else
@@ -608,7 +608,7 @@ namespace Tabelas
       DsRequisicao = dbAcess.execSql(Sql, Banco);
       if (dbAcess.Erros.Count > 0)
       {
-        Erros.Add("Requisicao.Localizar: " + dbAcess.Erros[(0)].ToString());
+        Erros.Add("Requisicao.Localizar: " + dbAcess.Erros[0].ToString());
         return false;
       }
       if (!CarregaAtributos())
